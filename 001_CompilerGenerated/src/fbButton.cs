@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public class fbButton : UnityEngine.MonoBehaviour {
+	
+	public new virtual void Start() {
+		// Shown only when the profile is exactly "Adult", case-sensitive.
+		this.transform.gameObject.SetActive(GameManager.game_profile == "Adult" ? true : false);
+	}
+}
