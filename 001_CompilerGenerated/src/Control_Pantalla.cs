@@ -25,7 +25,7 @@ public void  Update (  )
 /// <summary>
 /// Hides every panel first, so at most one panel is visible afterward.
 /// </summary>
-public void  ShowState ( StateType state, bool show )
+public void  ShowState ( StateType state, bool show = true )
 {
 this.Clear (  );
 switch ( state )

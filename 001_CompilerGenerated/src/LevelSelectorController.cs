@@ -130,11 +130,11 @@ public partial class LevelSelectorController : MonoBehaviour
     }
 
     public virtual void ServerCom() {
-        GameManager.server_com.cola.Add((object)"SendFb");
-        GameManager.server_com.cola.Add((object)"SendFriends");
-        GameManager.server_com.cola.Add((object)"SendSaveGame");
-        GameManager.server_com.cola.Add((object)"SendStats");
-        GameManager.server_com.cola.Add((object)"GetFriendsScores");
+        GameManager.server_com.cola.Add("SendFb");
+        GameManager.server_com.cola.Add("SendFriends");
+        GameManager.server_com.cola.Add("SendSaveGame");
+        GameManager.server_com.cola.Add("SendStats");
+        GameManager.server_com.cola.Add("GetFriendsScores");
         GameManager.server_com.Next_Communication();
         Tracker.trackPageView("Level_Selector");
     }
@@ -263,8 +263,8 @@ public partial class LevelSelectorController : MonoBehaviour
 
         GameManager.sgm.Store();
         GameManager.gestor_eventos.Check_Shoots_Achievements();
-        GameManager.server_com.cola.Add((object)"SendStats");
-        GameManager.server_com.cola.Add((object)"SendSaveGame");
+        GameManager.server_com.cola.Add("SendStats");
+        GameManager.server_com.cola.Add("SendSaveGame");
         GameManager.server_com.Next_Communication();
         this.ActualizarNave(this.minijuego_actual);
         this.swipe_controller.swipe_activo = true;
@@ -397,7 +397,7 @@ public partial class LevelSelectorController : MonoBehaviour
             // ultimo_energia. The level selector then awards the difference through cannon shots.
             this.CheckDesbloqueos(num2, SaveGame_Manager.sg.minigame_energia[minijuego_actual, num], num);
             GameManager.sgm.Store();
-            GameManager.server_com.cola.Add((object)"SendStats");
+            GameManager.server_com.cola.Add("SendStats");
             GameManager.server_com.Next_Communication();
             Application.LoadLevel("Level Selector");
         }

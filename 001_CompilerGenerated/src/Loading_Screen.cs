@@ -192,7 +192,7 @@ public class Loading_Screen : MonoBehaviour
 	/// <summary>
 	/// An empty textId shows nothing but still clears any pending delayed request.
 	/// </summary>
-	public void Show_PopUp (string textId, bool pause) {
+	public void Show_PopUp (string textId, bool pause = true) {
 		float h ;
 		if (textId != String.Empty) {
 			MasterAudio.PlaySound("SFX_POPUP_01");

@@ -164,7 +164,7 @@ public class MGCP_Agrupa : MGCP_BASE
 		}
 	}
 
-	public override  void createNewQuestion ()
+	public virtual  void createNewQuestion ()
 	{
 		int t = 0;
 		// Random.Range with ints excludes the upper bound, and GetUpperBound is already the last
@@ -263,7 +263,7 @@ public class MGCP_Agrupa : MGCP_BASE
 		LoadSprites ();
 	}
 
-	public override void CrearSets()
+	public virtual void CrearSets()
 	{
 		string mostrin = "";
 		for(int i = 0; i < reglasIconos.GetUpperBound(1); i++)
@@ -289,7 +289,7 @@ public class MGCP_Agrupa : MGCP_BASE
 		}
 	}
 
-	public override void LoadSprites()
+	public virtual void LoadSprites()
 	{
 		for(int i = 0; i < id_sprites_botones.Length; i++)
 			sprites_botones[i] = (Sprite)Resources.Load("Icons/" + id_sprites_botones[i], typeof(Sprite));
@@ -316,7 +316,7 @@ public class MGCP_Agrupa : MGCP_BASE
 		}
 	}
 	
-	public override UnityScript.Lang.Array RandomizeArray(UnityScript.Lang.Array arr, int max_pos)
+	public virtual UnityScript.Lang.Array RandomizeArray(UnityScript.Lang.Array arr, int max_pos)
     {
         // Random.Range(0, i) never returns i, so every element moves; index 0 ends up swapped with
         // itself.

@@ -142,7 +142,7 @@ public class MGCP_Boss : MGCP_BASE {
 		
 	}
 
-	override public void createNewQuestion()
+	virtual public void createNewQuestion()
 	{
 		
 	}
@@ -153,7 +153,7 @@ public class MGCP_Boss : MGCP_BASE {
 		
 	}
 
-	override public void SetNumbers(UnityScript.Lang.Array newNumbers)
+	virtual public void SetNumbers(UnityScript.Lang.Array newNumbers)
 	{
 	}
 

@@ -220,7 +220,7 @@ public class MGCP_Connect: MGCP_BASE {
 	}
 
 	// Computes the next question, depending on the level and the actual hits ratio
-	override public void createNewQuestion()
+	virtual public void createNewQuestion()
 	{
 		// Integer division if hits and maxScoreLevel are ints, so percent is 0 until hits reach
 		// the level maximum.
@@ -299,7 +299,7 @@ public class MGCP_Connect: MGCP_BASE {
 		SetButtonsIds(tmpid.ToArray());
 	}
 	
-	override public void SetButtonsIds(int[] questionArray){
+	virtual public void SetButtonsIds(int[] questionArray){
 		
 		var tmpQ = questionArray;
 		// Only the first numButtons/2 entries are shuffled; each id is written twice, once to even
@@ -337,7 +337,7 @@ public class MGCP_Connect: MGCP_BASE {
 		PrintIntArray(id_notas_botones);
 	}
 	
-	override public List<int> CreateQuestionSet(int[] setsQuantity){
+	virtual public List<int> CreateQuestionSet(int[] setsQuantity){
 		
 		//Posibles notas para la siguiente pregunta
 		var tmpNotaCentro = new List<int>();
@@ -351,7 +351,7 @@ public class MGCP_Connect: MGCP_BASE {
 		return tmpNotaCentro;
 	}
 	
-	override public List<int> GetIdsFromList(List<int> from, int numIds, List<int> notIn){
+	virtual public List<int> GetIdsFromList(List<int> from, int numIds, List<int> notIn){
 		var intents = 0;
 		var tmp = -1; //Variable temporal para ids
 		var RoundActual = new List<int>();
@@ -385,7 +385,7 @@ public class MGCP_Connect: MGCP_BASE {
 		return RoundActual;
 	}
 	
-	override public void CrearSets(){
+	virtual public void CrearSets(){
 		id_notas[0] = new List<int>();
 		id_notas[1] = new List<int>();
 		id_notas[2] = new List<int>();
@@ -406,7 +406,7 @@ public class MGCP_Connect: MGCP_BASE {
 		}
 	}
 	
-	override public Sprite[] LoadSprites(int[] spritesIds){
+	virtual public Sprite[] LoadSprites(int[] spritesIds){
 		
 		var sprites = new List<Sprite>();
 		
@@ -429,7 +429,7 @@ public class MGCP_Connect: MGCP_BASE {
 		}
 	}
 	
-	override public UnityScript.Lang.Array RandomizeArray(UnityScript.Lang.Array arr, int max_pos){
+	virtual public UnityScript.Lang.Array RandomizeArray(UnityScript.Lang.Array arr, int max_pos){
 		object tmpanswer;
 		
 		//randomiza
@@ -443,7 +443,7 @@ public class MGCP_Connect: MGCP_BASE {
 		return arr;
 	}
 	
-	override public UnityScript.Lang.Array  RotateArray(UnityScript.Lang.Array arr, int max_pos){
+	virtual public UnityScript.Lang.Array  RotateArray(UnityScript.Lang.Array arr, int max_pos){
 		var tmpanswer = arr[max_pos - 1];
 		
 		//Rota
@@ -455,7 +455,7 @@ public class MGCP_Connect: MGCP_BASE {
 		return arr;
 	}
 	
-	override public bool InArray(UnityScript.Lang.Array inArray, int findMe){
+	virtual public bool InArray(UnityScript.Lang.Array inArray, int findMe){
 		
 		for(var i = 0; i < inArray.length; i++)
 			if (object.Equals(inArray[i], findMe)){
@@ -465,7 +465,7 @@ public class MGCP_Connect: MGCP_BASE {
 		return false;
 	}
 	
-	override public bool InArrayStr(System.String[] inArray, System.String findMe){
+	virtual public bool InArrayStr(System.String[] inArray, System.String findMe){
 		
 		for(var i = 0; i < inArray.Length; i++)
 			if (inArray[i] == findMe){
@@ -517,7 +517,7 @@ public class MGCP_Connect: MGCP_BASE {
 		MonoBehaviour.print(tmp);
 	}
 	
-	override public void PrintIntArray(int[] arr){
+	virtual public void PrintIntArray(int[] arr){
 		var result = "";
 		
 		for (var i = 0; i < arr.Length; i++)
@@ -526,6 +526,6 @@ public class MGCP_Connect: MGCP_BASE {
 		MonoBehaviour.print(result);
 	}
 	
-	override public void PrintArraySets(){
+	virtual public void PrintArraySets(){
 	}
 }

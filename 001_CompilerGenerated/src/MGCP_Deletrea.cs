@@ -167,7 +167,7 @@ public class MGCP_Deletrea: MGCP_BASE {
 	}
 
 	// Computes the next question, depending on the level and the actual hits ratio
-	override public void createNewQuestion()
+	virtual public void createNewQuestion()
 	{
 		var tmpAnswOk = false;
 		// Row 0 of rondas is skipped; rows 1 to 3 give the word length group for each difficulty.
@@ -238,7 +238,7 @@ public class MGCP_Deletrea: MGCP_BASE {
 		MonoBehaviour.print("Icons/" + id_palabras[tmpId][key] );
 	}
 	
-	override public void CrearSets(){
+	virtual public void CrearSets(){
 		
 		var tmpPalab = ""; //Palabra temporal para cuentas
 		var tmpPalabras = ""; //Palabra para guardar el total.
@@ -291,20 +291,20 @@ public class MGCP_Deletrea: MGCP_BASE {
 		MonoBehaviour.print(tmpPalabras);
 	}
 	
-	override public void LoadSprites(){
+	virtual public void LoadSprites(){
 	}
 	
-	override public void MarcarPendientes(){
+	virtual public void MarcarPendientes(){
 	}
 	
-	override public void SetLetras(UnityScript.Lang.Array newLetras)
+	virtual public void SetLetras(UnityScript.Lang.Array newLetras)
 	{
 		// buttons each has its own id according to the order will be shown in the camer view in the screen
 		for (var id_button = 0; id_button < numButtons; id_button++)
 			buttons[id_button].SetText(""+newLetras[id_button]);
 	}
 	
-	override public UnityScript.Lang.Array  RandomizeArray(UnityScript.Lang.Array arr, int max_pos){
+	virtual public UnityScript.Lang.Array  RandomizeArray(UnityScript.Lang.Array arr, int max_pos){
 		object tmpanswer;
 		
 		//randomiza
@@ -317,7 +317,7 @@ public class MGCP_Deletrea: MGCP_BASE {
 		return arr;
 	}
 	
-	override public bool InArray(UnityScript.Lang.Array inArray, int findMe){
+	virtual public bool InArray(UnityScript.Lang.Array inArray, int findMe){
 		
 		for(var i = 0; i < inArray.length; i++)
 			if (object.Equals(inArray[i], findMe)){
@@ -327,7 +327,7 @@ public class MGCP_Deletrea: MGCP_BASE {
 		return false;
 	}
 	
-	override public bool InArrayStr(System.String[] inArray, System.String findMe){
+	virtual public bool InArrayStr(System.String[] inArray, System.String findMe){
 		
 		for(var i = 0; i < inArray.Length; i++)
 			if (inArray[i] == findMe){
@@ -377,6 +377,6 @@ public class MGCP_Deletrea: MGCP_BASE {
 		MonoBehaviour.print(tmp);
 	}
 	
-	override public void PrintArraySets(){
+	virtual public void PrintArraySets(){
 	}
 }

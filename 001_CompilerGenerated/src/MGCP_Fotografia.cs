@@ -132,7 +132,7 @@ public class MGCP_Fotografia : MGCP_BASE {
   			SetState(StateType.ROUND_RESULT);
   		}
   	}
-  	public override void createNewQuestion()
+  	public virtual void createNewQuestion()
   	{
   		// If hits and maxScoreLevel are both integers, this is integer division and gives 0 until
   		// the level maximum is reached. For example, 3/10 gives 0, not 0.3.
@@ -175,7 +175,7 @@ public class MGCP_Fotografia : MGCP_BASE {
 		LoadSprites();
   	}
 
-  	public override void CrearSets()
+  	public virtual void CrearSets()
   	{
   		string print=string.Empty;
 
@@ -196,7 +196,7 @@ public class MGCP_Fotografia : MGCP_BASE {
 
   	}
 
-  	public override List<int> GetIds(List<int> from,int numIds,List<int> notIn)
+  	public virtual List<int> GetIds(List<int> from,int numIds,List<int> notIn)
   	{
   		int num_iterations=0;
   		int id=-1;
@@ -235,7 +235,7 @@ public class MGCP_Fotografia : MGCP_BASE {
   		return id_of;
   	}
 
-  	public override void LoadSprites()
+  	public virtual void LoadSprites()
   	{
 		for(int i=0;i<id_sprites_botones.Length;i++){
 			sprites_botones[i]=(Sprite)Resources.Load("Icons/"+id_sprites_botones[i], typeof(Sprite));
@@ -256,14 +256,14 @@ public class MGCP_Fotografia : MGCP_BASE {
 		}
 	}
 
-	public override void SetLetras(UnityScript.Lang.Array newLetras) 
+	public virtual void SetLetras(UnityScript.Lang.Array newLetras) 
 	{
 		for(int i=0;i<numButtons;i++){
 			buttons[i].SetText(newLetras[i]+"");
 		}
 	}
 
-	public override UnityScript.Lang.Array RandomizeArray(UnityScript.Lang.Array arr,int max_pos)
+	public virtual UnityScript.Lang.Array RandomizeArray(UnityScript.Lang.Array arr,int max_pos)
 	{
 		// Random.Range with int arguments excludes the upper bound, so an element never stays in
 		// its own slot. This is not a uniform shuffle.
@@ -275,7 +275,7 @@ public class MGCP_Fotografia : MGCP_BASE {
 		}
 		return arr;
 	}
-	public override bool InArray(UnityScript.Lang.Array inArray,int findMe){
+	public virtual bool InArray(UnityScript.Lang.Array inArray,int findMe){
 		for(int i=0;i<inArray.length;i++){
 			if(object.Equals(inArray[i],findMe)){
 				return true;
@@ -283,7 +283,7 @@ public class MGCP_Fotografia : MGCP_BASE {
 		}
 		return false;
 	}
-	public override bool InArrayStr(string[] inArray,string findMe){
+	public virtual bool InArrayStr(string[] inArray,string findMe){
 		for(int i=0;i<inArray.Length;i++){
 			if(inArray[i]==findMe){
 				return true;
@@ -291,7 +291,7 @@ public class MGCP_Fotografia : MGCP_BASE {
 		}
 		return false;
 	}
-  	public override string palabrasToString()
+  	public virtual string palabrasToString()
   	{
   		string p;
   		// Assumes at least one current word; an empty list throws here.

@@ -132,7 +132,7 @@ public class MGCP_Logica : MGCP_BASE {
   		// Every click, right or wrong, ends the round; this game allows one pick.
   		SetState(StateType.ROUND_RESULT);
   	}
-  	public override void createNewQuestion()
+  	public virtual void createNewQuestion()
   	{
   		bool db=true;
   		spritesIds.Clear();
@@ -224,7 +224,7 @@ public class MGCP_Logica : MGCP_BASE {
   		LoadSprites(RandomizeArray(spritesIds.ToArray()));
   	}
 
-  	public override void CrearSets()
+  	public virtual void CrearSets()
   	{
 		imagenes=new List<int>();
 		// Stops before GetUpperBound(1), so the last column of reglasIconos is skipped. Rows 3 to
@@ -243,7 +243,7 @@ public class MGCP_Logica : MGCP_BASE {
 		}
   	}
 
-  	public override void LoadSprites(UnityScript.Lang.Array arr)
+  	public virtual void LoadSprites(UnityScript.Lang.Array arr)
   	{
 		for(int i=0;i<spritesIds.Count;i++){
 			sprites[i]=(Sprite)Resources.Load("Icons/"+arr[i], typeof(Sprite));
@@ -280,7 +280,7 @@ public class MGCP_Logica : MGCP_BASE {
 		}
 		return arr;
 	}
-	public override bool InArray(UnityScript.Lang.Array inArray,int findMe){
+	public virtual bool InArray(UnityScript.Lang.Array inArray,int findMe){
 		for(int i=0;i<inArray.length;i++){
 			if(object.Equals(inArray[i],findMe)){
 				return true;

@@ -75,7 +75,7 @@ public class MGCP_Memoir : MGCP_BASE
 
 	public override void InitMinigame()
 	{
-		boss_playing_initial_state = MGCP_BASE.StateType.SHOW_IMAGES;
+		boss_playing_initial_state = StateType.SHOW_IMAGES;
 		base.InitMinigame();
 		minigameNameId = "mg1_name";
 		// Placeholder only; CrearSets replaces it once maxSetId is known.
@@ -125,7 +125,7 @@ public class MGCP_Memoir : MGCP_BASE
 		base.Update();
 		switch (state)
 		{
-		case MGCP_BASE.StateType.COUNTDOWN:
+		case StateType.COUNTDOWN:
 			if (!waiting)
 			{
 				if (UnityEngine.PlayerPrefs.GetInt("Memorize_tutorial" + "_" + GameManager.game_profile, 0) == 0)
@@ -134,10 +134,10 @@ public class MGCP_Memoir : MGCP_BASE
 					MasterAudio.StopAllOfSound("SFX_ANIM_TIMEUP");
 				}
 				ls.Show_PopUp("Memorize_tutorial", true, true, 0.5f);
-				Wait(3f, MGCP_BASE.StateType.SHOW_IMAGES);
+				Wait(3f, StateType.SHOW_IMAGES);
 			}
 			break;
-		case MGCP_BASE.StateType.SHOW_IMAGES:
+		case StateType.SHOW_IMAGES:
 			if (!completedStateInit)
 			{
 				SetButtonsState(Minigame_Button.ButtonStates.inactive);
@@ -162,10 +162,10 @@ public class MGCP_Memoir : MGCP_BASE
 				pantalla.minigame.text_abajo.SetText(TextManager.GetText("Memorize"));
 				// The memorise phase lasts lapseShowImages[numImages - 1], then the icons are
 				// hidden and tapping begins.
-				Wait(lapseShowImages[numImages - 1], MGCP_BASE.StateType.PLAYING);
+				Wait(lapseShowImages[numImages - 1], StateType.PLAYING);
 			}
 			break;
-		case MGCP_BASE.StateType.PLAYING:
+		case StateType.PLAYING:
 			if (!completedStateInit)
 			{
 				pantalla.ShowState(state, true);
@@ -176,7 +176,7 @@ public class MGCP_Memoir : MGCP_BASE
 				completedStateInit = true;
 			}
 			break;
-		case MGCP_BASE.StateType.ROUND_RESULT:
+		case StateType.ROUND_RESULT:
 			if (!waiting)
 			{
 				LimpiarPerndientes();
@@ -190,20 +190,20 @@ public class MGCP_Memoir : MGCP_BASE
 					// Advances the rules column only after a correct round; a mistake replays the
 					// same column.
 					rondaReglas = UnityEngine.Mathf.Min(rondaActual, rondas.GetUpperBound(1));
-					Wait(lapseResultCorrect, MGCP_BASE.StateType.SHOW_IMAGES);
+					Wait(lapseResultCorrect, StateType.SHOW_IMAGES);
 				}
 				else
 				{
 					// After a mistake the memorised icons are shown again while ShowSolution
 					// blinks the buttons that held them.
 					pantalla.minigame.ShowIcons(spritesCentro, numImages, true);
-					Wait(lapseResultError, MGCP_BASE.StateType.SHOW_IMAGES);
+					Wait(lapseResultError, StateType.SHOW_IMAGES);
 				}
 			}
 			break;
-		case MGCP_BASE.StateType.GAME_RESULT:
+		case StateType.GAME_RESULT:
 			break;
-		case MGCP_BASE.StateType.END:
+		case StateType.END:
 			break;
 		}
 	}
@@ -231,7 +231,7 @@ public class MGCP_Memoir : MGCP_BASE
 		else
 		{
 			MasterAudio.PlaySound("SFX_REPLY_WRONG_02");
-			SetState(MGCP_BASE.StateType.ROUND_RESULT);
+			SetState(StateType.ROUND_RESULT);
 			buttons[id].SetState(Minigame_Button.ButtonStates.incorrect);
 		}
 		// Turning on modoDios ends the round as correct after any tap.
@@ -239,11 +239,11 @@ public class MGCP_Memoir : MGCP_BASE
 		{
 			SetButtonsStateIf(Minigame_Button.ButtonStates.active, Minigame_Button.ButtonStates.inactive);
 			isCorrect = true;
-			SetState(MGCP_BASE.StateType.ROUND_RESULT);
+			SetState(StateType.ROUND_RESULT);
 		}
 	}
 
-	public override void createNewQuestion()
+	public virtual void createNewQuestion()
 	{
 		spritesIds = new Array();
 		spritesCentroIds = new Array();
@@ -274,7 +274,7 @@ public class MGCP_Memoir : MGCP_BASE
 		MarcarPendientes();
 	}
 
-	public override Array GetImagesSet(int setId, int numIconos, Array notIn)
+	public virtual Array GetImagesSet(int setId, int numIconos, Array notIn)
 	{
 		int attempts = 0;
 		int iconId = -1;
@@ -334,7 +334,7 @@ public class MGCP_Memoir : MGCP_BASE
 		return chosenIcons;
 	}
 
-	public override void CrearSets()
+	public virtual void CrearSets()
 	{
 		// Index = set id, so set ids must be non-negative and no larger than maxSetId.
 		sets = new Array[maxSetId + 1];
@@ -365,7 +365,7 @@ public class MGCP_Memoir : MGCP_BASE
 		}
 	}
 
-	public override int ObtenerSet(bool dificil)
+	public virtual int ObtenerSet(bool dificil)
 	{
 		int attempts = 0;
 		bool found = false;
@@ -399,7 +399,7 @@ public class MGCP_Memoir : MGCP_BASE
 		return result;
 	}
 
-	public override int FindMaxSet(int[,] intArray, int col)
+	public virtual int FindMaxSet(int[,] intArray, int col)
 	{
 		int maxSet = 0;
 		for (int i = 0; i < intArray.GetUpperBound(1); i++)
@@ -409,7 +409,7 @@ public class MGCP_Memoir : MGCP_BASE
 		return maxSet;
 	}
 
-	public override void LoadSprites()
+	public virtual void LoadSprites()
 	{
 		int i;
 		for (i = 0; i < spritesIds.length; i++)
@@ -426,7 +426,7 @@ public class MGCP_Memoir : MGCP_BASE
 	/// Flags every button holding a memorised icon; ShowSolution blinks the ones still flagged
 	/// after a mistake.
 	/// </summary>
-	public override void MarcarPendientes()
+	public virtual void MarcarPendientes()
 	{
 		for (int i = 0; i < numButtons; i++)
 		{
@@ -461,7 +461,7 @@ public class MGCP_Memoir : MGCP_BASE
 		SetButtonsStateIf(Minigame_Button.ButtonStates.active, Minigame_Button.ButtonStates.inactive);
 	}
 
-	public override void LimpiarPerndientes()
+	public virtual void LimpiarPerndientes()
 	{
 		for (int i = 0; i < maxButtons; i++)
 		{
@@ -481,7 +481,7 @@ public class MGCP_Memoir : MGCP_BASE
 		}
 	}
 
-	public override bool InArray(Array inArray, int findMe)
+	public virtual bool InArray(Array inArray, int findMe)
 	{
 		for (int i = 0; i < inArray.length; i++)
 		{
@@ -539,7 +539,7 @@ public class MGCP_Memoir : MGCP_BASE
 		UnityEngine.MonoBehaviour.print(text);
 	}
 
-	public override void PrintArraySets()
+	public virtual void PrintArraySets()
 	{
 		string text = "SETS_FACILES -> ";
 		int i;

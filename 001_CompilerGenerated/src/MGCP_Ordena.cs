@@ -19,7 +19,7 @@ public class MGCP_Ordena : MGCP_BASE
 
 	public override void InitMinigame()
 	{
-		boss_playing_initial_state = MGCP_BASE.StateType.PLAYING;
+		boss_playing_initial_state = StateType.PLAYING;
 		base.InitMinigame();
 		minigameNameId = "mg2_name";
 		numbers = new int[8];
@@ -44,7 +44,7 @@ public class MGCP_Ordena : MGCP_BASE
 		base.Update();
 		switch (state)
 		{
-		case MGCP_BASE.StateType.COUNTDOWN:
+		case StateType.COUNTDOWN:
 			if (!waiting)
 			{
 				if (UnityEngine.PlayerPrefs.GetInt("Order_tutorial" + "_" + GameManager.game_profile, 0) == 0)
@@ -55,10 +55,10 @@ public class MGCP_Ordena : MGCP_BASE
 				ls.Show_PopUp("Order_tutorial", true, true, 0.5f);
 				actual = 0;
 				numButtons = numButtonsLevel[difficultyLevel];
-				Wait(3f, MGCP_BASE.StateType.PLAYING);
+				Wait(3f, StateType.PLAYING);
 			}
 			break;
-		case MGCP_BASE.StateType.PLAYING:
+		case StateType.PLAYING:
 			if (!completedStateInit)
 			{
 				pantalla.ShowState(state, true);
@@ -68,23 +68,23 @@ public class MGCP_Ordena : MGCP_BASE
 				completedStateInit = true;
 			}
 			break;
-		case MGCP_BASE.StateType.ROUND_RESULT:
+		case StateType.ROUND_RESULT:
 			if (!waiting)
 			{
 				if (isCorrect)
 				{
 					pantalla.minigame.text_central.SetText(string.Empty);
-					Wait(lapseResultCorrect, MGCP_BASE.StateType.PLAYING);
+					Wait(lapseResultCorrect, StateType.PLAYING);
 				}
 				else
 				{
-					Wait(lapseResultError, MGCP_BASE.StateType.PLAYING);
+					Wait(lapseResultError, StateType.PLAYING);
 				}
 			}
 			break;
-		case MGCP_BASE.StateType.GAME_RESULT:
+		case StateType.GAME_RESULT:
 			break;
-		case MGCP_BASE.StateType.END:
+		case StateType.END:
 			if (!waiting)
 			{
 				UnityEngine.Application.LoadLevel("Level Selector NEW");
@@ -106,16 +106,16 @@ public class MGCP_Ordena : MGCP_BASE
 		else
 		{
 			MasterAudio.PlaySound("SFX_REPLY_WRONG_02");
-			SetState(MGCP_BASE.StateType.ROUND_RESULT);
+			SetState(StateType.ROUND_RESULT);
 		}
 		if (actual == ordenados.Length || GameManager.modoDios == enabled)
 		{
 			isCorrect = true;
-			SetState(MGCP_BASE.StateType.ROUND_RESULT);
+			SetState(StateType.ROUND_RESULT);
 		}
 	}
 
-	public override void createNewQuestion()
+	public virtual void createNewQuestion()
 	{
 		float progress = hits / maxScoreLevel[difficultyLevel];
 		if (mgc.is_final_boss)
@@ -160,7 +160,7 @@ public class MGCP_Ordena : MGCP_BASE
 		}
 	}
 
-	public override bool InArray(int[] array, int el)
+	public virtual bool InArray(int[] array, int el)
 	{
 		for (int i = 0; i < array.Length; i++)
 		{
@@ -172,7 +172,7 @@ public class MGCP_Ordena : MGCP_BASE
 		return false;
 	}
 
-	public override int[] RandArray(int minVal, int maxVal, int size)
+	public virtual int[] RandArray(int minVal, int maxVal, int size)
 	{
 		int[] result = new int[size];
 		int value = 0;
@@ -191,7 +191,7 @@ public class MGCP_Ordena : MGCP_BASE
 		return result;
 	}
 
-	public override bool InArrayMod(int[] array, int el, int @base)
+	public virtual bool InArrayMod(int[] array, int el, int @base)
 	{
 		for (int i = 0; i < array.Length; i++)
 		{
@@ -203,7 +203,7 @@ public class MGCP_Ordena : MGCP_BASE
 		return false;
 	}
 
-	public override int[] RandArrayMod(int minVal, int maxVal, int size, int @base)
+	public virtual int[] RandArrayMod(int minVal, int maxVal, int size, int @base)
 	{
 		int[] result = new int[size];
 		int value = 0;
@@ -238,7 +238,7 @@ public class MGCP_Ordena : MGCP_BASE
 		}
 	}
 
-	public override void SetNumbers(Array newNumbers)
+	public virtual void SetNumbers(Array newNumbers)
 	{
 		for (int i = 0; i < numButtons; i++)
 		{

@@ -304,7 +304,7 @@ public class MGCP_Siluetas : MGCP_BASE
         }
     }
 
-    public override void createNewQuestion()
+    public virtual void createNewQuestion()
     {
         spritesIds = new Array();
         spritesCentroIds = new Array();
@@ -366,7 +366,7 @@ public class MGCP_Siluetas : MGCP_BASE
     /// in notIn. It returns null when the set is too small or when 2000 draws do not fill the
     /// request.
     /// </summary>
-    public override Array GetImagesSet(int setId, int numIconos, Array notIn)
+    public virtual Array GetImagesSet(int setId, int numIconos, Array notIn)
     {
         int safe = 0;
         int findMe = -1;
@@ -428,7 +428,7 @@ public class MGCP_Siluetas : MGCP_BASE
     /// Groups the icon ids into sets from column 2 of the rules table. A row with a negative set
     /// id, including an unparsed cell, is skipped.
     /// </summary>
-    public override void CrearSets()
+    public virtual void CrearSets()
     {
         sets = new Array[maxSetId+1];
 
@@ -461,7 +461,7 @@ public class MGCP_Siluetas : MGCP_BASE
 	/// Picks a random easy or hard set that has not been used recently. It returns 0, the general
 	/// pool, after 1000 failed draws.
 	/// </summary>
-	public override int ObtenerSet(bool dificil) 
+	public virtual int ObtenerSet(bool dificil) 
 	{
         int safe = 0;
         bool found = false;
@@ -515,7 +515,7 @@ public class MGCP_Siluetas : MGCP_BASE
     /// Highest value in one column. This relies on set ids not being negative, because it starts
     /// from 0.
     /// </summary>
-    public override int FindMaxSet(int[,] intArray, int col) 
+    public virtual int FindMaxSet(int[,] intArray, int col) 
     {
         int maxValue = 0;
         for( int i=0; i< intArray.GetUpperBound(1); i++) 
@@ -525,7 +525,7 @@ public class MGCP_Siluetas : MGCP_BASE
         return maxValue;
     }
 
-    public override void LoadSprites()
+    public virtual void LoadSprites()
     {
         for (int i = 0; i < spritesIds.length; i++)
             sprites[i] = (Sprite)Resources.Load("Icons/" + spritesIds[i], typeof(Sprite));
@@ -534,7 +534,7 @@ public class MGCP_Siluetas : MGCP_BASE
             spritesCentro[i] = (Sprite)Resources.Load("Icons/" + spritesCentroIds[i], typeof(Sprite));        
     }
 
-    public override void MarcarPendientes()
+    public virtual void MarcarPendientes()
     {
         for (int iBoton = 0; iBoton < numButtons; iBoton++)
         {
@@ -573,7 +573,7 @@ public class MGCP_Siluetas : MGCP_BASE
         }
     }
 
-    public override void LimpiarPerndientes()
+    public virtual void LimpiarPerndientes()
     {
         // Clears up to maxButtons entries. The array has 8 slots, so maxButtons must not exceed 8.
         for (int i = 0; i < maxButtons; i++)
@@ -594,7 +594,7 @@ public class MGCP_Siluetas : MGCP_BASE
         }
     }
 
-    public override bool InArray(Array inArray, int findMe)
+    public virtual bool InArray(Array inArray, int findMe)
     {
         for (int i = 0; i < inArray.length; i++)
             if (object.Equals(inArray[i], findMe))
@@ -647,7 +647,7 @@ public class MGCP_Siluetas : MGCP_BASE
         print(completo);
     }
 
-    public override void PrintArraySets()
+    public virtual void PrintArraySets()
     {
         string completo = "";
 

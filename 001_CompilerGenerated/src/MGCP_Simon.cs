@@ -235,7 +235,7 @@ public class MGCP_Simon : MGCP_BASE
         }
     }
 
-    public override void createNewQuestion()
+    public virtual void createNewQuestion()
     {
 		int newColorIndex = 0;
 		bool found = false;
@@ -305,7 +305,7 @@ public class MGCP_Simon : MGCP_BASE
         rondaReglas = Mathf.Min(secuenciaColores.Count - 1, 17);
     }
 
-    public override void LoadSprites()
+    public virtual void LoadSprites()
     {
         spriteApagada = (Sprite)Resources.Load("Color Icons/Apagada", typeof(Sprite));
 
@@ -319,7 +319,7 @@ public class MGCP_Simon : MGCP_BASE
         }
     }
 
-    public override void ShowApagados()
+    public virtual void ShowApagados()
     {
         for (int i = 0; i < numButtons; i++)
         {
@@ -330,7 +330,7 @@ public class MGCP_Simon : MGCP_BASE
         }
     }
 
-    public override void HideIconosCentro()
+    public virtual void HideIconosCentro()
 	{
         for (int i = 0; i < numButtons; i++)
 		{
@@ -341,7 +341,7 @@ public class MGCP_Simon : MGCP_BASE
             pantalla.minigame.images[i].Invoke("EnableIcon1", 0.5f);
 		}
 	}
-    public override void ShowIconosCentro()
+    public virtual void ShowIconosCentro()
     {
         if ( state != StateType.GAME_RESULT )
         {
@@ -396,7 +396,7 @@ public class MGCP_Simon : MGCP_BASE
     /// Maps a screen index to a button index through the conversion table. The offset of 8 -
     /// numButtons matches the mapping used in LoadSprites.
     /// </summary>
-    public override int indicesLectura(int indice) 
+    public virtual int indicesLectura(int indice) 
     {
         return tabla_conversion_botones[(8 - numButtons + indice) % 8];
     }

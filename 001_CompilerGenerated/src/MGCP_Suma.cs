@@ -191,7 +191,7 @@ public partial class MGCP_Suma : MGCP_BASE
         }
     }
 
-    public override void EncenderCorrectos(List<int> lista_valores)
+    public virtual void EncenderCorrectos(List<int> lista_valores)
     {
         // Only buttons below numButtons are checked; slots past that are never shown.
         for(int i = 0; i < numButtons; i++)
@@ -209,7 +209,7 @@ public partial class MGCP_Suma : MGCP_BASE
     /// Values already in answer are left out, so a number that appears twice on the board drops out
     /// entirely once it is tapped.
     /// </summary>
-    public override List<int> EsPosible(int suma)
+    public virtual List<int> EsPosible(int suma)
     {
         List<int> lista_numeros = new List<int>();
         for(int i = 0; i < numButtons; i++)
@@ -224,7 +224,7 @@ public partial class MGCP_Suma : MGCP_BASE
 
     }
 
-    public override string ObtenerStrResultado()
+    public virtual string ObtenerStrResultado()
     {
         String temp = string.Empty;
         // Needs at least one entry in answer; an empty list reads index -1 and throws.
@@ -237,7 +237,7 @@ public partial class MGCP_Suma : MGCP_BASE
         return temp;
     }
 
-    public override void createNewQuestion ()
+    public virtual void createNewQuestion ()
 	{
         // Tier bounds in difficultyPercentage are compared against this ratio of hits to the
         // level's maximum score.
@@ -310,7 +310,7 @@ public partial class MGCP_Suma : MGCP_BASE
         PrintIntArray(numbers);
 	}
 
-    public override int[] RandArray (int minVal, int maxVal, int size)
+    public virtual int[] RandArray (int minVal, int maxVal, int size)
     {
         int[] intsInArray = new int [size];
         int nextInt = 0;
@@ -331,7 +331,7 @@ public partial class MGCP_Suma : MGCP_BASE
         return intsInArray;
     }
 
-    public override bool InArrayMod (int[] array, int el, int @base)
+    public virtual bool InArrayMod (int[] array, int el, int @base)
     {
         for (int i = 0; i < array.Length; i++)
         {
@@ -346,7 +346,7 @@ public partial class MGCP_Suma : MGCP_BASE
         return false;
     }
 
-    public override int[] RandArrayMod (int minVal, int maxVal, int size, int @base)
+    public virtual int[] RandArrayMod (int minVal, int maxVal, int size, int @base)
     {
         int[] intsInArray = new int [size];
         int nextInt = 0;
@@ -375,7 +375,7 @@ public partial class MGCP_Suma : MGCP_BASE
         }
     }
 
-    public override void SetNumbers(UnityScript.Lang.Array newNumbers)
+    public virtual void SetNumbers(UnityScript.Lang.Array newNumbers)
     {
         for(int i = 0; i < numButtons; i++)
         {
@@ -383,7 +383,7 @@ public partial class MGCP_Suma : MGCP_BASE
         }
     }
 
-    public override UnityScript.Lang.Array RandomizeArray(UnityScript.Lang.Array arr, int max_pos) // se le dice la maxima posicion a randomizar
+    public virtual UnityScript.Lang.Array RandomizeArray(UnityScript.Lang.Array arr, int max_pos) // se le dice la maxima posicion a randomizar
     {
         for (int i = max_pos - 1; i >= 0; --i)
         {
@@ -397,7 +397,7 @@ public partial class MGCP_Suma : MGCP_BASE
         return arr;
     }
 
-    public override bool InArray(int[] array, int el)
+    public virtual bool InArray(int[] array, int el)
     {
         for (int i = 0; i < array.Length; i++)
         {
@@ -410,7 +410,7 @@ public partial class MGCP_Suma : MGCP_BASE
         return false;
     }
 
-    public override void PrintIntArray (int[] arr)
+    public virtual void PrintIntArray (int[] arr)
     {
         string text = string.Empty;
         for (int n = 0; n < arr.Length; n++)

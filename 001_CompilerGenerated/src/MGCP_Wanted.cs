@@ -146,7 +146,7 @@ public class MGCP_Wanted : MGCP_BASE
         SetState(StateType.ROUND_RESULT);
     }
 
-    public override void createNewQuestion ()
+    public virtual void createNewQuestion ()
     {
         int index = 0;
         UnityScript.Lang.Array aux = null;
@@ -216,7 +216,7 @@ public class MGCP_Wanted : MGCP_BASE
         print(spriteCentroId + "\n");
     }
 
-    public override void LoadSprites(UnityScript.Lang.Array arr)
+    public virtual void LoadSprites(UnityScript.Lang.Array arr)
     {
         for (int i = 0; i < spritesIds.Count; i++)
         {
@@ -263,7 +263,7 @@ public class MGCP_Wanted : MGCP_BASE
         return arr;
     }
 
-    public override bool InArray (UnityScript.Lang.Array inArray, int findMe)
+    public virtual bool InArray (UnityScript.Lang.Array inArray, int findMe)
     {
         for (int i = 0; i < inArray.length; i++)
         {
@@ -275,7 +275,7 @@ public class MGCP_Wanted : MGCP_BASE
         return false;
     }
 
-    public override int IndexOfArray (UnityScript.Lang.Array inArray, int findMe)
+    public virtual int IndexOfArray (UnityScript.Lang.Array inArray, int findMe)
     {
         for (int i = 0; i < inArray.length; i++)
         {

@@ -26,7 +26,14 @@ public class InterstitialManager : MonoBehaviour
 		IncentivedPreGameLost, 
 		IncentivedPreGame, 
 		IncentivedPrePurchase, 
-		IncentivedWaitPoint
+		IncentivedWaitPoint, 
+		MainMenu, 
+		Lose, 
+		EnterPoint6, 
+		EnterPoint10, 
+		TRANSICION_MINIJUEGO_OPCION, 
+		FIN_PARTIDA_MINIJUEGO, 
+		END
 	}
 
 	public enum ConditionResult

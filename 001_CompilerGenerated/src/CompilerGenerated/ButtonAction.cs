@@ -1,0 +1,9 @@
+using System;
+
+namespace CompilerGenerated {
+	/// <summary>
+	/// A parameterless button handler, adapted to tk2d by ButtonInvokeAdapter.
+	/// </summary>
+	[Serializable]
+	public delegate void ButtonAction();
+}

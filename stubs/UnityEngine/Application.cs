@@ -1,0 +1,88 @@
+// Stand-in for Unity's engine: Application, SystemInfo and their enums (the phone: Android, language, network, scene loading, quit).
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        WindowsEditor,
+        Android,
+        IPhonePlayer
+    }
+
+    public enum SystemLanguage
+    {
+        Catalan,
+        Chinese,
+        Dutch,
+        English,
+        French,
+        German,
+        Italian,
+        Japanese,
+        Portuguese,
+        Russian,
+        Spanish,
+        Unknown
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
+    }
+
+    public static class Application
+    {
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        public static int targetFrameRate { get; set; } = -1;
+
+        public static RuntimePlatform platform
+        {
+            get { return RuntimePlatform.Android; }
+        }
+
+        public static string loadedLevelName { get; internal set; } = "";
+
+        public static NetworkReachability internetReachability
+        {
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
+        }
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = Path.Combine(Path.GetTempPath(), "unity-persistent-data");
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static void LoadLevel(string name)
+        {
+            Engine.RequestScene(name);
+        }
+
+        public static void OpenURL(string url)
+        {
+            Console.WriteLine("OpenURL: " + url);
+        }
+
+        public static void Quit()
+        {
+            Engine.QuitRequested = true;
+            Console.WriteLine("Application.Quit");
+        }
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier
+        {
+            get { return "0123456789abcdef0123456789abcdef"; }
+        }
+    }
+}
