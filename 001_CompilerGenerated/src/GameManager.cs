@@ -151,6 +151,11 @@ public class GameManager : MonoBehaviour
 		difficulty = difficultyLevel;
 	}
 
+	public static void SetMiniGame(int miniGameId)
+	{
+		selectedMiniGameId = miniGameId;
+	}
+
 	public virtual void PurchaseNoAds()
 	{
 		print("PurchaseNoAds GM");

@@ -52,7 +52,7 @@ public class Test_Minigames_Buttons : UnityEngine.MonoBehaviour {
 	public new virtual void Update() {
 		// The back key returns to the menu only on Android.
 		if ((((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android)) && UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))) {
-			UnityEngine.Application.LoadLevel("Menu Principal");
+			UnityEngine.Application.LoadLevel("Main Menu");
 		}
 	}
 	

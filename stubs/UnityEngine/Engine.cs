@@ -406,7 +406,7 @@ namespace UnityEngine
             if (methodCache.TryGetValue(key, out found)) return found;
             List<MethodInfo> list = new List<MethodInfo>();
             for (Type t = type; t != null && t != typeof(Object); t = t.BaseType)
-                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length == parameterCount) list.Add(m);
             found = list.ToArray();
             methodCache[key] = found;

@@ -67,6 +67,12 @@ namespace UnityScript.Lang
                 result.SetValue(Boo.Lang.Runtime.RuntimeServices.Coerce(InnerList[i], type), i);
             return result;
         }
+
+        // The items joined by commas, as UnityScript's Array prints.
+        public override string ToString()
+        {
+            return string.Join(",", InnerList.ToArray());
+        }
     }
 
     // What compiled UnityScript `for (x in collection)` loops call.
