@@ -1,0 +1,127 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class DebugScreenTests
+{
+	static T Find<T>(string name) where T : Component
+	{
+		return Engine.FindAny(name).GetComponent<T>();
+	}
+
+	static int Count(string log, string text)
+	{
+		return log.Split(text).Length - 1;
+	}
+
+	[Fact]
+	public void TestCSVPrintsTheRulesAndAQuestionForEachOf101RoundsAtEachDifficulty()
+	{
+		using (Play play = new Play().Start("testCSV"))
+		{
+			for (int dif = 0; dif <= 2; dif++)
+			{
+				Assert.Contains("Dificultad " + dif, play.Log);
+			}
+			Assert.Equal(4, Count(play.Log, "PrintMatrixInt"));
+			Assert.Contains("29 | 21 | ", play.Log);
+			Assert.Equal(303, Count(play.Log, "-- Ronda actual"));
+			testCSV test = Find<testCSV>("testCSV");
+			Assert.Equal(21, test.maxSetId);
+			// The last round at the hardest difficulty: 4 icons in the centre, all of them on the 8 buttons.
+			Assert.Equal(4, test.spritesCentroIds.length);
+			Assert.Equal(8, test.spritesIds.length);
+			Assert.All(test.spritesCentroIds.Cast<object>(), id => Assert.Contains(id, test.spritesIds.Cast<object>()));
+			Assert.Contains(string.Join(",", test.spritesIds.Cast<object>()), play.Log);
+		}
+	}
+
+	[Fact]
+	public void RoundsPastTheTableRepeatTheLastRound()
+	{
+		using (Play play = new Play().Start("testCSV"))
+		{
+			// Three rounds a table: rounds 2 to 100 all read the last one, at each difficulty.
+			Assert.Equal(3 * 99, Count(play.Log, "-- Ronda actual 2\n"));
+			Assert.Equal(3, Count(play.Log, "-- Ronda actual 0\n"));
+		}
+	}
+
+	[Fact]
+	public void TestMinigamesButtonsLaysOutLabelledButtonsWithIconsAndPrintsTheGrid()
+	{
+		using (Play play = new Play().Start("Test_Minigames_Buttons"))
+		{
+			Minigame_Button[] buttons = Find<Test_Minigames_Buttons>("Test_Minigames_Buttons").buttons;
+			Assert.Equal(8, buttons.Length);
+			Minigame_Button third = Find<Minigame_Button>("Contenedor_Boton_3");
+			Assert.Same(GameObject.Find("Canvas").transform, third.transform.parent);
+			Assert.Equal("150", third.b_text.actual_text);
+			Assert.Equal("Icono 3", third.b_icon.actual_icon.name);
+			Assert.Equal(Minigame_Button.ButtonContent.icon, third.content_type);
+			// Right column, second row of four.
+			RectTransform rect = third.GetComponent<RectTransform>();
+			Assert.Equal(new Vector2(0.78f, 0.25f), rect.anchorMin);
+			Assert.Contains("icono|set||\n1|0||\n", play.Log);
+			Assert.Contains("\n21\n", play.Log);
+		}
+	}
+
+	[Fact]
+	public void TestMinigamesButtonsControlsActOnEveryButtonAndTheBackKeyGoesToTheMainMenu()
+	{
+		using (Play play = new Play().Start("Test_Minigames_Buttons"))
+		{
+			play.Do("wait 1", "send Test_Minigames_Buttons SetNumBotones 6", "send Test_Minigames_Buttons SetGlowColor 2",
+				"send Toggle Encendido set_isOn 1", "send Test_Minigames_Buttons ShowEncendido 0",
+				"send Toggle Blink set_isOn 1", "send Test_Minigames_Buttons ShowBlink 0");
+			// The controls act on the six buttons now in play.
+			foreach (Minigame_Button button in Find<Test_Minigames_Buttons>("Test_Minigames_Buttons").buttons.Take(6))
+			{
+				Assert.Equal("Glow 2", button.b_glow.sprite.name);
+				Assert.True(button.glow_anim.bools["Encendido"]);
+				Assert.True(button.glow_anim.bools["Blink"]);
+			}
+			// Six buttons: rows a third high.
+			Assert.Equal(2f / 3, Find<Minigame_Button>("Contenedor_Boton_3").GetComponent<RectTransform>().anchorMax.y, 4);
+			play.Do("key Escape", "wait 1");
+			Assert.Equal("Main Menu", Application.loadedLevelName);
+			Assert.NotNull(GameObject.Find("GameManager"));
+		}
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void TheGlowFollowsTheToggleNotTheArgument(bool on)
+	{
+		using (Play play = new Play().Start("Test_Minigames_Buttons"))
+		{
+			play.Do("send Toggle Encendido set_isOn " + (on ? 1 : 0), "send Test_Minigames_Buttons ShowEncendido " + (on ? 0 : 1));
+			Assert.Equal(on, Find<Minigame_Button>("Contenedor_Boton_0").glow_anim.bools["Encendido"]);
+		}
+	}
+
+	[Fact]
+	public void APressOnTheSelectedMinigameSetsGameManagersDifficultyAndMinigame()
+	{
+		using (Play play = new Play().Start("ButtonMenuController"))
+		{
+			play.Do("send GameManager SetDifficulty 0", "send GameManager SetMiniGame 9", "send ButtonMenuController Press");
+			Assert.Equal(2, GameManager.difficulty);
+			Assert.Equal(9, GameManager.selectedMiniGameId);
+			Assert.DoesNotContain("has no receiver", play.Log);
+		}
+	}
+
+	[Fact]
+	public void APressOnAnotherMinigameChangesNothing()
+	{
+		using (Play play = new Play().Start("ButtonMenuController"))
+		{
+			play.Do("send GameManager SetDifficulty 0", "send GameManager SetMiniGame 4", "send ButtonMenuController Press");
+			Assert.Equal(0, GameManager.difficulty);
+			Assert.Equal(4, GameManager.selectedMiniGameId);
+		}
+	}
+}
