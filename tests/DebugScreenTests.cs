@@ -102,26 +102,18 @@ public class DebugScreenTests
 		}
 	}
 
-	[Fact]
-	public void APressOnTheSelectedMinigameSetsGameManagersDifficultyAndMinigame()
+	// The button belongs to minigame 9 at difficulty 2; a press on another minigame changes nothing.
+	[Theory]
+	[InlineData(9, 2)]
+	[InlineData(4, 0)]
+	public void APressOnTheSelectedMinigameSetsGameManagersDifficultyAndMinigame(int selected, int difficulty)
 	{
 		using (Play play = new Play().Start("ButtonMenuController"))
 		{
-			play.Do("send GameManager SetDifficulty 0", "send GameManager SetMiniGame 9", "send ButtonMenuController Press");
-			Assert.Equal(2, GameManager.difficulty);
-			Assert.Equal(9, GameManager.selectedMiniGameId);
+			play.Do("send GameManager SetDifficulty 0", "send GameManager SetMiniGame " + selected, "send ButtonMenuController Press");
+			Assert.Equal(difficulty, GameManager.difficulty);
+			Assert.Equal(selected, GameManager.selectedMiniGameId);
 			Assert.DoesNotContain("has no receiver", play.Log);
-		}
-	}
-
-	[Fact]
-	public void APressOnAnotherMinigameChangesNothing()
-	{
-		using (Play play = new Play().Start("ButtonMenuController"))
-		{
-			play.Do("send GameManager SetDifficulty 0", "send GameManager SetMiniGame 4", "send ButtonMenuController Press");
-			Assert.Equal(0, GameManager.difficulty);
-			Assert.Equal(4, GameManager.selectedMiniGameId);
 		}
 	}
 }
