@@ -57,12 +57,12 @@ public static partial class Scenes
 		Add<Text>("Text Back", canvas);
 		Add<Text>("Text Front", canvas);
 		Add<Image>("Alien", canvas);
-		Transform popup = Add<Image>("Contenedor PopUp", canvas).transform;
-		Add<Text>("Text PopUp", popup);
+		Transform popup = Add<Image>("Contenedor PopUp", canvas).gameObject.AddComponent<RectTransform>();
+		Add<Text>("Text PopUp", popup).gameObject.AddComponent<RectTransform>();
 		Add<Image>("Profesor Popup", popup);
 		Add<Image>("Rabo Globo", popup);
 		new GameObject("Boton Popup").transform.SetParent(popup, false);
-		Add<Puntero_Mano>("Puntero Mano", canvas);
+		Add<Puntero_Mano>("Puntero Mano", canvas).gameObject.AddComponent<RectTransform>();
 		ModalDialog modal = Add<ModalDialog>("Modal Dialog", canvas);
 		modal.ls = ls;
 		modal.buttons = new GenericButton[3];
