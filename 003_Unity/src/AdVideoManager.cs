@@ -24,7 +24,7 @@ public class AdVideoManager : MonoBehaviour
 
         plataformas = new List<AdVideoPlatform>();
 
-        // Empty by default, so plataformas stays empty and every availability check returns false.
+        // Empty leaves plataformas empty, so every availability check returns false.
         string genres = RenmetraConfiguration.VIDEO_PLATFORMS_AVAILABLE;
         if (!string.IsNullOrEmpty(genres))
         {

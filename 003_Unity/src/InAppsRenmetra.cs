@@ -10,18 +10,26 @@ public class InAppsRenmetra : InAppCore
 
 
     /// <summary>
-    /// Only product id 3 is handled; other ids are ignored without award or error.
+    /// Product ids 1 (no ads) and 3 (all minigames) are handled; other ids are ignored without award or error.
     /// </summary>
     public void AwardProduct(InAppBase.InAppProduct product)
     {
         switch (product.id)
         {
+            case 1:
+                {
+                    if (InAppsRenmetra.eventAwardProduct != null) InAppsRenmetra.eventAwardProduct(product);
+                    print("Ha pagado No Ads!!");
+                    Tracker.trackCoinsRewardEvent("purchase1", 1);
+                    GameObject.Find("GameManager").SendMessage("PurchaseNoAds", string.Empty);
+                    break;
+                }
             case 3:
                 {
                     if (InAppsRenmetra.eventAwardProduct != null) InAppsRenmetra.eventAwardProduct(product);
                     print("Ha pagado All minigames!!");
                     Tracker.trackCoinsRewardEvent("purchase3", 1);
-                    // Needs a scene object named GameManager with a PurchaseMinigames method.
+                    // Needs a scene object named GameManager with PurchaseNoAds and PurchaseMinigames methods.
                     GameObject.Find("GameManager").SendMessage("PurchaseMinigames", string.Empty);
                     break;
                 }

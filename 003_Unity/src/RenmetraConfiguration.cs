@@ -6,7 +6,7 @@ public class RenmetraConfiguration : MonoBehaviour
     //ADCOLONY
     public const string ADCOLONY_APP_ID = "YOUR_ADCOLONY_APP_ID";
     public const string ADCOLONY_V4VC_ZONE_ID = "YOUR_ADCOLONY_ZONE_ID";
-    public static string VIDEO_PLATFORMS_AVAILABLE = string.Empty;
+    public static string VIDEO_PLATFORMS_AVAILABLE = "adcolony,unityads";
 
     //UNITY ADS VIDEO
     public static string UNITY_VIDEO_APP_ID = "YOUR_UNITY_ADS_GAME_ID";
@@ -66,7 +66,8 @@ public class RenmetraConfiguration : MonoBehaviour
     {
         System.Collections.Generic.List<InAppBase.InAppProduct> inAppsToConfigure = new System.Collections.Generic.List<InAppBase.InAppProduct>();
 
-        // Id 3 must match the case in InAppsRenmetra.AwardProduct, or the purchase grants nothing.
+        // Ids 1 and 3 must match the cases in InAppsRenmetra.AwardProduct, or the purchase grants nothing.
+        inAppsToConfigure.Add(new InAppBase.InAppProduct(1, "compra_noads", string.Empty, "...", true, 1, 0.99f));
         inAppsToConfigure.Add(new InAppBase.InAppProduct(3, "compra_drarerex", string.Empty, "...", true, 1, 0.99f));
 
 

@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         public static readonly List<string> Calls = new List<string>();
         public static bool PurchasesPaid;
+        public static bool PurchasesFail;
 
         internal const string ActivityClass = "com.unity3d.player.UnityPlayerActivity";
         static AndroidJavaObject activity;
@@ -61,7 +62,7 @@ namespace UnityEngine
             args = args ?? new object[0];
             string line = className + "." + methodName + "(" + string.Join(", ", args.Select(Show)) + ")";
             Calls.Add(line);
-            Console.WriteLine("Android: " + line);
+            if (methodName != "getResponseStateIAB" && methodName != "getSKU") Console.WriteLine("Android: " + line);
             if (className == ActivityClass) return Billing.Answer(methodName, args);
             return null;
         }
@@ -77,6 +78,7 @@ namespace UnityEngine
         {
             Calls.Clear();
             PurchasesPaid = false;
+            PurchasesFail = false;
             Billing.Reset();
         }
     }
@@ -96,10 +98,11 @@ namespace UnityEngine
         }
     }
 
-    // The activity's in-app billing (states as InAppAndroid reads them): an unpaid store cancels every purchase.
+    // The activity's in-app billing (states as InAppAndroid reads them): an unpaid store cancels every purchase
+    // (fails it when a test sets PurchasesFail); every product is priced "0.99 €".
     internal static class Billing
     {
-        const int Complete = 0, Pending = 1, Cancelled = 2, Restored = 4;
+        const int Complete = 0, Pending = 1, Cancelled = 2, Failed = 3, Restored = 4;
         static int state = Pending;
         static string sku = "";
         static readonly HashSet<string> permanent = new HashSet<string>();
@@ -120,10 +123,10 @@ namespace UnityEngine
                 case "setProductsIAB":
                     if (args.Length > 1 && args[1] is string)
                         foreach (string id in JsonSerializer.Deserialize<string[]>((string)args[1])) permanent.Add(id);
-                    return "{}";
+                    return args.Length > 0 && args[0] is string ? JsonSerializer.Serialize(JsonSerializer.Deserialize<string[]>((string)args[0]).ToDictionary(id => id, id => "0.99 €")) : "{}";
                 case "purchaseIAB":
                     sku = args.Length > 0 ? Convert.ToString(args[0], CultureInfo.InvariantCulture) : "";
-                    state = AndroidJavaObject.PurchasesPaid ? Complete : Cancelled;
+                    state = AndroidJavaObject.PurchasesPaid ? Complete : AndroidJavaObject.PurchasesFail ? Failed : Cancelled;
                     if (state == Complete && permanent.Contains(sku) && !owned.Contains(sku)) owned.Add(sku);
                     return null;
                 case "restorePurchasesIAB":
