@@ -43,7 +43,7 @@ public class SaveGame_Manager : UnityEngine.MonoBehaviour {
         print("Reset SG");
         sg = new SaveGame();
         sg.user_id = 0;
-        sg.payed_version = 1;
+        sg.payed_version = 0;
         sg.extra_time = 0;
         sg.num_logins = 0;
         sg.game_profile = 0;

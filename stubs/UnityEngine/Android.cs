@@ -41,8 +41,18 @@ namespace UnityEngine
             return (T)Convert.ChangeType(answer, typeof(T), CultureInfo.InvariantCulture);
         }
 
+        // The phone's screen, as android.util.DisplayMetrics holds it: a 1080x1920 xhdpi display.
+        static readonly Dictionary<string, object> Metrics = new Dictionary<string, object>
+        {
+            { "density", 2f }, { "densityDpi", 320 }, { "heightPixels", 1920 }, { "widthPixels", 1080 },
+            { "scaledDensity", 2f }, { "xdpi", 320f }, { "ydpi", 320f }
+        };
+
         public T Get<T>(string fieldName)
         {
+            object value;
+            if (className == "android.util.DisplayMetrics" && Metrics.TryGetValue(fieldName, out value))
+                return (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
             return default(T);
         }
 
@@ -63,6 +73,8 @@ namespace UnityEngine
             string line = className + "." + methodName + "(" + string.Join(", ", args.Select(Show)) + ")";
             Calls.Add(line);
             if (methodName != "getResponseStateIAB" && methodName != "getSKU") Console.WriteLine("Android: " + line);
+            if (methodName == "getWindowManager") return new AndroidJavaObject("android.view.WindowManager");
+            if (methodName == "getDefaultDisplay") return new AndroidJavaObject("android.view.Display");
             if (className == ActivityClass) return Billing.Answer(methodName, args);
             return null;
         }
