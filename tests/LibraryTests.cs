@@ -210,4 +210,100 @@ public class LibraryTests
 			Assert.True(mobileIntegration.hasInternet());
 		}
 	}
+
+	[Fact]
+	public void TheDemoScreenShowsTheLibraryStateAndItsButtonsAct()
+	{
+		using (Play play = Start("UIDemo"))
+		{
+			play.Do("wait 1");
+			Assert.Equal("0.99 €", Text("InApp Price Text"));
+			Assert.Equal("(Available: false)", Text("Video Awarded Available Text"));
+			Assert.Equal("(Available: true)", Text("Interstitial Available Text"));
+			Assert.False(GameObject.Find("Send Score Button").GetComponent<Button>().interactable);
+			AdColony.AvailableZones.Add(RenmetraConfiguration.ADCOLONY_V4VC_ZONE_ID);
+			Advertisement.ReadyZones.Add("rewardedVideoZone");
+			play.Do("send UIDemo ButtonLoginGameServices", "send UIDemo ButtonSendScore", "send UIDemo ButtonSeeInterstitial", "wait 2.1");
+			Assert.True(GameObject.Find("Send Score Button").GetComponent<Button>().interactable);
+			Assert.Single(GameServicesBase.Scores);
+			Assert.Equal("(Available: true)", Text("Video Awarded Available Text"));
+			Assert.Equal("(Available: true)", Text("Video Interstitial Available Text"));
+			Assert.Equal("(Flood protected)", Text("Interstitial Available Text"));
+			play.Do("send UIDemo ButtonSeeAwardedVideo", "send UIDemo ButtonSeeInterstitialVideo", "send UIDemo ButtonBuyInApp", "wait 2");
+			Assert.Contains("RenmetraTest -> ShowAwardedVideo: Ended", play.Log);
+			Assert.Contains("AdColony: ShowVideoAd", play.Log);
+			Assert.Equal(1, Count("purchase cancel, compra_noads"));
+			Assert.Equal("0", Text("Purchases Num Text"));
+		}
+	}
+
+	class State
+	{
+		public int level;
+		public string name;
+	}
+
+	[Fact]
+	public void AStateIsSavedAndLoadedBackAndAResourceStateMustMatchItsChecksum()
+	{
+		using (Play play = Start())
+		{
+			GameStates states = new GameStates();
+			states.SaveState("estado", new State { level = 3, name = "Ana" });
+			State back = states.LoadState<State>("estado");
+			Assert.Equal(3, back.level);
+			Assert.Equal("Ana", back.name);
+			Assert.Null(states.LoadState<State>("ninguno"));
+			Assert.Null(states.LoadStateFromResources<State>("interstitials", "00000000000000000000"));
+			Assert.Contains("interstitials checksum protection failed", play.Log);
+		}
+	}
+
+	[Theory]
+	[InlineData(LocaleTextReplacer.TextFormat.Normal, "<hola ANA lópez>")]
+	[InlineData(LocaleTextReplacer.TextFormat.UpperCase, "<HOLA ANA LÓPEZ>")]
+	[InlineData(LocaleTextReplacer.TextFormat.LowerCase, "<hola ana lópez>")]
+	[InlineData(LocaleTextReplacer.TextFormat.Capitalize, "<Hola Ana López>")]
+	[InlineData(LocaleTextReplacer.TextFormat.UpperCaseFirst, "<hola ana lópez>")]
+	public void ALiteralIsReplacedAndFormatted(LocaleTextReplacer.TextFormat format, string shown)
+	{
+		using (Play play = Start())
+		{
+			Text text = Scenes.Add<Text>("Saludo");
+			text.text = "hola {name}";
+			LocaleTextReplacer replacer = text.gameObject.AddComponent<LocaleTextReplacer>();
+			replacer.key = "{name}";
+			replacer.value = "ANA lópez";
+			replacer.prefix = "<";
+			replacer.sufix = ">";
+			replacer.format = format;
+			play.Do("wait 0.1");
+			Assert.Equal(shown, text.text);
+		}
+	}
+
+	[Theory]
+	[InlineData(false, 3, "id")]
+	[InlineData(true, 2, "1")]
+	public void ACsvTextIsParsedWithOrWithoutItsFirstRow(bool ignoreFirst, int rows, string first)
+	{
+		CsvParser csv = new CsvParser("id,name\n1,Ana\n2,Luis", ignoreFirst);
+		Assert.Equal(rows, csv.Rows.Count);
+		Assert.Equal(first, csv.Rows[0][0]);
+		Assert.Equal("Luis", csv.Rows[rows - 1][1]);
+		Assert.Equal(7, CsvParser.parse<int>("7"));
+	}
+
+	[Theory]
+	[InlineData(null, "player", "player")]
+	[InlineData("server", "", "server")]
+	[InlineData("server", "player", "player")]
+	public void TheCloudConflictKeepsTheOnlyValidSaveElseThePlayers(string data1, string data2, string kept)
+	{
+		using (Play play = Start())
+		{
+			RenmetraCloudSave cloud = Scenes.Add<RenmetraCloudSave>("Cloud");
+			Assert.Equal(kept, cloud.CloudResolveConflict(new RenmetraSaveResponse { data1 = data1, data2 = data2 }));
+		}
+	}
 }
