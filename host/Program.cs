@@ -24,7 +24,8 @@ public static class Program
 	}
 
 	// Settings come from the environment: GAME_PLAYERPREFS (the PlayerPrefs file), GAME_LANGUAGE
-	// (the system language, a UnityEngine.SystemLanguage name), GAME_SEED (UnityEngine.Random).
+	// (the system language, a UnityEngine.SystemLanguage name), GAME_SEED (UnityEngine.Random), GAME_SERVER
+	// (the game server's address; unset: the stand-in server, started in process on a free loopback port).
 	public static void Start(string scene)
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
@@ -33,6 +34,7 @@ public static class Program
 		Engine.PlayerPrefsFile = Setting("GAME_PLAYERPREFS", "playerprefs.json");
 		Application.systemLanguage = Enum.Parse<SystemLanguage>(Setting("GAME_LANGUAGE", "English"));
 		UnityEngine.Random.InitState(int.Parse(Setting("GAME_SEED", "0")));
+		RenmetraConfiguration.GAME_SERVER = Setting("GAME_SERVER", null) ?? GameServer.Shared().Url;
 		Scenes.Register();
 		Engine.LoadScene(scene);
 		Engine.Frame();

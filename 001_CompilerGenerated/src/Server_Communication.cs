@@ -72,13 +72,13 @@ public class Server_Communication : MonoBehaviour {
 		if (query == null) {
 			token = Md5.Md5Sum(("SERVER_TOKEN_SALT_PLACEHOLDER" + service));
 			print(service);
-			www = new WWW((("http://203.0.113.10:8080" + service) + "?token=") + token);
+			www = new WWW(((RenmetraConfiguration.GAME_SERVER + service) + "?token=") + token);
 		} else {
 			var data = query.ToString ();
 			data = data.Replace (" ", string.Empty);
 			token = Md5.Md5Sum (("SERVER_TOKEN_SALT_PLACEHOLDER" + service) + (data));
-			www = new WWW ((("http://203.0.113.10:8080" + service) + "?token=") + token, encoding.GetBytes(query.ToString()), headers);
-			print((("http://203.0.113.10:8080" + service) + "?token=") + token);
+			www = new WWW (((RenmetraConfiguration.GAME_SERVER + service) + "?token=") + token, encoding.GetBytes(query.ToString()), headers);
+			print(((RenmetraConfiguration.GAME_SERVER + service) + "?token=") + token);
 		}
 		return www;
 	}

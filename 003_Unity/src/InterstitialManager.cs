@@ -276,7 +276,7 @@ public class InterstitialManager : MonoBehaviour
 	{
 		string salida = string.Empty;
 		salida = GameStates.GetTextFile("interstitials");
-		string url = "http://203.0.113.10:8080/BA_Interstitials.txt";
+		string url = RenmetraConfiguration.GAME_SERVER + "/BA_Interstitials.txt";
 		WWW connector = new WWW(url);
 		yield return connector;
 		bool success = connector.error == null;

@@ -29,6 +29,9 @@ public class RenmetraConfiguration : MonoBehaviour
     public static string ACHIEVEMENT_1 = string.Empty;
 
     public const string ANALYTICS_KEY = "YOUR_ANALYTICS_KEY";
+
+    //GAME SERVER (Server_Communication, interstitials)
+    public static string GAME_SERVER = "http://203.0.113.10:8080";
     #endregion
 
 

@@ -114,7 +114,7 @@ namespace Facebook.Unity  {
                      PlayerPrefs.SetInt("Social_Login", 1);
 				     PlayerPrefs.SetString ("Fb_Id", aToken.UserId);
                      // Stores an MD5 of the user id with a fixed suffix appended, not the raw id.
-                     PlayerPrefs.SetString ("new_fb_id", Md5CS.Md5Sum(aToken.UserId+"DordeTia"));
+                     PlayerPrefs.SetString ("new_fb_id", Md5CS.Md5Sum(aToken.UserId+"LOCAL_HASH_SALT_PLACEHOLDER"));
                      
                      print("New FB User");
 				     
@@ -285,7 +285,7 @@ namespace Facebook.Unity  {
                    {
                        PlayerPrefs.SetString("Friends_Ids", friends_ids_string);
                        
-                       PlayerPrefs.SetString("new_friends", Md5CS.Md5Sum(friends_ids_string+"DordeTia"));
+                       PlayerPrefs.SetString("new_friends", Md5CS.Md5Sum(friends_ids_string+"LOCAL_HASH_SALT_PLACEHOLDER"));
                    }
             }
                      
