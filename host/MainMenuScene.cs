@@ -7,8 +7,6 @@ public static partial class Scenes
 	{
 		Persistent();
 		Overlay();
-		Add<Main_Menu_Manager>("Main Menu Manager");
-		Add<PerfilButton>("Perfil Button");
 	}
 
 	static void Intro()
