@@ -41,11 +41,9 @@ public class ServerTests
 		get { return Server.Users.Single(u => u.Id == SaveGame_Manager.sg.user_id); }
 	}
 
-	static GameServer.User Other(int id, string fb, float memory, string score)
+	static void Other(int id, string fb, float memory, string score)
 	{
-		GameServer.User u = new GameServer.User { Id = id, FacebookId = fb, Stats = new[] { memory, 0.2f, 0.3f, 0.4f, 0.5f }, Score = score };
-		Server.Users.Add(u);
-		return u;
+		Server.Users.Add(new GameServer.User { Id = id, FacebookId = fb, Stats = new[] { memory, 0.2f, 0.3f, 0.4f, 0.5f }, Score = score });
 	}
 
 	[Fact]
