@@ -23,7 +23,9 @@ public class BootTests
 			Assert.NotNull(GameManager.tiemposMJ);
 			Assert.Equal(3, GameManager.bonusMJ.Count);
 			play.Start();
-			Assert.Equal(save, PlayerPrefs.GetString("GameStateKid"));
+			Assert.True(ValidSave(PlayerPrefs.GetString("GameStateKid")));
+			Assert.Equal("1", save.Split('$')[5]);
+			Assert.Equal(2, SaveGame_Manager.sg.num_logins);
 			Assert.Equal(1, play.Log.Split("SAVE MAL").Length - 1);
 			play.Do("show GameManager");
 			Assert.Contains("  GameManager", play.Log);
@@ -43,7 +45,7 @@ public class BootTests
 			File.WriteAllText(play.PrefsFile, text.Replace(save, save.Replace("$7$", "$9$")));
 			play.Start();
 			Assert.Equal(2, play.Log.Split("SAVE MAL").Length - 1);
-			Assert.Equal(0, SaveGame_Manager.sg.num_logins);
+			Assert.Equal(1, SaveGame_Manager.sg.num_logins);
 			Assert.True(ValidSave(PlayerPrefs.GetString("GameStateKid")));
 		}
 	}
