@@ -148,10 +148,14 @@ namespace UnityEngine
             Input.Press(key);
         }
 
+        // "NAME#N" is the N-th object of that name (from 0, in creation order), for names that clones share.
         public static GameObject FindAny(string name)
         {
+            int n, hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
+            else n = 0;
             foreach (GameObject go in live)
-                if (!go.hidden && !go.destroyed && go.name == name) return go;
+                if (!go.hidden && !go.destroyed && go.name == name && n-- == 0) return go;
             return null;
         }
 

@@ -91,6 +91,12 @@ namespace UnityEngine
 
         public Transform FindChild(string name)
         {
+            int slash = name.IndexOf('/');
+            if (slash >= 0)
+            {
+                Transform first = FindChild(name.Substring(0, slash));
+                return (object)first == null ? null : first.FindChild(name.Substring(slash + 1));
+            }
             foreach (Transform child in children)
                 if (child.gameObject.name == name) return child;
             return null;
