@@ -64,7 +64,8 @@ public partial class LevelSelectorController
         this.contenedoresMinigame[minijuego].ResetearParticulas();
         for (int index = 0; index <= estrellas; ++index) this.PonerParticulas(minijuego, index);
         this.contenedoresMinigame[minijuego].SetNave(this.naves_sprite[minijuego], niveles_destruccion[estrellas / 3]);
-        // A destroyed alien earns its achievement (sent once; Send_Achievement skips earned ones).
-        if (estrellas == 9) GameManager.gestor_eventos.Dead_Alien_Achievement(minijuego);
+        // An alien destroyed by a shot (Impactar clears disparando only after this) earns its
+        // achievement.
+        if (estrellas == 9 && this.disparando) GameManager.gestor_eventos.Dead_Alien_Achievement(minijuego);
     }
 }
