@@ -8,11 +8,6 @@ public static partial class Scenes
 	{
 		Persistent();
 		Overlay();
-		// Loading_Screen places the pop-up and the tutorial hand by their RectTransforms.
-		foreach (string name in new[] { "Contenedor PopUp", "Text PopUp", "Puntero Mano" })
-		{
-			GameObject.Find(name).AddComponent<RectTransform>();
-		}
 		Add<Camera>("Main Camera").gameObject.AddComponent<MovingCamera>();
 		Transform canvas = Add<Canvas>("Canvas").transform;
 		Ui<Image>("Cielo", canvas).gameObject.AddComponent<CieloSinus>();

@@ -30,14 +30,17 @@ public static partial class Scenes
 	}
 
 	// The objects that live across scenes come with the first scene, as in Unity: each keeps
-	// itself with DontDestroyOnLoad, so a later scene finds them already there.
+	// itself with DontDestroyOnLoad, so a later scene finds them already there. Every scene holds
+	// a GameManager: a duplicate destroys itself, after giving the scene its Server_Communication
+	// and Gestion_Eventos_y_Logros.
 	static void Persistent()
 	{
-		if (GameObject.Find("GameManager") != null)
+		bool first = GameObject.Find("GameManager") == null;
+		Add<GameManager>("GameManager");
+		if (!first)
 		{
 			return;
 		}
-		Add<GameManager>("GameManager");
 		Add<mobileIntegration>("mobileIntegration");
 		RenmetraConfiguration config = Add<RenmetraConfiguration>("RenmetraConfiguration");
 		config.inappsRenmetra = config.gameObject.AddComponent<InAppsRenmetra>();

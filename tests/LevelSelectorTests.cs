@@ -214,7 +214,7 @@ public class LevelSelectorTests
 			Assert.Equal(dios, GameManager.modoDios);
 			Assert.Equal("Main Menu", Application.loadedLevelName);
 			Assert.Equal(0, PlayerPrefs.GetInt("Tutorial2_Kid", 0));
-			Assert.Equal("", PlayerPrefs.GetString("GameStateKid", ""));
+			Assert.Equal(1, SaveGame_Manager.sg.num_logins);
 		}
 	}
 
