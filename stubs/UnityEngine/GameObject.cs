@@ -83,6 +83,8 @@ namespace UnityEngine
                 transformRef = (Transform)c;
                 return c;
             }
+            // UI graphics and canvases require a RectTransform, as in Unity.
+            if ((c is UI.Graphic || c is Canvas) && !(transformRef is RectTransform)) AddComponent(typeof(RectTransform));
             components.Add(c);
             if (Engine.suspendAwake == 0) Engine.ComponentsCreated(new List<Component> { c });
             return c;
