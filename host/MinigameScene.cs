@@ -19,6 +19,10 @@ public static partial class Scenes
 			GameManager.selectedMiniGameId = SaveGame_Manager.sg.ultimo_minijuego;
 			GameManager.difficulty = SaveGame_Manager.sg.ultimo_dificultad;
 		}
+		if (GameObject.Find("JSVideos") == null)
+		{
+			Add<JSVideos>("JSVideos");
+		}
 		Add<Camera>("Main Camera");
 		Minigame_Controller mgc = Add<Minigame_Controller>("Minigame Controller");
 		mgc.canvas = UI<Canvas>("Canvas Botones", mgc.transform).transform;

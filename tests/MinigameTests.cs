@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -119,5 +120,166 @@ public class MinigameTests
 			PlayToTheEnd(play);
 			Assert.Equal(0f, Mg.timer.GetTime());
 		}
+	}
+
+	static SaveGame Sg
+	{
+		get { return SaveGame_Manager.sg; }
+	}
+
+	static void Ends(Play play)
+	{
+		WaitFor(play, StateType.GAME_RESULT);
+		play.Do("wait 6");
+	}
+
+	[Fact]
+	public void TheResultsShowTheGameSaveItAndUnlockTheNextDifficulty()
+	{
+		using (Play play = Launch("0-0"))
+		{
+			PlayToTheEnd(play);
+			Ends(play);
+			MGCP_BASE mg = Mg;
+			Minigame_Resultados r = Pantalla.results;
+			Assert.Equal(mg.hits.ToString(), r.correct_answers_value.text.text);
+			Assert.Equal("3", r.max_combo_value.text.text);
+			Assert.Equal("100%", r.porcentaje.text.text);
+			Assert.Equal(new object[] { mg.hits, 3, 0, 1, 1f, -10f }, new object[] { Sg.minigame_aciertos[0, 0], Sg.minigame_max_combo[0, 0], Sg.minigame_fallos[0, 0], Sg.minigame_played_times[0, 0], Sg.ultimo_energia, Sg.minigame_energia[0, 1] });
+			Assert.Equal(Minigame_Button.ButtonContent.empty, Button(2).content_type);
+			Tap(play, 0);
+			play.Do("wait 0.1");
+			Assert.Equal(StateType.COUNTDOWN, Mg.state);
+			Assert.Equal(0, Mg.hits);
+		}
+	}
+
+	[Theory]
+	[InlineData(1, "Level Selector")]
+	[InlineData(3, "Stats")]
+	public void TheResultsButtonsLeadToTheLevelSelectorAndTheStats(int button, string scene)
+	{
+		using (Play play = Launch("1-0"))
+		{
+			play.Do("send Minigame Controller TimeOut");
+			Ends(play);
+			Tap(play, button);
+			play.Do("wait 1.5");
+			Assert.Equal(scene, Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndOffersReplayContinueExitAndSound()
+	{
+		using (Play play = Launch("0-0"))
+		{
+			WaitFor(play, StateType.PLAYING);
+			play.Do("send Minigame Controller PauseClicked", "wait 0.1");
+			float left = Mg.timer.GetTime();
+			play.Do("wait 5");
+			Assert.Equal(StateType.PAUSE, Mg.state);
+			Assert.Equal(left, Mg.timer.GetTime(), 2);
+			Tap(play, 3);
+			Assert.Equal(0, PlayerPrefs.GetInt("Sound_ON", 1));
+			Tap(play, 1);
+			Assert.Equal(StateType.PLAYING, Mg.state);
+			Assert.Equal(1f, Time.timeScale);
+			play.Do("send Minigame Controller PauseClicked");
+			Tap(play, 0);
+			Assert.Equal(1, Sg.minigame_fallos[0, 0]);
+			Assert.Equal(StateType.COUNTDOWN, Mg.state);
+			play.Do("wait 1", "send Camera Loading y PopUps Boton_Clicked");
+			WaitFor(play, StateType.PLAYING);
+			play.Do("send Minigame Controller PauseClicked");
+			Tap(play, 2);
+			play.Do("wait 1.5");
+			Assert.Equal("Level Selector", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void InfiniteModeShrinksTheRoundTimeEndsOnAMissAndSavesTheRecord()
+	{
+		using (Play play = Launch("0-3"))
+		{
+			Right(play, 0.2f);
+			float first = Mg.infinite_round_time;
+			Right(play, 0.2f);
+			Assert.Equal(first * 0.95f, Mg.infinite_round_time, 3);
+			string[] shown = Shown(play);
+			Tap(play, Enumerable.Range(0, 8).First(i => Button(i).is_active && !shown.Contains(Icon(i))));
+			Ends(play);
+			Assert.Equal(2, Sg.minigame_infinite_record[0, 2]);
+			Assert.Equal("New record!", Pantalla.results.inf_new_record.text.text);
+		}
+	}
+
+	[Fact]
+	public void TooManyFailuresAskForAVideoAndAPaidGameGetsTheExtraTime()
+	{
+		using (Play play = new Play().Start())
+		{
+			for (int video = 0; video < 2; video++)
+			{
+				Sg.minigame_fallos[0, 0] = 6;
+				GameManager.sgm.Store();
+				RenmetraConfiguration.VIDEO_PLATFORMS_AVAILABLE = video == 1 ? "unityads" : "";
+				UnityEngine.Advertisements.Advertisement.ReadyZones.Add("rewardedVideoZone");
+				play.Start();
+				GameManager.gameManager.StartCoroutine(GameManager.LaunchMinigame("0-0"));
+				play.Do("wait 1.5", "send Camera Loading y PopUps Boton_Clicked");
+				play.Do("send Minigame Controller TimeOut");
+				Ends(play);
+				Assert.Equal(video == 1, GameObject.Find("Modal Dialog") != null);
+			}
+			RenmetraConfiguration.VIDEO_PLATFORMS_AVAILABLE = "";
+			play.Do("send Modal Button 0 Clicked", "wait 1", "send Camera Loading y PopUps Boton_Clicked", "wait 4");
+			Assert.Equal(new object[] { 1, 0, 0f }, new object[] { Sg.minigame_ayudas[0, 0], Sg.minigame_fallos[0, 0], Sg.extra_time });
+			Assert.Equal(75f + 4f, GameObject.Find("Contenedor HUD").GetComponent<Minigame_HUD>().max_time);
+		}
+	}
+
+	[Fact]
+	public void TheBackKeyEndsTheGameAndThenLeadsToTheLevelSelector()
+	{
+		using (Play play = Launch("0-0"))
+		{
+			WaitFor(play, StateType.PLAYING);
+			play.Do("key Escape", "wait 0.1");
+			Assert.Equal(StateType.GAME_RESULT, Mg.state);
+			Ends(play);
+			play.Do("key Escape", "wait 0.1");
+			Assert.Equal("Level Selector", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void ASignedInAdultGetsAchievementsAndLeaderboardAndASignedOutOneGetsThemLater()
+	{
+		GameServicesBase.Reset();
+		using (Play play = Launch("0-3", "Adult"))
+		{
+			Sg.minigame_played_times[5, 1] = 4;
+			GameManager.sgm.Store();
+			for (int n = 0; n < 10; n++)
+			{
+				Right(play, 0.2f);
+			}
+			play.Do("send Minigame Controller TimeOut");
+			Ends(play);
+			Assert.Empty(GameServicesBase.Achievements);
+			GameServicesBase.signInGames();
+			play.Start();
+			play.Do("wait 4");
+			Assert.Equal(new[] { "GOOGLE_ACHIEVEMENT_ID_23", "GOOGLE_ACHIEVEMENT_ID_27" }, GameServicesBase.Achievements.OrderBy(a => a));
+			GameManager.gameManager.StartCoroutine(GameManager.LaunchMinigame("0-0"));
+			play.Do("wait 1.5", "send Camera Loading y PopUps Boton_Clicked");
+			PlayToTheEnd(play);
+			Ends(play);
+			Assert.Contains("GOOGLE_ACHIEVEMENT_ID_02", GameServicesBase.Achievements);
+			Assert.Equal(new KeyValuePair<string, int>("YOUR_ANDROID_LEADERBOARD_ID", 10 + Mg.hits), GameServicesBase.Scores.Last());
+		}
+		GameServicesBase.Reset();
 	}
 }
