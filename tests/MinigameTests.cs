@@ -282,4 +282,98 @@ public class MinigameTests
 		}
 		GameServicesBase.Reset();
 	}
+
+	[Theory]
+	[InlineData("0-0")]
+	[InlineData("0-1")]
+	[InlineData("0-2")]
+	[InlineData("1-0")]
+	[InlineData("1-1")]
+	[InlineData("1-2")]
+	public void EachQuestionPutsTheRightAnswersOnceAmongDistinctButtonIcons(string info)
+	{
+		using (Play play = Launch(info))
+		{
+			for (int round = 0; round < 6; round++)
+			{
+				string[] shown = Shown(play);
+				string[] icons = Enumerable.Range(0, Mg.numButtons).Select(Icon).Where(n => n != "Naves/Null").ToArray();
+				Assert.Equal(icons.Length, icons.Distinct().Count());
+				Assert.All(shown, n => Assert.Contains(n, icons));
+				int[] right = RightButtons(shown);
+				Assert.Equal(shown.Length, right.Length);
+				Array.ForEach(right, i => Tap(play, i));
+			}
+		}
+	}
+
+	[Theory]
+	[InlineData(1, 6.9f, 5.6f)]
+	[InlineData(1, 7.1f, 0f)]
+	[InlineData(5, 5.9f, 4.8f)]
+	[InlineData(9, 3.9f, 3.2f)]
+	public void AFastAnswerAddsTheBonusOfItsShareOfHits(int hits, float reply, float bonus)
+	{
+		using (Play play = Launch("0-0"))
+		{
+			WaitFor(play, StateType.PLAYING);
+			float left = Mg.timer.GetTime();
+			Mg.hits = hits;
+			Mg.reply_times.Add(reply);
+			Assert.Equal(bonus > 0, Mg.AddTimeBonus());
+			Assert.Equal(bonus, Mg.time_bonus, 3);
+			play.Do("wait 0.1");
+			Assert.Equal(left - 0.1f + bonus, Mg.timer.GetTime(), 1);
+		}
+	}
+
+	[Theory]
+	[InlineData("0-0", 0.5f, -10f, -1f)]
+	[InlineData("0-0", 0.45f, -1f, -1f)]
+	[InlineData("0-1", 0.5f, -1f, -10f)]
+	public void HalfTheEnergyUnlocksTheNextDifficulty(string info, float energy, float second, float third)
+	{
+		using (Play play = Launch(info))
+		{
+			Mg.hud.barra_energia.fillAmount = energy;
+			Mg.CheckDesbloqueos();
+			Assert.Equal(new[] { second, third }, new[] { Sg.minigame_energia[0, 1], Sg.minigame_energia[0, 2] });
+		}
+	}
+
+	[Theory]
+	[InlineData(0f, 0, 6, true)]
+	[InlineData(0.5f, 0, 5, false)]
+	[InlineData(0.5f, 1, 3, true)]
+	[InlineData(1f, 0, 9, false)]
+	[InlineData(-1f, 0, 9, false)]
+	public void HelpIsOfferedAfterTooManyFailuresBelowFullEnergy(float energy, int helps, int failures, bool offered)
+	{
+		using (Play play = Launch("0-0"))
+		{
+			Sg.minigame_energia[0, 0] = energy;
+			Sg.minigame_ayudas[0, 0] = helps;
+			Sg.minigame_fallos[0, 0] = failures;
+			Assert.Equal(offered, Mg.TooManyRetries());
+		}
+	}
+
+	[Fact]
+	public void TheTimerCountsDownStopsAndContinuesFromWhereItStopped()
+	{
+		using (Play play = Launch("0-0"))
+		{
+			WaitFor(play, StateType.PLAYING);
+			Timer timer = Mg.timer;
+			float left = timer.GetTime();
+			play.Do("wait 2");
+			Assert.Equal(left - 2f, timer.GetTime(), 1);
+			timer.StopTime();
+			play.Do("wait 3");
+			Assert.Equal(left - 2f, timer.GetTime(), 1);
+			timer.ContinueDownFromStopTime();
+			play.Do("wait 1");
+			Assert.Equal(left - 3f, timer.GetTime(), 1);
+		}
+	}
 }
