@@ -101,7 +101,13 @@ public static partial class Scenes
 		{
 			go.transform.SetParent(parent, false);
 		}
-		return go.AddComponent<T>();
+		T component = go.AddComponent<T>();
+		// A label's text is on its own object, so that `show` shows what it reads.
+		if (component is Simple_Fadeable_Text)
+		{
+			(component as Simple_Fadeable_Text).text = go.AddComponent<Text>();
+		}
+		return component;
 	}
 
 	// The Facebook friends bar: a frame and three players, each with frame, photo and points.
