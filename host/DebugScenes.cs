@@ -11,9 +11,6 @@ public static partial class Scenes
 		Engine.SceneBuilders["ButtonMenuController"] = ButtonMenuControllerScene;
 		Engine.SceneBuilders["Minigame_GUI_Test"] = () => Add<Minigame_GUI_Test>("Minigame_GUI_Test");
 		Engine.SceneBuilders["Interficie_Minijuegos"] = () => Add<Interficie_Minijuegos>("Interficie_Minijuegos");
-		// The minigame button prefab, the one that Minigame_Controller loads, unless the
-		// "Minigame Base" builders already give it.
-		Engine.PrefabBuilders.TryAdd("Prefabs/Contenedor Boton", ContenedorBoton);
 	}
 
 	// Reads the profile's CSV files, so GameManager comes with it.
@@ -53,16 +50,6 @@ public static partial class Scenes
 		test.hud = Add<Minigame_HUD>("HUD", canvas);
 		test.toggle_encendido = Add<Toggle>("Toggle Encendido", canvas);
 		test.toggle_blink = Add<Toggle>("Toggle Blink", canvas);
-	}
-
-	// A button with its glow, its two-slot text (sized by its own rect) and its icon.
-	static GameObject ContenedorBoton()
-	{
-		Minigame_Button button = Add<RectTransform>("Contenedor Boton").gameObject.AddComponent<Minigame_Button>();
-		button.b_glow_sprites = Blanks("Glow ", 3);
-		button.b_text = Add<RectTransform>("Texto", button.transform).gameObject.AddComponent<Fadeable_Text>();
-		button.b_icon = Add<Fadeable_Icon>("Icono", button.transform);
-		return button.gameObject;
 	}
 
 	// A tk2d button for the minigame that GameManager selects first, at the hardest difficulty.

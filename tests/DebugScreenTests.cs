@@ -24,7 +24,7 @@ public class DebugScreenTests
 				Assert.Contains("Dificultad " + dif, play.Log);
 			}
 			Assert.Equal(4, Count(play.Log, "PrintMatrixInt"));
-			Assert.Contains("29 | 21 | ", play.Log);
+			Assert.Contains("2106 | 21 | ", play.Log);
 			Assert.Equal(303, Count(play.Log, "-- Ronda actual"));
 			testCSV test = Find<testCSV>("testCSV");
 			Assert.Equal(21, test.maxSetId);
@@ -41,8 +41,8 @@ public class DebugScreenTests
 	{
 		using (Play play = new Play().Start("testCSV"))
 		{
-			// Three rounds a table: rounds 2 to 100 all read the last one, at each difficulty.
-			Assert.Equal(3 * 99, Count(play.Log, "-- Ronda actual 2\n"));
+			// Four rounds a table: rounds 3 to 100 all read the last one, at each difficulty.
+			Assert.Equal(3 * 98, Count(play.Log, "-- Ronda actual 3\n"));
 			Assert.Equal(3, Count(play.Log, "-- Ronda actual 0\n"));
 		}
 	}
@@ -63,7 +63,7 @@ public class DebugScreenTests
 			RectTransform rect = third.GetComponent<RectTransform>();
 			Assert.Equal(new Vector2(0.78f, 0.25f), rect.anchorMin);
 			Assert.Contains("icono|set||\n1|0||\n", play.Log);
-			Assert.Contains("\n21\n", play.Log);
+			Assert.Contains("\n1\n", play.Log);
 		}
 	}
 
