@@ -166,6 +166,31 @@ public class MGCP_Deletrea: MGCP_BASE {
 		}
 	}
 
+	// Each tap must give the next letter of the word; a wrong letter ends the round
+	override public void CheckIfCorrect(int id)
+	{
+		var tmp = true;
+		if (letras_boton[id] == palabra_actual[caracter_actual].ToString())
+		{
+			MasterAudio.PlaySound("SFX_REPLY_RIGHT");
+			buttons[id].SetState(Minigame_Button.ButtonStates.correct);
+			caracter_actual++;
+		}
+		else
+		{
+			MasterAudio.PlaySound("SFX_REPLY_WRONG_02");
+			buttons[id].SetState(Minigame_Button.ButtonStates.incorrect);
+			SetState(StateType.ROUND_RESULT);
+		}
+
+		if (caracter_actual == palabra_actual.Length || GameManager.modoDios == tmp)
+		{
+			isCorrect = true;
+			SetButtonsStateIf(Minigame_Button.ButtonStates.active, Minigame_Button.ButtonStates.inactive);
+			SetState(StateType.ROUND_RESULT);
+		}
+	}
+
 	// Computes the next question, depending on the level and the actual hits ratio
 	virtual public void createNewQuestion()
 	{

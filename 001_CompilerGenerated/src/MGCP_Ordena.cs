@@ -87,7 +87,7 @@ public class MGCP_Ordena : MGCP_BASE
 		case StateType.END:
 			if (!waiting)
 			{
-				UnityEngine.Application.LoadLevel("Level Selector NEW");
+				UnityEngine.Application.LoadLevel("Level Selector");
 			}
 			break;
 		}

@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MinigameSet2Tests
+{
+	static MGCP_BASE Mg
+	{
+		get { return GameObject.Find("Minigame Controller Plugin").GetComponent<MGCP_BASE>(); }
+	}
+
+	static Minigame_Button Button(int i)
+	{
+		return GameObject.Find("Contenedor_Boton_" + i).GetComponent<Minigame_Button>();
+	}
+
+	static Minigame_Pantalla_Central Centre
+	{
+		get { return GameObject.Find("Contenedor Pantalla Central").GetComponent<Control_Pantalla>().minigame; }
+	}
+
+	// The level selector's launch, then the tutorial pop-up closed as a player taps it.
+	static Play Launch(string info)
+	{
+		Play play = new Play().Start();
+		GameManager.gameManager.StartCoroutine(GameManager.LaunchMinigame(info));
+		play.Do("wait 1.5", "send Camera Loading y PopUps Boton_Clicked", "wait 0.6", "send Camera Loading y PopUps Boton_Clicked");
+		return play;
+	}
+
+	static void WaitFor(Play play, StateType state)
+	{
+		for (int i = 0; i < 900 && Mg.state != state && Mg.state != StateType.GAME_RESULT; i++)
+		{
+			play.Do("wait 0.1");
+		}
+		Assert.Contains(Mg.state, new[] { state, StateType.GAME_RESULT });
+	}
+
+	static IEnumerable<int> Active
+	{
+		get { return Enumerable.Range(0, Mg.numButtons).Where(i => Button(i).is_active); }
+	}
+
+	static string Icon(Fadeable_Icon f)
+	{
+		return f.actual_icon.name.Substring("Icons/".Length);
+	}
+
+	static string Text(int i)
+	{
+		return Button(i).b_text.actual_text;
+	}
+
+	// The centre icons on screen.
+	static string[] Shown()
+	{
+		Minigame_Pantalla_Central c = Centre;
+		int n = Mg is MGCP_Siluetas ? ((MGCP_Siluetas)Mg).numImages : 1;
+		return new[] { c.image1, c.image2, c.image3, c.image4 }.Take(n).Select(Icon).ToArray();
+	}
+
+	// Agrupa's question, found by its text, and its icons in that row of the group table.
+	static string[] Group()
+	{
+		string[] rows = ((TextAsset)Resources.Load("Csv/Kid/group_rules")).text.Split('\n');
+		int q = Enumerable.Range(0, 64).First(n => TextManager.GetText("qg_" + n) == Centre.text_central.actual_text);
+		return rows[q].Split(',').Skip(1).ToArray();
+	}
+
+	// Whether the button is the next right answer, read from the screen.
+	static bool IsRight(int i)
+	{
+		if (Mg is MGCP_Deletrea)
+		{
+			string word = TextManager.GetText("i_" + Icon(Centre.image1));
+			return Text(i) == word[Spelled()].ToString();
+		}
+		if (Mg is MGCP_Ordena)
+		{
+			IEnumerable<int> left = Active.Select(b => int.Parse(Text(b)));
+			return int.Parse(Text(i)) == (Centre.text_central.actual_text == TextManager.GetText("Low_to_High") ? left.Min() : left.Max());
+		}
+		string icon = Icon(Button(i).b_icon);
+		return Mg is MGCP_Agrupa ? Group().Contains(icon) : Shown().Contains(icon);
+	}
+
+	// Letters of the word already tapped: the buttons lit as correct.
+	static int Spelled()
+	{
+		return Enumerable.Range(0, Mg.numButtons).Count(b => Button(b).state == Minigame_Button.ButtonStates.correct);
+	}
+
+	static void Right(Play play, float think)
+	{
+		WaitFor(play, StateType.PLAYING);
+		play.Do("wait " + think);
+		if (Mg is MGCP_Connect && Mg.state == StateType.PLAYING)
+		{
+			int[] pair = Active.Where(IsRight).ToArray();
+			Assert.Equal(2, pair.Length);
+			play.Do("send Contenedor_Boton_" + pair[0] + " ButtonPressed", "send Contenedor_Boton_" + pair[1] + " ButtonPressed",
+				"send Contenedor_Boton_" + pair[0] + " ButtonReleased", "send Contenedor_Boton_" + pair[1] + " ButtonReleased");
+		}
+		while (Mg.state == StateType.PLAYING)
+		{
+			Tap(play, Active.First(IsRight));
+		}
+		play.Do("wait 0.1");
+	}
+
+	static void Tap(Play play, int i)
+	{
+		play.Do("send Contenedor_Boton_" + i + " ButtonPressed", "send Contenedor_Boton_" + i + " ButtonReleased");
+	}
+
+	[Theory]
+	[InlineData("2-0")] [InlineData("2-1")] [InlineData("2-2")] [InlineData("2-3")]
+	[InlineData("3-0")] [InlineData("3-1")] [InlineData("3-2")] [InlineData("3-3")]
+	[InlineData("4-0")] [InlineData("4-1")] [InlineData("4-2")] [InlineData("4-3")]
+	[InlineData("5-0")] [InlineData("5-1")] [InlineData("5-2")] [InlineData("5-3")]
+	[InlineData("6-0")] [InlineData("6-1")] [InlineData("6-2")] [InlineData("6-3")]
+	public void AGameIsPlayedToItsResultsAndSaved(string info)
+	{
+		using (Play play = Launch(info))
+		{
+			int id = info[0] - '0', diff = info[2] - '0';
+			for (int n = 0; n < 3; n++)
+			{
+				Right(play, 0.2f);
+				Assert.Equal(n + 1, Mg.hits);
+			}
+			WaitFor(play, StateType.PLAYING);
+			Assert.Equal(new[] { 4, 6, 8, 8 }[diff], Mg.numButtons);
+			Tap(play, Active.First(i => !IsRight(i)));
+			Assert.Equal(StateType.ROUND_RESULT, Mg.state);
+			play.Do("wait 0.1");
+			Assert.Equal(1, Mg.misses);
+			while (diff < 3 && Mg.state != StateType.GAME_RESULT && Mg.state != StateType.END)
+			{
+				Right(play, 9f);
+			}
+			WaitFor(play, StateType.GAME_RESULT);
+			play.Do("wait 6");
+			int[,] saved = diff < 3 ? SaveGame_Manager.sg.minigame_aciertos : SaveGame_Manager.sg.minigame_infinite_record;
+			Assert.Equal(Mg.hits, saved[id, System.Math.Min(diff, 2)]);
+			Assert.Equal(1, SaveGame_Manager.sg.minigame_played_times[id, System.Math.Min(diff, 2)]);
+		}
+	}
+}
