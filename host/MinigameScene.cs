@@ -19,6 +19,10 @@ public static partial class Scenes
 			GameManager.selectedMiniGameId = SaveGame_Manager.sg.ultimo_minijuego;
 			GameManager.difficulty = SaveGame_Manager.sg.ultimo_dificultad;
 		}
+		if (GameObject.Find("JSVideos") == null)
+		{
+			Add<JSVideos>("JSVideos");
+		}
 		Add<Camera>("Main Camera");
 		Minigame_Controller mgc = Add<Minigame_Controller>("Minigame Controller");
 		mgc.canvas = UI<Canvas>("Canvas Botones", mgc.transform).transform;
@@ -97,7 +101,13 @@ public static partial class Scenes
 		{
 			go.transform.SetParent(parent, false);
 		}
-		return go.AddComponent<T>();
+		T component = go.AddComponent<T>();
+		// A label's text is on its own object, so that `show` shows what it reads.
+		if (component is Simple_Fadeable_Text)
+		{
+			(component as Simple_Fadeable_Text).text = go.AddComponent<Text>();
+		}
+		return component;
 	}
 
 	// The Facebook friends bar: a frame and three players, each with frame, photo and points.
