@@ -148,4 +148,72 @@ public class MinigameSet2Tests
 			Assert.Equal(1, SaveGame_Manager.sg.minigame_played_times[id, System.Math.Min(diff, 2)]);
 		}
 	}
+
+	// Cell [column, row] of a data file, as the game's CSV grid indexes it.
+	static int Cell(string file, int column, int row)
+	{
+		return int.Parse(((TextAsset)Resources.Load("Csv/Kid/" + file)).text.Split('\n')[row].Split(',')[column]);
+	}
+
+	static int Rows(string file)
+	{
+		return ((TextAsset)Resources.Load("Csv/Kid/" + file)).text.TrimEnd('\n').Split('\n').Length;
+	}
+
+	// Each round's buttons as its generator's rules ask, over several rounds answered right.
+	[Theory]
+	[InlineData("2-0")] [InlineData("2-1")] [InlineData("2-2")]
+	[InlineData("3-0")] [InlineData("3-1")] [InlineData("3-2")]
+	[InlineData("4-0")] [InlineData("4-1")] [InlineData("4-2")]
+	[InlineData("5-0")] [InlineData("5-1")] [InlineData("5-2")]
+	[InlineData("6-0")] [InlineData("6-1")] [InlineData("6-2")]
+	public void EachRoundFollowsItsGeneratorsRules(string info)
+	{
+		using (Play play = Launch(info))
+		{
+			int diff = info[2] - '0';
+			for (int round = 0; round < 5; round++)
+			{
+				WaitFor(play, StateType.PLAYING);
+				int[] all = Enumerable.Range(0, Mg.numButtons).ToArray();
+				string[] icons = all.Select(i => Button(i).content_type == Minigame_Button.ButtonContent.icon ? Icon(Button(i).b_icon) : Text(i)).ToArray();
+				if (Mg is MGCP_Deletrea)
+				{
+					string word = TextManager.GetText("i_" + Icon(Centre.image1));
+					int length = Cell("rondasDeletrea", diff + 1, System.Math.Min(round, Rows("rondasDeletrea") - 2));
+					Assert.True(word.Length == length || (length == 4 && word.Length == 3));
+					string[] fillers = word.Aggregate(icons.ToList(), (left, c) => { left.Remove(c.ToString()); return left; }).ToArray();
+					Assert.Equal(Mg.numButtons - word.Length, fillers.Length);
+					Assert.Equal(fillers.Length, fillers.Distinct().Count());
+					Assert.DoesNotContain(fillers, f => word.Contains(f));
+				}
+				else if (Mg is MGCP_Connect)
+				{
+					Assert.All(icons, n => Assert.Equal(2, icons.Count(m => m == n)));
+					Assert.Contains(Shown()[0], icons);
+				}
+				else if (Mg is MGCP_Agrupa)
+				{
+					string[] group = Group();
+					int answers = icons.Count(group.Contains);
+					Assert.InRange(answers, 1, group.Length < 3 ? 1 : 2);
+					Assert.Equal(icons.Length, icons.Distinct().Count());
+				}
+				else
+				{
+					Assert.Equal(icons.Length, icons.Distinct().Count());
+					if (Mg is MGCP_Siluetas)
+					{
+						Assert.Equal(Cell("rondasSiluetas_" + diff, 1, System.Math.Min(round, Rows("rondasSiluetas_" + diff) - 2)), Shown().Length);
+						Assert.All(Shown(), n => Assert.Contains(n, icons));
+					}
+					else if (round < 2)
+					{
+						Assert.Equal(icons.Length, icons.Select(n => n[0]).Distinct().Count());
+					}
+				}
+				Right(play, 0.2f);
+			}
+		}
+	}
 }
