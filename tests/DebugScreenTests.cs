@@ -9,6 +9,12 @@ public class DebugScreenTests
 		return Engine.FindAny(name).GetComponent<T>();
 	}
 
+	// The Kid rules table, one icon a line: the screens print it back.
+	static string[][] Rules()
+	{
+		return System.IO.File.ReadAllLines(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources/Csv/Kid/minigames_rules.csv")).Select(l => l.Split(',')).ToArray();
+	}
+
 	static int Count(string log, string text)
 	{
 		return log.Split(text).Length - 1;
@@ -24,10 +30,11 @@ public class DebugScreenTests
 				Assert.Contains("Dificultad " + dif, play.Log);
 			}
 			Assert.Equal(4, Count(play.Log, "PrintMatrixInt"));
-			Assert.Contains("2106 | 21 | ", play.Log);
+			string[][] rules = Rules();
+			Assert.Contains(string.Join(" | ", rules[rules.Length - 2]) + " | ", play.Log);
 			Assert.Equal(303, Count(play.Log, "-- Ronda actual"));
 			testCSV test = Find<testCSV>("testCSV");
-			Assert.Equal(21, test.maxSetId);
+			Assert.Equal(rules.Take(rules.Length - 1).Max(r => int.Parse(r[1])), test.maxSetId);
 			// The last round at the hardest difficulty: 4 icons in the centre, all of them on the 8 buttons.
 			Assert.Equal(4, test.spritesCentroIds.length);
 			Assert.Equal(8, test.spritesIds.length);
@@ -62,8 +69,8 @@ public class DebugScreenTests
 			// Right column, second row of four.
 			RectTransform rect = third.GetComponent<RectTransform>();
 			Assert.Equal(new Vector2(0.78f, 0.25f), rect.anchorMin);
-			Assert.Contains("icono|set||\n1|0||\n", play.Log);
-			Assert.Contains("\n1\n", play.Log);
+			Assert.Contains(string.Join("|", Rules()[0]) + "||\n" + string.Join("|", Rules()[1]) + "||\n", play.Log);
+			Assert.Contains("\n" + Rules()[30][1] + "\n", play.Log);
 		}
 	}
 

@@ -220,11 +220,13 @@ public class MinigameTests
 	{
 		using (Play play = new Play().Start())
 		{
+			string platforms = RenmetraConfiguration.VIDEO_PLATFORMS_AVAILABLE;
 			for (int video = 0; video < 2; video++)
 			{
 				Sg.minigame_fallos[0, 0] = 6;
+				Sg.payed_version = 1;
 				GameManager.sgm.Store();
-				RenmetraConfiguration.VIDEO_PLATFORMS_AVAILABLE = video == 1 ? "unityads" : "";
+				RenmetraConfiguration.VIDEO_PLATFORMS_AVAILABLE = video == 1 ? platforms : "";
 				UnityEngine.Advertisements.Advertisement.ReadyZones.Add("rewardedVideoZone");
 				play.Start();
 				GameManager.gameManager.StartCoroutine(GameManager.LaunchMinigame("0-0"));
@@ -233,7 +235,8 @@ public class MinigameTests
 				Ends(play);
 				Assert.Equal(video == 1, GameObject.Find("Modal Dialog") != null);
 			}
-			RenmetraConfiguration.VIDEO_PLATFORMS_AVAILABLE = "";
+			RenmetraConfiguration.VIDEO_PLATFORMS_AVAILABLE = platforms;
+			UnityEngine.Advertisements.Advertisement.Reset();
 			play.Do("send Modal Button 0 Clicked", "wait 1", "send Camera Loading y PopUps Boton_Clicked", "wait 4");
 			Assert.Equal(new object[] { 1, 0, 0f }, new object[] { Sg.minigame_ayudas[0, 0], Sg.minigame_fallos[0, 0], Sg.extra_time });
 			Assert.Equal(75f + 4f, GameObject.Find("Contenedor HUD").GetComponent<Minigame_HUD>().max_time);
