@@ -128,7 +128,7 @@ public class MGCP_Boss : MGCP_BASE {
 				{
 					// Ending the boss leaves the minigame scene entirely and goes back to the
 					// level selector.
-					Application.LoadLevel("Level Selector NEW");
+					Application.LoadLevel("Level Selector");
 				}
 				break;
 				

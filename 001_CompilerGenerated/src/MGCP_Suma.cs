@@ -127,7 +127,7 @@ public partial class MGCP_Suma : MGCP_BASE
             case StateType.END:
                 if (!waiting)
                 {
-                    Application.LoadLevel("Level Selector NEW");
+                    Application.LoadLevel("Level Selector");
                 }
                 break;
         }
