@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -5,6 +6,123 @@ using Xunit;
 
 public class MinigameSet3Tests
 {
+	static MGCP_BASE Mg
+	{
+		get { return GameObject.Find("Minigame Controller Plugin").GetComponent<MGCP_BASE>(); }
+	}
+
+	static Minigame_Button Button(int i)
+	{
+		return GameObject.Find("Contenedor_Boton_" + i).GetComponent<Minigame_Button>();
+	}
+
+	static Minigame_Pantalla_Central Central
+	{
+		get { return GameObject.Find("Contenedor Pantalla Central").GetComponent<Control_Pantalla>().minigame; }
+	}
+
+	// The level selector's launch, then the tutorial pop-up closed as a player taps it.
+	static Play Launch(string info)
+	{
+		Play play = new Play().Start();
+		GameManager.SetProfile("Kid");
+		GameManager.gameManager.StartCoroutine(GameManager.LaunchMinigame(info));
+		play.Do("wait 1.5", "send Camera Loading y PopUps Boton_Clicked", "wait 0.6", "send Camera Loading y PopUps Boton_Clicked");
+		return play;
+	}
+
+	static void Tap(Play play, int i)
+	{
+		play.Do("send Contenedor_Boton_" + i + " ButtonPressed", "send Contenedor_Boton_" + i + " ButtonReleased");
+	}
+
+	// The buttons showing what the round asks for, in the order to tap them, read from the screen.
+	static IEnumerable<int> RightButtons()
+	{
+		IEnumerable<int> shown = Enumerable.Range(0, Mg.numButtons);
+		if (Mg is MGCP_Suma suma)
+		{
+			int[] numbers = shown.Select(i => int.Parse(Button(i).b_text.actual_text)).ToArray();
+			return suma.GetMinSumSet(numbers, int.Parse(Central.text_central.actual_text)).Select(n => Array.IndexOf(numbers, n));
+		}
+		if (Mg is MGCP_Simon simon)
+		{
+			return simon.secuenciaColores.Cast<int>().Select(c => shown.First(i => Icon(i) == "Color Icons/Color" + c));
+		}
+		if (Mg is MGCP_Logica logica)
+		{
+			List<int> related = logica.relaciones[int.Parse(Central.image1.actual_icon.name.Substring(6))];
+			return shown.Where(i => related.Contains(int.Parse(Icon(i).Substring(6))));
+		}
+		string[] words = Central.text_central.actual_text.Split('\n');
+		return shown.Where(i => words.Contains(TextManager.GetText("i_" + Icon(i).Substring(6))));
+	}
+
+	static string Icon(int i)
+	{
+		return Button(i).b_icon.actual_icon.name;
+	}
+
+	static void WaitFor(Play play, StateType state)
+	{
+		for (int i = 0; i < 600 && Mg.state != state; i++)
+		{
+			play.Do("wait 0.1");
+		}
+		Assert.Equal(state, Mg.state);
+	}
+
+	// Three quick right rounds, then right ones after a long thought, until the time runs out.
+	static void PlayToTheEnd(Play play)
+	{
+		while (Mg.state != StateType.GAME_RESULT)
+		{
+			WaitFor(play, StateType.PLAYING);
+			play.Do("wait " + (Mg.hits < 3 ? 0.2f : 9f));
+			if (Mg.state == StateType.PLAYING)
+			{
+				foreach (int i in RightButtons().ToArray())
+				{
+					Tap(play, i);
+				}
+				play.Do("wait 0.8");
+			}
+		}
+	}
+
+	[Theory]
+	[InlineData("7-0")]
+	[InlineData("7-1")]
+	[InlineData("7-2")]
+	[InlineData("7-3")]
+	[InlineData("8-0")]
+	[InlineData("8-1")]
+	[InlineData("8-2")]
+	[InlineData("8-3")]
+	[InlineData("9-0")]
+	[InlineData("9-1")]
+	[InlineData("9-2")]
+	[InlineData("9-3")]
+	[InlineData("10-0")]
+	[InlineData("10-1")]
+	[InlineData("10-2")]
+	[InlineData("10-3")]
+	public void AWholeGamePlayedByTapsIsScoredAndSaved(string info)
+	{
+		using (Play play = Launch(info))
+		{
+			int id = int.Parse(info.Split('-')[0]), difficulty = Math.Min(2, info[info.Length - 1] - '0');
+			Assert.Equal(new[] { 4, 6, 8 }[difficulty], Mg.numButtons);
+			PlayToTheEnd(play);
+			play.Do("wait 6");
+			SaveGame sg = SaveGame_Manager.sg;
+			Assert.True(Mg.hits > 3);
+			Assert.Equal(Mg.hits, Mg.score);
+			Assert.Equal(Mg.hits, info.EndsWith("3") ? sg.minigame_infinite_record[id, 2] : sg.minigame_aciertos[id, difficulty]);
+			Assert.Equal(1, sg.minigame_played_times[id, difficulty]);
+		}
+	}
+
 	static MGCP_Suma Suma(int numButtons)
 	{
 		MGCP_Suma suma = new GameObject("Suma").AddComponent<MGCP_Suma>();
