@@ -54,6 +54,10 @@ public class MinigameSet3Tests
 			List<int> related = logica.relaciones[int.Parse(Central.image1.actual_icon.name.Substring(6))];
 			return shown.Where(i => related.Contains(int.Parse(Icon(i).Substring(6))));
 		}
+		if (!(Mg is MGCP_Fotografia))
+		{
+			return new int[0];
+		}
 		string[] words = Central.text_central.actual_text.Split('\n');
 		return shown.Where(i => words.Contains(TextManager.GetText("i_" + Icon(i).Substring(6))));
 	}
@@ -120,6 +124,122 @@ public class MinigameSet3Tests
 			Assert.Equal(Mg.hits, Mg.score);
 			Assert.Equal(Mg.hits, info.EndsWith("3") ? sg.minigame_infinite_record[id, 2] : sg.minigame_aciertos[id, difficulty]);
 			Assert.Equal(1, sg.minigame_played_times[id, difficulty]);
+		}
+	}
+
+	[Fact]
+	public void TheFinalBossHandsOverCarryingTheScoreThenShowsItsResultsAndReplayKeepsIt()
+	{
+		using (Play play = Launch("11-0"))
+		{
+			Assert.IsType<MGCP_Boss>(Mg);
+			WaitFor(play, StateType.PLAYING);
+			Minigame_Controller mgc = GameObject.Find("Minigame Controller").GetComponent<Minigame_Controller>();
+			int played = 0;
+			while (!(Mg is MGCP_Boss))
+			{
+				Assert.NotEqual(11, GameManager.selectedMiniGameId);
+				Assert.Equal(played, Mg.score);
+				int id = GameManager.selectedMiniGameId;
+				for (int i = 0; i < 600 && id == GameManager.selectedMiniGameId && Mg.state != StateType.PLAYING; i++)
+				{
+					play.Do("wait 0.1");
+				}
+				int[] right = Mg.state == StateType.PLAYING ? RightButtons().ToArray() : new int[0];
+				if (played < 3 && right.Length > 0)
+				{
+					foreach (int i in right)
+					{
+						Tap(play, i);
+					}
+					played++;
+				}
+				while (id == GameManager.selectedMiniGameId)
+				{
+					play.Do("wait 0.1");
+				}
+				play.Do("wait 0.1");
+			}
+			Assert.Equal(11, mgc.ultimosJugados[0]);
+			Assert.Equal(StateType.GAME_RESULT, Mg.state);
+			Assert.True(played > 0 && mgc.ultimosJugados.Count > 1);
+			Assert.Equal(played, Mg.score);
+			play.Do("wait 6");
+			Assert.Equal(played, SaveGame_Manager.sg.minigame_aciertos[11, 0]);
+			Tap(play, 0);
+			play.Do("wait 0.1");
+			Assert.IsType<MGCP_Boss>(Mg);
+			Assert.Equal(StateType.COUNTDOWN, Mg.state);
+			WaitFor(play, StateType.PLAYING);
+			Assert.NotEqual(11, GameManager.selectedMiniGameId);
+			Assert.Equal(0, Mg.score);
+		}
+	}
+
+	[Fact]
+	public void TheBossNeverChoosesAMinigameAmongTheLastEightPlayed()
+	{
+		using (Play play = Launch("11-0"))
+		{
+			WaitFor(play, StateType.PLAYING);
+			Minigame_Controller mgc = GameObject.Find("Minigame Controller").GetComponent<Minigame_Controller>();
+			List<int> ids = new List<int> { 11, GameManager.selectedMiniGameId };
+			for (int n = 0; n < 40; n++)
+			{
+				mgc.Cambiar_Minijuego();
+				Assert.InRange(GameManager.selectedMiniGameId, 0, 10);
+				Assert.DoesNotContain(GameManager.selectedMiniGameId, ids.Skip(ids.Count - 8));
+				ids.Add(GameManager.selectedMiniGameId);
+			}
+		}
+	}
+
+	[Fact]
+	public void SimonAddsOneNoteAfterEachRightRoundAndReplaysTheSameAfterAMiss()
+	{
+		using (Play play = Launch("8-1"))
+		{
+			MGCP_Simon simon = (MGCP_Simon)Mg;
+			List<int> before = new List<int>();
+			for (int round = 1; round <= 4; round++)
+			{
+				WaitFor(play, StateType.PLAYING);
+				List<int> notes = simon.secuenciaColores.Cast<int>().ToList();
+				Assert.Equal(round, notes.Count);
+				Assert.Equal(before, notes.Take(round - 1));
+				before = notes;
+				foreach (int i in RightButtons().ToArray())
+				{
+					Tap(play, i);
+				}
+				play.Do("wait 0.8");
+			}
+			WaitFor(play, StateType.PLAYING);
+			before = simon.secuenciaColores.Cast<int>().ToList();
+			Tap(play, Enumerable.Range(0, 6).First(i => i != RightButtons().First()));
+			play.Do("wait 0.1");
+			Assert.Equal(1, simon.misses);
+			WaitFor(play, StateType.PLAYING);
+			Assert.Equal(before, simon.secuenciaColores.Cast<int>());
+		}
+	}
+
+	[Fact]
+	public void SumaLightsTheShortestSolutionAfterATapThatCannotReachTheTarget()
+	{
+		using (Play play = Launch("10-1"))
+		{
+			WaitFor(play, StateType.PLAYING);
+			MGCP_Suma suma = (MGCP_Suma)Mg;
+			int target = int.Parse(Central.text_central.actual_text);
+			int[] shown = Enumerable.Range(0, 6).Select(i => int.Parse(Button(i).b_text.actual_text)).ToArray();
+			int wrong = Enumerable.Range(0, 6).First(i => shown[i] != target && suma.GetMinSumSet(shown.Where((n, j) => j != i).ToArray(), target - shown[i]).Count == 0);
+			Tap(play, wrong);
+			Assert.Equal(StateType.ROUND_RESULT, suma.state);
+			Assert.Equal(Minigame_Button.ButtonStates.incorrect, Button(wrong).state);
+			int[] lit = Enumerable.Range(0, 6).Where(i => Button(i).state == Minigame_Button.ButtonStates.incorrect_blink).ToArray();
+			Assert.Equal(suma.GetMinSumSet(shown, target).OrderBy(n => n), lit.Select(i => shown[i]).OrderBy(n => n));
+			Assert.Equal(0, suma.suma_actual);
 		}
 	}
 
