@@ -135,37 +135,39 @@ public class MinigameSet3Tests
 			Assert.IsType<MGCP_Boss>(Mg);
 			WaitFor(play, StateType.PLAYING);
 			Minigame_Controller mgc = GameObject.Find("Minigame Controller").GetComponent<Minigame_Controller>();
-			int played = 0;
+			int carried = 0, right = 0;
+			// Every button tapped in other minigames until one of this set comes (among eight different
+			// minigames one must), a right round there, then no taps until the time runs out.
 			while (!(Mg is MGCP_Boss))
 			{
 				Assert.NotEqual(11, GameManager.selectedMiniGameId);
-				Assert.Equal(played, Mg.score);
+				Assert.Equal(carried, Mg.score);
+				MGCP_BASE mg = Mg;
 				int id = GameManager.selectedMiniGameId;
 				for (int i = 0; i < 600 && id == GameManager.selectedMiniGameId && Mg.state != StateType.PLAYING; i++)
 				{
 					play.Do("wait 0.1");
 				}
-				int[] right = Mg.state == StateType.PLAYING ? RightButtons().ToArray() : new int[0];
-				if (played < 3 && right.Length > 0)
+				int[] taps = right == 0 && Mg.state == StateType.PLAYING ? RightButtons().ToArray() : new int[0];
+				right += taps.Length > 0 ? 1 : 0;
+				foreach (int i in right == 0 ? Enumerable.Range(0, Mg.numButtons) : taps)
 				{
-					foreach (int i in right)
-					{
-						Tap(play, i);
-					}
-					played++;
+					Tap(play, i);
 				}
-				while (id == GameManager.selectedMiniGameId)
+				for (int i = 0; i < 1200 && id == GameManager.selectedMiniGameId; i++)
 				{
 					play.Do("wait 0.1");
 				}
 				play.Do("wait 0.1");
+				carried = mg.score;
 			}
 			Assert.Equal(11, mgc.ultimosJugados[0]);
 			Assert.Equal(StateType.GAME_RESULT, Mg.state);
-			Assert.True(played > 0 && mgc.ultimosJugados.Count > 1);
-			Assert.Equal(played, Mg.score);
+			Assert.Equal(1, right);
+			Assert.True(carried > 0 && mgc.ultimosJugados.Count > 1);
+			Assert.Equal(carried, Mg.score);
 			play.Do("wait 6");
-			Assert.Equal(played, SaveGame_Manager.sg.minigame_aciertos[11, 0]);
+			Assert.Equal(carried, SaveGame_Manager.sg.minigame_aciertos[11, 0]);
 			Tap(play, 0);
 			play.Do("wait 0.1");
 			Assert.IsType<MGCP_Boss>(Mg);
