@@ -32,11 +32,12 @@ public static partial class Scenes
 	// The objects that live across scenes come with the first scene, as in Unity: each keeps
 	// itself with DontDestroyOnLoad, so a later scene finds them already there. Every scene holds
 	// a GameManager: a duplicate destroys itself, after giving the scene its Server_Communication
-	// and Gestion_Eventos_y_Logros.
+	// and Gestion_Eventos_y_Logros. Every scene holds a Social Media Controller too (it does not keep itself).
 	static void Persistent()
 	{
 		bool first = GameObject.Find("GameManager") == null;
 		Add<GameManager>("GameManager");
+		Add<Facebook.Unity.FacebookController>("Social Media Controller");
 		if (!first)
 		{
 			return;
@@ -47,7 +48,6 @@ public static partial class Scenes
 		config.interstitials = config.gameObject.AddComponent<InterstitialManager>();
 		Add<AdVideoManager>("AdVideoManager");
 		Add<JSVideos>("JSVideos");
-		Add<Facebook.Unity.FacebookController>("Social Media Controller");
 	}
 
 	// The loading screen and pop-ups overlay that the menus and the minigames share.
