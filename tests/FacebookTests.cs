@@ -139,22 +139,116 @@ public class FacebookTests : IDisposable
 	[InlineData(10, new[] { 1, 32, 33, 34 })]
 	public void TheFacebookAchievementsCountTheLoginAndTheFriendsWithScores(int scored, int[] earned)
 	{
-		GameServer server = GameServer.Shared();
-		server.Clear();
-		string[] ids = Enumerable.Range(20001, 10).Select(i => i.ToString()).ToArray();
-		Environment.SetEnvironmentVariable("GAME_FB_FRIENDS", string.Join(",", ids));
-		for (int i = 0; i < scored; i++)
-		{
-			server.Users.Add(new GameServer.User { Id = 100 + i, FacebookId = ids[i], Score = string.Concat(Enumerable.Repeat("5,5,5,5,|", 12)) });
-		}
+		Friends(Enumerable.Repeat(5, scored).ToArray());
 		using (Play play = Adult())
 		{
 			Login(play);
-			play.Do("send Main Menu Manager LoadScene Level Selector", "wait 2");
-			play.Start();
-			play.Do("send Main Menu Manager LoadScene Level Selector", "wait 2", "send LevelSelectorController LoadScene Level Selector", "wait 2");
+			Launch(play, "LoadScene Level Selector");
 			bool[] logros = GameManager.gestor_eventos.logros_conseguidos;
 			Assert.Equal(earned, Enumerable.Range(0, logros.Length).Where(n => logros[n]));
+		}
+	}
+
+	// The friends with a Facebook id on the server, each with the same score in every column.
+	static void Friends(params int[] scores)
+	{
+		GameServer server = GameServer.Shared();
+		server.Clear();
+		string[] ids = Enumerable.Range(20001, scores.Length).Select(i => i.ToString()).ToArray();
+		Environment.SetEnvironmentVariable("GAME_FB_FRIENDS", string.Join(",", ids));
+		for (int i = 0; i < scores.Length; i++)
+		{
+			server.Users.Add(new GameServer.User { Id = 100 + i, FacebookId = ids[i], Score = string.Concat(Enumerable.Repeat(scores[i] + "," + scores[i] + "," + scores[i] + "," + scores[i] + ",|", 12)) });
+		}
+	}
+
+	// To the level selector (past the first time's intro), which fetches the friends' scores, then
+	// on: by default into a game of Memorize, Easy.
+	static void Launch(Play play, string then = "LaunchMinigame 1-0")
+	{
+		play.Do("send Main Menu Manager LoadScene Level Selector", "wait 2");
+		play.Start();
+		play.Do("send Main Menu Manager LoadScene Level Selector", "wait 2", "send LevelSelectorController " + then, "wait 1.5");
+	}
+
+	static MGCP_BASE Mg
+	{
+		get { return GameObject.Find("Minigame Controller Plugin").GetComponent<MGCP_BASE>(); }
+	}
+
+	// The game timed out, then the results shown.
+	static void Results(Play play)
+	{
+		play.Do("send Camera Loading y PopUps Boton_Clicked", "wait 0.6", "send Camera Loading y PopUps Boton_Clicked", "wait 1", "send Minigame Controller TimeOut");
+		for (int i = 0; i < 100 && Mg.state != StateType.GAME_RESULT; i++)
+		{
+			play.Do("wait 0.1");
+		}
+		play.Do("wait 6");
+	}
+
+	static void Tap(Play play, int button)
+	{
+		play.Do("send Contenedor_Boton_" + button + " ButtonPressed", "send Contenedor_Boton_" + button + " ButtonReleased", "wait 0.05");
+	}
+
+	// The bar's three players: points shown, left to right.
+	static string[] Bar(FbBar bar)
+	{
+		return bar.players.Select(p => p.puntos.text.text).ToArray();
+	}
+
+	[Fact]
+	public void TheResultsFacebookButtonLogsInThenPostsTheResult()
+	{
+		using (Play play = Adult())
+		{
+			Launch(play);
+			Results(play);
+			Tap(play, 2);
+			Assert.True(FB.IsLoggedIn);
+			Assert.Equal(TextManager.GetText("Post_text2") + " Memorize " + TextManager.GetText("Difficulty_0") + " 0 " + TextManager.GetText("Correct_answers"), PlayerPrefs.GetString("text"));
+			Assert.Equal("http://studio.example/images/brain_aliens_logos/11_Brain_Aliens_EI_Achievement_Icon.png", PlayerPrefs.GetString("pic_link"));
+			Tap(play, 2);
+			Assert.Equal("Fb_Post_Results", Action(0));
+			play.Do("send Modal Button 0 Clicked");
+			Assert.Equal("FeedShare 10001_1", FB.Calls.Last());
+			Assert.Equal(1, Tracked("trackEvent(Facebook, Button, Fb_Post_Yes, 0)"));
+		}
+	}
+
+	[Fact]
+	public void TheCountdownAndResultsShowTheFriendsScoresAroundThePlayers()
+	{
+		Friends(3, 0, 1);
+		using (Play play = Adult())
+		{
+			Login(play);
+			Launch(play);
+			Control_Pantalla pantalla = GameObject.Find("Contenedor Pantalla Central").GetComponent<Control_Pantalla>();
+			Assert.Equal(new[] { "--", "--", "1" }, Bar(pantalla.countdown.fb_bar));
+			Results(play);
+			Assert.Equal(new[] { "--", "--", "1" }, Bar(pantalla.results.fb_bar));
+		}
+	}
+
+	// Left: the best friend below the player; right: the lowest at or above, under 100; no zeros.
+	[Theory]
+	[InlineData(5, new[] { 3, 4, 7, 6, 150 }, "4", "6")]
+	[InlineData(5, new[] { 5, 120, 0 }, "--", "5")]
+	[InlineData(5, new[] { 2 }, "2", "--")]
+	public void TheBarShowsTheNearestFriendOnEachSide(int own, int[] scores, string left, string right)
+	{
+		Friends(scores);
+		using (Play play = Adult())
+		{
+			Login(play);
+			GameManager.sgm.Retrieve();
+			SaveGame_Manager.sg.minigame_aciertos[1, 0] = own;
+			GameManager.sgm.Store();
+			Launch(play);
+			FbBar bar = GameObject.Find("Contenedor Pantalla Central").GetComponent<Control_Pantalla>().countdown.fb_bar;
+			Assert.Equal(new[] { left, own.ToString(), right }, Bar(bar));
 		}
 	}
 }
