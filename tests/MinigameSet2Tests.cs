@@ -2,31 +2,13 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static MinigameScreen;
 
 public class MinigameSet2Tests
 {
-	static MGCP_BASE Mg
-	{
-		get { return GameObject.Find("Minigame Controller Plugin").GetComponent<MGCP_BASE>(); }
-	}
-
-	static Minigame_Button Button(int i)
-	{
-		return GameObject.Find("Contenedor_Boton_" + i).GetComponent<Minigame_Button>();
-	}
-
 	static Minigame_Pantalla_Central Centre
 	{
 		get { return GameObject.Find("Contenedor Pantalla Central").GetComponent<Control_Pantalla>().minigame; }
-	}
-
-	// The level selector's launch, then the tutorial pop-up closed as a player taps it.
-	static Play Launch(string info)
-	{
-		Play play = new Play().Start();
-		GameManager.gameManager.StartCoroutine(GameManager.LaunchMinigame(info));
-		play.Do("wait 1.5", "send Camera Loading y PopUps Boton_Clicked", "wait 0.6", "send Camera Loading y PopUps Boton_Clicked");
-		return play;
 	}
 
 	static void WaitFor(Play play, StateType state)
