@@ -11,6 +11,13 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
+		if (args.Length == 2 && args[0] == "--server")
+		{
+			// The game's server stand-in alone, so that what it keeps outlives the game's restarts
+			// (GAME_SERVER points the game at it); Ctrl-C stops it.
+			Console.WriteLine("Game server stand-in on " + GameServer.Shared(int.Parse(args[1])).Url);
+			System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+		}
 		Start(args.Length > 0 ? args[0] : "Main Menu");
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)

@@ -39,20 +39,21 @@ public class GameServer
     // Every request, as "METHOD path body", in the order received.
     public readonly List<string> Requests = new List<string>();
     public string Url { get; private set; }
-    readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+    readonly TcpListener listener;
 
-    // The one server of this process, started on a free loopback port at the first call.
-    public static GameServer Shared()
+    // The one server of this process, started at the first call on the loopback port given (0: a free one).
+    public static GameServer Shared(int port = 0)
     {
         if (shared == null)
         {
-            shared = new GameServer();
+            shared = new GameServer(port);
         }
         return shared;
     }
 
-    GameServer()
+    GameServer(int port)
     {
+        listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
         Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
         Thread thread = new Thread(Serve) { IsBackground = true, Name = "GameServer" };
