@@ -13,6 +13,11 @@ static class MinigameScreen
 		return GameObject.Find("Contenedor_Boton_" + i).GetComponent<Minigame_Button>();
 	}
 
+	public static Minigame_Pantalla_Central Centre
+	{
+		get { return GameObject.Find("Contenedor Pantalla Central").GetComponent<Control_Pantalla>().minigame; }
+	}
+
 	// The level selector's launch, then the tutorial pop-up closed as a player taps it.
 	public static Play Launch(string info, string profile = "Kid")
 	{

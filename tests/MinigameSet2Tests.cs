@@ -6,11 +6,6 @@ using static MinigameScreen;
 
 public class MinigameSet2Tests
 {
-	static Minigame_Pantalla_Central Centre
-	{
-		get { return GameObject.Find("Contenedor Pantalla Central").GetComponent<Control_Pantalla>().minigame; }
-	}
-
 	static void WaitFor(Play play, StateType state)
 	{
 		for (int i = 0; i < 900 && Mg.state != state && Mg.state != StateType.GAME_RESULT; i++)

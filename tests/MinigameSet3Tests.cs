@@ -7,11 +7,6 @@ using static MinigameScreen;
 
 public class MinigameSet3Tests
 {
-	static Minigame_Pantalla_Central Central
-	{
-		get { return GameObject.Find("Contenedor Pantalla Central").GetComponent<Control_Pantalla>().minigame; }
-	}
-
 	static void Tap(Play play, int i)
 	{
 		play.Do("send Contenedor_Boton_" + i + " ButtonPressed", "send Contenedor_Boton_" + i + " ButtonReleased");
@@ -24,7 +19,7 @@ public class MinigameSet3Tests
 		if (Mg is MGCP_Suma suma)
 		{
 			int[] numbers = shown.Select(i => int.Parse(Button(i).b_text.actual_text)).ToArray();
-			return suma.GetMinSumSet(numbers, int.Parse(Central.text_central.actual_text)).Select(n => Array.IndexOf(numbers, n));
+			return suma.GetMinSumSet(numbers, int.Parse(Centre.text_central.actual_text)).Select(n => Array.IndexOf(numbers, n));
 		}
 		if (Mg is MGCP_Simon simon)
 		{
@@ -32,14 +27,14 @@ public class MinigameSet3Tests
 		}
 		if (Mg is MGCP_Logica logica)
 		{
-			List<int> related = logica.relaciones[int.Parse(Central.image1.actual_icon.name.Substring(6))];
+			List<int> related = logica.relaciones[int.Parse(Centre.image1.actual_icon.name.Substring(6))];
 			return shown.Where(i => related.Contains(int.Parse(Icon(i).Substring(6))));
 		}
 		if (!(Mg is MGCP_Fotografia))
 		{
 			return new int[0];
 		}
-		string[] words = Central.text_central.actual_text.Split('\n');
+		string[] words = Centre.text_central.actual_text.Split('\n');
 		return shown.Where(i => words.Contains(TextManager.GetText("i_" + Icon(i).Substring(6))));
 	}
 
@@ -214,7 +209,7 @@ public class MinigameSet3Tests
 		{
 			WaitFor(play, StateType.PLAYING);
 			MGCP_Suma suma = (MGCP_Suma)Mg;
-			int target = int.Parse(Central.text_central.actual_text);
+			int target = int.Parse(Centre.text_central.actual_text);
 			int[] shown = Enumerable.Range(0, 6).Select(i => int.Parse(Button(i).b_text.actual_text)).ToArray();
 			int wrong = Enumerable.Range(0, 6).First(i => shown[i] != target && suma.GetMinSumSet(shown.Where((n, j) => j != i).ToArray(), target - shown[i]).Count == 0);
 			Tap(play, wrong);
