@@ -49,7 +49,9 @@ public static partial class Scenes
 		test.pantalla_minijuegos.text_abajo = Add<Fadeable_Text>("Texto Abajo", test.pantalla_minijuegos.transform);
 		test.hud = Add<Minigame_HUD>("HUD", canvas);
 		test.toggle_encendido = Add<Toggle>("Toggle Encendido", canvas);
+		test.toggle_encendido.onValueChanged = test.ShowEncendido;
 		test.toggle_blink = Add<Toggle>("Toggle Blink", canvas);
+		test.toggle_blink.onValueChanged = test.ShowBlink;
 	}
 
 	// A tk2d button for the minigame that GameManager selects first, at the hardest difficulty.

@@ -32,7 +32,8 @@ public static class Program
 
 	// Settings come from the environment: GAME_PLAYERPREFS (the PlayerPrefs file), GAME_LANGUAGE
 	// (the system language, a UnityEngine.SystemLanguage name), GAME_SEED (UnityEngine.Random), GAME_SERVER
-	// (the game server's address; unset: the stand-in server, started in process on a free loopback port).
+	// (the game server's address; unset: the stand-in server, started in process on a free loopback port),
+	// GAME_ADS_READY (set: the ad stand-ins have a video ready in every zone).
 	public static void Start(string scene)
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
@@ -42,6 +43,7 @@ public static class Program
 		Application.systemLanguage = Enum.Parse<SystemLanguage>(Setting("GAME_LANGUAGE", "English"));
 		UnityEngine.Random.InitState(int.Parse(Setting("GAME_SEED", "0")));
 		RenmetraConfiguration.GAME_SERVER = Setting("GAME_SERVER", null) ?? GameServer.Shared().Url;
+		AdColony.AllZonesReady = UnityEngine.Advertisements.Advertisement.AllZonesReady = Setting("GAME_ADS_READY", null) != null;
 		Scenes.Register();
 		Engine.LoadScene(scene);
 		Engine.Frame();
@@ -74,23 +76,35 @@ public static class Program
 			Engine.PressKey(Enum.Parse<KeyCode>(rest));
 			Engine.Frame();
 			break;
+		case "drag":
+			float[] p = rest.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+			Engine.Drag(new Vector3(p[0], p[1], 0f), new Vector3(p[2], p[3], 0f));
+			break;
 		case "show":
 			Show(rest);
 			break;
 		case "quit":
 			return false;
 		default:
-			Console.WriteLine("Unknown command: " + words[0] + " (wait S, send OBJECT METHOD [ARG], key Escape, show OBJECT, quit)");
+			Console.WriteLine("Unknown command: " + words[0] + " (wait S, send OBJECT METHOD [ARG], key Escape, drag X1 Y1 X2 Y2, show OBJECT, quit)");
 			break;
 		}
 		return !Engine.QuitRequested;
 	}
+
+	// The methods that grant a purchase: only the billing reaches them, never a typed command.
+	static readonly string[] Purchases = { "PurchaseMinigames", "PurchaseNoAds", "Call_Minigames", "Call_Remove_Ads", "purchaseCompleteCallback", "purchaseRestoreCallback" };
 
 	// What a tap on a UI button does: SendMessage on the object of that name. Object names may
 	// hold spaces, so the longest name that exists wins.
 	static void Send(string rest)
 	{
 		string[] words = rest.Split(' ');
+		if (words.Intersect(Purchases).Any())
+		{
+			Console.WriteLine("Refused: a purchase goes through the billing");
+			return;
+		}
 		for (int n = words.Length - 1; n > 0; n--)
 		{
 			GameObject target = Engine.FindAny(string.Join(" ", words.Take(n)));
@@ -128,7 +142,7 @@ public static class Program
 	}
 
 	// The object's components with their public fields (the game's) or properties (the
-	// engine's), as the screen would show them.
+	// engine's, inherited ones too), as the screen would show them.
 	public static void Show(string name)
 	{
 		GameObject go = Engine.FindAny(name);
@@ -138,22 +152,31 @@ public static class Program
 			return;
 		}
 		Console.WriteLine(go.name + (go.activeSelf ? string.Empty : " (inactive)"));
-		foreach (Component c in go.GetComponents<Component>())
+		ShowComponents(go, "  ", true);
+	}
+
+	// A field that holds a blank placeholder (a scene object that GameObject.Find does not find)
+	// shows the placeholder's components beneath it, one level deep, but for its transform.
+	static void ShowComponents(GameObject go, string indent, bool expand)
+	{
+		foreach (Component c in go.GetComponents<Component>().Where(c => expand || !(c is Transform)))
 		{
-			Type t = c.GetType();
-			Console.WriteLine("  " + t.Name);
-			if (t.Assembly == typeof(GameObject).Assembly)
+			Console.WriteLine(indent + c.GetType().Name);
+			for (Type b = c.GetType(); b != typeof(Component); b = b.BaseType)
 			{
-				foreach (PropertyInfo p in t.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(p => p.CanRead && p.GetIndexParameters().Length == 0))
+				MemberInfo[] members = b.Assembly == typeof(GameObject).Assembly
+					? b.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && !typeof(Component).IsAssignableFrom(p.PropertyType)).ToArray()
+					: b.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
+				foreach (MemberInfo m in members)
 				{
-					Console.WriteLine("    " + p.Name + " = " + Format(p.GetValue(c)));
-				}
-			}
-			for (Type b = t; b != null && b.Assembly != typeof(GameObject).Assembly; b = b.BaseType)
-			{
-				foreach (FieldInfo f in b.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly))
-				{
-					Console.WriteLine("    " + f.Name + " = " + Format(f.GetValue(f.IsStatic ? null : c)));
+					object value = m is PropertyInfo p ? p.GetValue(c) : ((FieldInfo)m).GetValue(c);
+					GameObject blank = value is Component v && v != null ? v.gameObject : value as GameObject;
+					blank = blank != null && !Engine.Objects.Contains(blank) ? blank : null;
+					Console.WriteLine(indent + "  " + m.Name + " = " + Format(value) + (blank != null && !blank.activeSelf ? " (inactive)" : string.Empty));
+					if (expand && blank != null)
+					{
+						ShowComponents(blank, indent + "    ", false);
+					}
 				}
 			}
 		}

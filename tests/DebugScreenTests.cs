@@ -80,15 +80,18 @@ public class DebugScreenTests
 		using (Play play = new Play().Start("Test_Minigames_Buttons"))
 		{
 			play.Do("wait 1", "send Test_Minigames_Buttons SetNumBotones 6", "send Test_Minigames_Buttons SetGlowColor 2",
-				"send Toggle Encendido set_isOn 1", "send Test_Minigames_Buttons ShowEncendido 0",
-				"send Toggle Blink set_isOn 1", "send Test_Minigames_Buttons ShowBlink 0");
-			// The controls act on the six buttons now in play.
-			foreach (Minigame_Button button in Find<Test_Minigames_Buttons>("Test_Minigames_Buttons").buttons.Take(6))
+				"send Toggle Encendido Press", "send Toggle Blink Press");
+			// The controls act on the six buttons now in play, and on no other.
+			Minigame_Button[] buttons = Find<Test_Minigames_Buttons>("Test_Minigames_Buttons").buttons;
+			foreach (Minigame_Button button in buttons.Take(6))
 			{
 				Assert.Equal("Glow 2", button.b_glow.sprite.name);
 				Assert.True(button.glow_anim.bools["Encendido"]);
 				Assert.True(button.glow_anim.bools["Blink"]);
 			}
+			Assert.False(buttons[7].glow_anim.bools["Blink"]);
+			play.Do("send Toggle Blink Press");
+			Assert.False(buttons[0].glow_anim.bools["Blink"]);
 			// Six buttons: rows a third high.
 			Assert.Equal(2f / 3, Find<Minigame_Button>("Contenedor_Boton_3").GetComponent<RectTransform>().anchorMax.y, 4);
 			play.Do("key Escape", "wait 1");

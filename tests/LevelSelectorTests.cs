@@ -162,10 +162,13 @@ public class LevelSelectorTests
 	{
 		using (Play play = Selector())
 		{
-			play.Do("send Swipe Controller SetMinijuegoDestino 1", "wait 4");
+			// A drag down of one slot's height (117 pixels move the menu one slot), then back up.
+			play.Do("drag 500 617 500 500", "wait 3");
 			Assert.Equal(1, Controller.minijuego_actual);
 			Assert.Equal(4550f, GameObject.Find("Menu").GetComponent<RectTransform>().anchoredPosition.y);
 			Assert.True(Pila(1, 0).glowing);
+			play.Do("drag 500 500 500 617", "wait 3");
+			Assert.Equal(0, Controller.minijuego_actual);
 			play.Do("key Escape", "wait 1");
 			Assert.Equal("Main Menu", Application.loadedLevelName);
 		}

@@ -185,7 +185,7 @@ public class MainMenuTests
 	{
 		using (Play play = new Play().Start())
 		{
-			play.Do("send GameManager PurchaseNoAds");
+			GameObject.Find("GameManager").SendMessage("PurchaseNoAds");
 			play.Start();
 			play.Do("wait 1", "send Main Menu Manager LoadScene Main Menu", "wait 1.5");
 			Assert.Equal(1, SaveGame_Manager.sg.payed_version);

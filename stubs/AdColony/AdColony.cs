@@ -1,4 +1,4 @@
-// Stands in for the legacy AdColony Unity plugin: no video is ever available unless a test puts a zone in AvailableZones.
+// Stands in for the legacy AdColony Unity plugin: no video is ever available unless a test puts a zone in AvailableZones, or the start's setting makes every zone ready.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +15,8 @@ public static class AdColony
 
     /// <summary>Zones with a video ready (test hook; empty: no video anywhere).</summary>
     public static readonly HashSet<string> AvailableZones = new HashSet<string>();
+    /// <summary>Every configured zone has a video ready (the start's GAME_ADS_READY setting).</summary>
+    public static bool AllZonesReady;
     /// <summary>Each V4VC zone's reward, as its dashboard would set it (test hook; absent: "" and 0).</summary>
     public static readonly Dictionary<string, (string name, int amount)> V4VCRewards = new Dictionary<string, (string name, int amount)>();
 
@@ -34,7 +36,7 @@ public static class AdColony
         Console.WriteLine("AdColony: Configure " + appId + " v" + appVersion + " zones " + string.Join(",", configuredZones));
     }
 
-    private static bool Ready(string zone) { return AppId != null && configuredZones.Contains(zone) && AvailableZones.Contains(zone); }
+    private static bool Ready(string zone) { return AppId != null && configuredZones.Contains(zone) && (AllZonesReady || AvailableZones.Contains(zone)); }
 
     public static int GetV4VCAmount(string zone) { return V4VCRewards.TryGetValue(zone ?? "", out var r) ? r.amount : 0; }
     public static bool IsV4VCAvailable(string zone) { return Ready(zone); }

@@ -1,4 +1,4 @@
-// Stands in for Unity Ads 1.x (UnityEngine.Advertisements): no ad is ever ready unless a test puts a zone in ReadyZones.
+// Stands in for Unity Ads 1.x (UnityEngine.Advertisements): no ad is ever ready unless a test puts a zone in ReadyZones, or the start's setting makes every zone ready.
 using System;
 using System.Collections.Generic;
 
@@ -17,6 +17,8 @@ namespace UnityEngine.Advertisements
 
         /// <summary>Zones with an ad ready to show (test hook; empty: no ad anywhere).</summary>
         public static readonly HashSet<string> ReadyZones = new HashSet<string>();
+        /// <summary>Every zone has an ad ready (the start's GAME_ADS_READY setting).</summary>
+        public static bool AllZonesReady;
         /// <summary>Zones shown, in order ("" for the default zone) (test hook).</summary>
         public static readonly List<string> Shown = new List<string>();
 
@@ -33,8 +35,8 @@ namespace UnityEngine.Advertisements
         }
 
         /// <summary>The default zone is ready when any zone is.</summary>
-        public static bool isReady() { return isInitialized && ReadyZones.Count > 0; }
-        public static bool isReady(string zoneId) { return zoneId == null ? isReady() : isInitialized && ReadyZones.Contains(zoneId); }
+        public static bool isReady() { return isInitialized && (AllZonesReady || ReadyZones.Count > 0); }
+        public static bool isReady(string zoneId) { return zoneId == null ? isReady() : isInitialized && (AllZonesReady || ReadyZones.Contains(zoneId)); }
 
         public static void Show() { Show(null, null); }
 

@@ -1,4 +1,4 @@
-// Stand-in for DarkTonic Master Audio's static API: sound groups, buses and playlists, kept as state (no sound is made).
+// Stand-in for DarkTonic Master Audio's static API: sound groups, buses and playlists, kept as state and logged as they start (no sound is made).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,6 +38,7 @@ public static class MasterAudio
     // The scenes' layout: music groups ("MUSIC_...") are on the "BSO" bus, the others on the bus named after the scene they play in.
     static void Play(string group, Transform source)
     {
+        Debug.Log("MasterAudio sound: " + group);
         SoundsPlayed.Add(group);
         Playing.RemoveAll(v => v.Group == group && (object)v.Source == (object)source);
         Playing.Add(new Voice { Group = group, Source = source, Bus = group.StartsWith("MUSIC_", StringComparison.Ordinal) ? "BSO" : Application.loadedLevelName });

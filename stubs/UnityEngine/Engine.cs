@@ -148,6 +148,20 @@ namespace UnityEngine
             Input.Press(key);
         }
 
+        // A finger (the mouse) pressed at one point, moved over half a second to another, held there
+        // a moment, then released.
+        public static void Drag(Vector3 from, Vector3 to)
+        {
+            for (int i = 0; i <= 30; i++)
+            {
+                Input.Mouse(new Vector3(Mathf.Lerp(from.x, to.x, i / 30f), Mathf.Lerp(from.y, to.y, i / 30f), 0f), true);
+                Frame();
+            }
+            Run(0.5f);
+            Input.Mouse(to, false);
+            Frame();
+        }
+
         // "NAME#N" is the N-th object of that name (from 0, in creation order), for names that clones share.
         public static GameObject FindAny(string name)
         {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: Input (no touch screen or mouse here; keys pressed by the host for one frame).
+// Stand-in for Unity's engine: Input (no touch screen; a mouse and keys that the host presses, keys for one frame).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -30,6 +30,8 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> pressedNext = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> downThisFrame = new HashSet<KeyCode>();
+        static Vector3 mouse, mouseNext;
+        static bool held, heldNext, heldBefore;
 
         public static int touchCount
         {
@@ -38,7 +40,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition
         {
-            get { return new Vector3(0f, 0f, 0f); }
+            get { return mouse; }
         }
 
         public static Touch GetTouch(int index)
@@ -48,12 +50,12 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button)
         {
-            return false;
+            return button == 0 && held && !heldBefore;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return false;
+            return button == 0 && !held && heldBefore;
         }
 
         public static bool GetKeyDown(KeyCode key)
@@ -66,8 +68,18 @@ namespace UnityEngine
             pressedNext.Add(key);
         }
 
+        // The left button held or not, at a position in screen pixels, from the next frame on.
+        internal static void Mouse(Vector3 position, bool down)
+        {
+            mouseNext = position;
+            heldNext = down;
+        }
+
         internal static void BeginFrame()
         {
+            heldBefore = held;
+            held = heldNext;
+            mouse = mouseNext;
             downThisFrame.Clear();
             downThisFrame.UnionWith(pressedNext);
             pressedNext.Clear();
@@ -77,6 +89,8 @@ namespace UnityEngine
         {
             pressedNext.Clear();
             downThisFrame.Clear();
+            mouse = mouseNext = new Vector3(0f, 0f, 0f);
+            held = heldNext = heldBefore = false;
         }
     }
 }

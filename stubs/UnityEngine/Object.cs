@@ -198,6 +198,15 @@ namespace UnityEngine
                     for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
                 return copy;
             }
+            // An Animator's parameters and an Animation's states are the clone's own.
+            IDictionary dict = value as IDictionary;
+            if (dict != null && value.GetType().IsGenericType)
+            {
+                IDictionary copy = (IDictionary)Activator.CreateInstance(value.GetType());
+                foreach (DictionaryEntry e in dict)
+                    copy[e.Key] = e.Value is AnimationState ? new AnimationState { name = ((AnimationState)e.Value).name, time = ((AnimationState)e.Value).time } : Remap(e.Value, map);
+                return copy;
+            }
             IList list = value as IList;
             if (list != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
             {

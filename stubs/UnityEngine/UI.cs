@@ -84,5 +84,14 @@ namespace UnityEngine.UI
     public class Toggle : Selectable
     {
         public bool isOn { get; set; }
+        // What the scene wires to the toggle's change (Unity's onValueChanged).
+        public Action<bool> onValueChanged;
+
+        // What a tap on the toggle does; the host sends it as `send OBJECT Press`.
+        public void Press()
+        {
+            isOn = !isOn;
+            if (onValueChanged != null) onValueChanged(isOn);
+        }
     }
 }
