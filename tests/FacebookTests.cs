@@ -80,13 +80,34 @@ public class FacebookTests : IDisposable
 			Login(play);
 			play.Do("send Main Menu Manager LoadScene Main Menu", "wait 2");
 			Assert.Equal(string.Empty, PlayerPrefs.GetString("new_fb_id"));
+			// The session ends without a logout: its token expired.
 			FB.Reset();
+			PlayerPrefs.DeleteKey("FB.StandIn.Login");
 			Environment.SetEnvironmentVariable("GAME_FB_USER", user);
 			play.Start();
 			Login(play);
 			Assert.Equal(user, PlayerPrefs.GetString("Fb_Id"));
 			Assert.Equal(marked == string.Empty ? marked : Salted(marked), PlayerPrefs.GetString("new_fb_id"));
 			Assert.Equal(connects, Tracked("trackEvent(Facebook, Evento, Connect)"));
+		}
+	}
+
+	// The SDK keeps its session: a new start finds the player logged in and refreshes the friends.
+	[Fact]
+	public void ARestartKeepsTheSessionUntilTheLogout()
+	{
+		using (Play play = Adult())
+		{
+			Login(play);
+			FB.Reset();
+			play.Start();
+			Assert.True(FB.IsLoggedIn);
+			Assert.Equal(new[] { "Init", "ActivateApp", "API GET /me?fields=id,first_name,friends.limit(20).fields(id)" }, FB.Calls.Take(3));
+			Login(play);
+			play.Do("send Modal Button 0 Clicked");
+			FB.Reset();
+			play.Start();
+			Assert.False(FB.IsLoggedIn);
 		}
 	}
 

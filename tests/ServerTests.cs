@@ -189,6 +189,43 @@ public class ServerTests
 		}
 	}
 
+	// A phone of an Adult who logs in with Facebook from the main menu, then comes back to it twice
+	// (Main_Menu_Manager.ServerCom: Login, SendFb, GetSaveGame).
+	static Play FacebookPhone()
+	{
+		Play play = new Play().Start();
+		GameManager.SetProfile("Adult");
+		play.Start();
+		play.Do("wait 1", "send Camera Loading y PopUps ShowFacebookOptions");
+		play.Do("send Main Menu Manager LoadScene Main Menu", "wait 2", "send Main Menu Manager LoadScene Main Menu", "wait 2");
+		return play;
+	}
+
+	[Fact]
+	public void ASecondPhoneOfTheSameFacebookUserGetsTheFirstOnesProgress()
+	{
+		Server.Clear();
+		FB.Reset();
+		using (Play play = FacebookPhone())
+		{
+			// The end of a won game: hits, the next difficulty unlocked and the energy still to fire.
+			SaveGame_Manager.sg.minigame_aciertos[0, 0] = 7;
+			SaveGame_Manager.sg.minigame_energia[0, 1] = -10;
+			SaveGame_Manager.sg.ultimo_energia = 0.6f;
+			GameManager.sgm.Store();
+			PlayerPrefs.SetInt("Send_Savegame", 1);
+			Queue(play, "SendSaveGame");
+		}
+		FB.Reset();
+		using (Play play = FacebookPhone())
+		{
+			Assert.Equal(2, Server.Users.Count);
+			Assert.Equal(Server.Users[0].Id, SaveGame_Manager.sg.user_id);
+			Assert.Equal((7, -10f, 0.6f), (SaveGame_Manager.sg.minigame_aciertos[0, 0], SaveGame_Manager.sg.minigame_energia[0, 1], SaveGame_Manager.sg.ultimo_energia));
+			Assert.Equal(-1f, SaveGame_Manager.sg.minigame_energia[1, 1]);
+		}
+	}
+
 	[Theory]
 	[InlineData("{\"a\":\"true\",\"b\":null}", "{\"a\":true,\"b\":null}", true)]
 	[InlineData("{\"a\":\"1\"}", "{\"a\":\"2\"}", false)]

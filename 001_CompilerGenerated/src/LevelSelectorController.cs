@@ -134,6 +134,7 @@ public partial class LevelSelectorController : MonoBehaviour
         GameManager.server_com.cola.Add("SendFriends");
         GameManager.server_com.cola.Add("SendSaveGame");
         GameManager.server_com.cola.Add("SendStats");
+        GameManager.server_com.cola.Add("GetStats");
         GameManager.server_com.cola.Add("GetFriendsScores");
         GameManager.server_com.Next_Communication();
         Tracker.trackPageView("Level_Selector");

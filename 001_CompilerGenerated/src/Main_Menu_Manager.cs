@@ -73,6 +73,7 @@ public class Main_Menu_Manager : MonoBehaviour
 	public void ServerCom () {
 		GameManager.server_com.cola.Add("Login");
 		GameManager.server_com.cola.Add("SendFb");
+		GameManager.server_com.cola.Add("GetSaveGame");
 		GameManager.server_com.Next_Communication();
 		Tracker.trackPageView("Main_Menu");
 	}

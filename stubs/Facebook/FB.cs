@@ -1,10 +1,12 @@
 // Stands in for the Facebook SDK for Unity 7.x (Facebook.Unity.FB): an in-memory sign-in service.
 // The local user's id and friends' ids are settings read at login: GAME_FB_USER (default "10001")
-// and GAME_FB_FRIENDS (comma-separated ids, default none). Names are "User <id>".
+// and GAME_FB_FRIENDS (comma-separated ids, default none). Names are "User <id>". As the SDK keeps its
+// access token, the signed-in user and permissions outlast a restart (PlayerPrefs key "FB.StandIn.Login") until LogOut.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 
 namespace Facebook.Unity
 {
@@ -35,6 +37,8 @@ namespace Facebook.Unity
         {
             IsInitialized = true;
             Say("Init");
+            string[] saved = PlayerPrefs.GetString(SavedLogin, "").Split('|');
+            if (!IsLoggedIn && saved.Length == 2) SignIn(saved[0], saved[1].Split(',', StringSplitOptions.RemoveEmptyEntries).ToList());
             if (onInitComplete != null) onInitComplete();
         }
 
@@ -44,19 +48,27 @@ namespace Facebook.Unity
         {
             if (!IsInitialized) { Say("LogIn failed: not initialized"); Answer(callback, FBResult.Fail("FB.Init() has to be called first")); return; }
             string user = Setting("GAME_FB_USER", "10001");
-            friendIds = Setting("GAME_FB_FRIENDS", "").Split(',').Select(s => s.Trim()).Where(s => s.Length > 0 && s != user).Distinct().ToList();
             var perms = (permissions ?? Enumerable.Empty<string>()).ToList();
-            var token = new AccessToken("local-token-" + user, user, perms);
-            AccessToken.CurrentAccessToken = token;
+            SignIn(user, perms);
+            PlayerPrefs.SetString(SavedLogin, user + "|" + string.Join(",", perms));
             Say("LogIn " + user);
             Answer(callback, new FBResult(new Dictionary<string, object> {
-                ["user_id"] = user, ["access_token"] = token.TokenString,
+                ["user_id"] = user, ["access_token"] = AccessToken.CurrentAccessToken.TokenString,
                 ["granted_permissions"] = perms.Cast<object>().ToList() }));
+        }
+
+        private const string SavedLogin = "FB.StandIn.Login";
+
+        private static void SignIn(string user, List<string> perms)
+        {
+            friendIds = Setting("GAME_FB_FRIENDS", "").Split(',').Select(s => s.Trim()).Where(s => s.Length > 0 && s != user).Distinct().ToList();
+            AccessToken.CurrentAccessToken = new AccessToken("local-token-" + user, user, perms);
         }
 
         public static void LogOut()
         {
             AccessToken.CurrentAccessToken = null;
+            PlayerPrefs.DeleteKey(SavedLogin);
             friendIds = new List<string>();
             Say("LogOut");
         }

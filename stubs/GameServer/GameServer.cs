@@ -1,5 +1,6 @@
 // Stand-in for the game's server (the fixed address in the code): plain HTTP on 127.0.0.1 answering the paths that
-// Server_Communication calls, keeping users, saves, stats and scores in memory.
+// Server_Communication calls, keeping users, saves, stats and scores in memory, and serving InterstitialManager the
+// interstitials file.
 //
 // A request carries ?token=md5(salt + path + body without spaces) (GET: md5(salt + path)); a wrong token gets 403.
 // Every answer is {"response":R,"token":T}, R printed as the SimpleJSON stand-in prints it with "true", "false" and
@@ -129,6 +130,12 @@ public class GameServer
     string Answer(string method, string path, string body, string token, out int status)
     {
         Requests.Add(method + " " + path + (body == string.Empty ? string.Empty : " " + body));
+        // The interstitials' conditions, plain text with no token: the copy of the game's own file.
+        if (method == "GET" && path == "/BA_Interstitials.txt")
+        {
+            status = 200;
+            return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "interstitials.txt"));
+        }
         status = 403;
         if (token != Md5(Salt + path + body.Replace(" ", string.Empty)))
         {
@@ -197,6 +204,11 @@ public class GameServer
                 computed["friends"] = Sums(friends, friends.Count);
                 return Response(computed, out status);
             case "games GET":
+                // A user who never sent a save has none to give back.
+                if (me.Adult == string.Empty && me.Kid == string.Empty)
+                {
+                    return string.Empty;
+                }
                 JSONClass games = new JSONClass();
                 games["adult"] = me.Adult;
                 games["kid"] = me.Kid;

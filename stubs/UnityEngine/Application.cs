@@ -80,9 +80,10 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
+        // Each PlayerPrefs file is the storage of a phone of its own: the id is drawn from its path.
         public static string deviceUniqueIdentifier
         {
-            get { return "0123456789abcdef0123456789abcdef"; }
+            get { return Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(Path.GetFullPath(Engine.PlayerPrefsFile ?? ".")))); }
         }
     }
 }
