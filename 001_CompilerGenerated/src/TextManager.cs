@@ -17,28 +17,14 @@ public class TextManager
 		return instance;
 	}
 
-	// Reads Resources/Languages/<lang>.txt: one "key=text" a line, "\n" in a text is a line break,
-	// lines starting with '#' and empty lines are skipped. An unknown language falls back to EN.
+	// Reads Resources/Languages/<lang>.txt: one "key=text" a line, "\n" in a text is a line break.
 	public static void LoadLanguage(string lang)
 	{
 		TextAsset asset = Resources.Load("Languages/" + lang, typeof(TextAsset)) as TextAsset;
-		if (asset == null)
-		{
-			Debug.Log("TextManager: no texts for " + lang + ", using EN");
-			asset = Resources.Load("Languages/EN", typeof(TextAsset)) as TextAsset;
-		}
 		textos.Clear();
-		if (asset == null)
-		{
-			return;
-		}
 		foreach (string linea in asset.text.Split('\n'))
 		{
 			string texto = linea.TrimEnd('\r');
-			if (texto == string.Empty || texto[0] == '#')
-			{
-				continue;
-			}
 			int igual = texto.IndexOf('=');
 			if (igual <= 0)
 			{
