@@ -1,9 +1,7 @@
+// Stands in for the encrypted PlayerPrefs package that the maker's library calls (AdVideoManager, GameStates):
+// the same calls, the values stored unencrypted, under the same key, through PlayerPrefs.
 using UnityEngine;
 
-/// <summary>
-/// PlayerPrefs with the same calls. The real package encrypts the values; here they are stored
-/// unencrypted, under the same key, through PlayerPrefs.
-/// </summary>
 public static class PlayerPrefsEncrypted
 {
 	public static int GetInt(string key, int defaultValue)
