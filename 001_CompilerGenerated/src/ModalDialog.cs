@@ -370,7 +370,7 @@ public class ModalDialog : MonoBehaviour
     public void Do_InApp_Purchase()
     {
         int i_aux = 0;
-        // Product 1 is the full purchase and product 3 is the minigames pack; its price is read
+        // Product 1 is the no-ads purchase (the full version is product 3); its price is read
         // only for logging.
         InAppBase.InAppProduct product = InAppBase.GetInstance().getProductByID(1);
         print("Do_InApp_Purchase " + product.price);
