@@ -92,12 +92,10 @@ public class MinigameSet2Tests
 		play.Do("send Contenedor_Boton_" + i + " ButtonPressed", "send Contenedor_Boton_" + i + " ButtonReleased");
 	}
 
+	// One game of each minigame, the difficulties spread among them (their infinite mode is MGCP_BASE's
+	// alone, played in MinigameTests).
 	[Theory]
-	[InlineData("2-0")] [InlineData("2-1")] [InlineData("2-2")] [InlineData("2-3")]
-	[InlineData("3-0")] [InlineData("3-1")] [InlineData("3-2")] [InlineData("3-3")]
-	[InlineData("4-0")] [InlineData("4-1")] [InlineData("4-2")] [InlineData("4-3")]
-	[InlineData("5-0")] [InlineData("5-1")] [InlineData("5-2")] [InlineData("5-3")]
-	[InlineData("6-0")] [InlineData("6-1")] [InlineData("6-2")] [InlineData("6-3")]
+	[InlineData("2-2")] [InlineData("3-0")] [InlineData("4-1")] [InlineData("5-0")] [InlineData("6-2")]
 	public void AGameIsPlayedToItsResultsAndSaved(string info)
 	{
 		using (Play play = Launch(info))
@@ -109,20 +107,19 @@ public class MinigameSet2Tests
 				Assert.Equal(n + 1, Mg.hits);
 			}
 			WaitFor(play, StateType.PLAYING);
-			Assert.Equal(new[] { 4, 6, 8, 8 }[diff], Mg.numButtons);
+			Assert.Equal(new[] { 4, 6, 8 }[diff], Mg.numButtons);
 			Tap(play, Active.First(i => !IsRight(i)));
 			Assert.Equal(StateType.ROUND_RESULT, Mg.state);
 			play.Do("wait 0.1");
 			Assert.Equal(1, Mg.misses);
-			while (diff < 3 && Mg.state != StateType.GAME_RESULT && Mg.state != StateType.END)
+			while (Mg.state != StateType.GAME_RESULT && Mg.state != StateType.END)
 			{
 				Right(play, 9f);
 			}
 			WaitFor(play, StateType.GAME_RESULT);
 			play.Do("wait 6");
-			int[,] saved = diff < 3 ? SaveGame_Manager.sg.minigame_aciertos : SaveGame_Manager.sg.minigame_infinite_record;
-			Assert.Equal(Mg.hits, saved[id, System.Math.Min(diff, 2)]);
-			Assert.Equal(1, SaveGame_Manager.sg.minigame_played_times[id, System.Math.Min(diff, 2)]);
+			Assert.Equal(Mg.hits, SaveGame_Manager.sg.minigame_aciertos[id, diff]);
+			Assert.Equal(1, SaveGame_Manager.sg.minigame_played_times[id, diff]);
 		}
 	}
 

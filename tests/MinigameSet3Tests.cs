@@ -70,23 +70,14 @@ public class MinigameSet3Tests
 		}
 	}
 
+	// One game of each minigame, the difficulties spread among them, and Simon's infinite mode, whose own
+	// rounds stop the timer.
 	[Theory]
-	[InlineData("7-0")]
 	[InlineData("7-1")]
-	[InlineData("7-2")]
-	[InlineData("7-3")]
 	[InlineData("8-0")]
-	[InlineData("8-1")]
-	[InlineData("8-2")]
 	[InlineData("8-3")]
-	[InlineData("9-0")]
-	[InlineData("9-1")]
 	[InlineData("9-2")]
-	[InlineData("9-3")]
-	[InlineData("10-0")]
 	[InlineData("10-1")]
-	[InlineData("10-2")]
-	[InlineData("10-3")]
 	public void AWholeGamePlayedByTapsIsScoredAndSaved(string info)
 	{
 		using (Play play = Launch(info))

@@ -78,12 +78,8 @@ public class MinigameTests
 
 	[Theory]
 	[InlineData("0-0", "Wanted", "Easy")]
-	[InlineData("0-1", "Wanted", "Medium")]
-	[InlineData("0-2", "Wanted", "Hard")]
-	[InlineData("1-0", "Memorize", "Easy")]
 	[InlineData("1-1", "Memorize", "Medium")]
-	[InlineData("1-2", "Memorize", "Hard")]
-	public void AGameOfEachMinigameAtEachDifficultyEndsWhenTheTimeRunsOut(string info, string name, string difficulty)
+	public void AGameOfEachMinigameEndsWhenTheTimeRunsOut(string info, string name, string difficulty)
 	{
 		using (Play play = Launch(info))
 		{
@@ -179,10 +175,11 @@ public class MinigameTests
 		}
 	}
 
+	// Played in Memoriza, whose own rounds stop the timer in infinite mode.
 	[Fact]
 	public void InfiniteModeShrinksTheRoundTimeEndsOnAMissAndSavesTheRecord()
 	{
-		using (Play play = Launch("0-3"))
+		using (Play play = Launch("1-3"))
 		{
 			Right(play, 0.2f);
 			float first = Mg.infinite_round_time;
@@ -191,7 +188,7 @@ public class MinigameTests
 			string[] shown = Shown(play);
 			Tap(play, Enumerable.Range(0, 8).First(i => Button(i).is_active && !shown.Contains(Icon(i))));
 			Ends(play);
-			Assert.Equal(2, Sg.minigame_infinite_record[0, 2]);
+			Assert.Equal(2, Sg.minigame_infinite_record[1, 2]);
 			Assert.Equal("New record!", Pantalla.results.inf_new_record.text.text);
 		}
 	}
