@@ -123,6 +123,30 @@ public class MinigameSet2Tests
 		}
 	}
 
+	// A group of four icons (its row ends in a trailing 0): the fourth is a right answer too.
+	[Fact]
+	public void TheFourthIconOfAGroupIsARightAnswer()
+	{
+		using (Play play = Launch("6-2"))
+		{
+			int[] fourth = new int[0];
+			for (int round = 0; round < 30 && fourth.Length == 0; round++)
+			{
+				WaitFor(play, StateType.PLAYING);
+				string[] group = Group();
+				fourth = Active.Where(i => group.Length > 4 && Icon(Button(i).b_icon) == group[3]).ToArray();
+				if (fourth.Length == 0)
+				{
+					Right(play, 0.2f);
+				}
+			}
+			Assert.Single(fourth);
+			Tap(play, fourth[0]);
+			Assert.Equal(Minigame_Button.ButtonStates.correct, Button(fourth[0]).state);
+			Assert.Equal(0, Mg.misses);
+		}
+	}
+
 	// Cell [column, row] of a data file, as the game's CSV grid indexes it.
 	static int Cell(string file, int column, int row)
 	{
