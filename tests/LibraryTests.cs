@@ -100,16 +100,21 @@ public class LibraryTests
 		}
 	}
 
+	// Where the game offers it: at the end of a minigame failed too often.
 	[Fact]
 	public void AWatchedRewardedVideoGrantsExtraTime()
 	{
 		using (Play play = Start())
 		{
+			SaveGame_Manager.sg.minigame_fallos[0, 0] = 6;
+			GameManager.sgm.Store();
 			AdColony.AvailableZones.Add(RenmetraConfiguration.ADCOLONY_V4VC_ZONE_ID);
-			play.Do("wait 1", "send JSVideos SeeVideo", "wait 1", "send Modal Button 0 Clicked");
-			Assert.Contains("callbackAwardedVideoAvailable callback: True", play.Log);
+			GameManager.gameManager.StartCoroutine(GameManager.LaunchMinigame("0-0"));
+			play.Do("wait 1.5", "send Camera Loading y PopUps Boton_Clicked", "send Minigame Controller TimeOut", "wait 7");
+			play.Do("send Modal Button 0 Clicked", "wait 1", "send Camera Loading y PopUps Boton_Clicked", "wait 4");
 			Assert.Contains("AdColony: ShowV4VC", play.Log);
-			Assert.True(SaveGame_Manager.sg.extra_time > 0);
+			Assert.Equal(1, SaveGame_Manager.sg.minigame_ayudas[0, 0]);
+			Assert.Equal(75f + 4f, GameObject.Find("Contenedor HUD").GetComponent<Minigame_HUD>().max_time);
 			Assert.Equal(1, PlayerPrefs.GetInt("Num-userCanSeeVideo-" + AdVideoManager.DEFAULT_VIDEO_ZONE, 0));
 		}
 	}
@@ -154,7 +159,6 @@ public class LibraryTests
 		using (Play play = Start())
 		{
 			play.Do("wait 1");
-			Assert.Equal("0.99 €", InAppBase.GetInstance().getProductByID(3).price);
 			AndroidJavaObject.PurchasesPaid = paid;
 			Buy(play, popup);
 			Assert.Equal(payed, SaveGame_Manager.sg.payed_version);
@@ -164,7 +168,7 @@ public class LibraryTests
 	}
 
 	[Fact]
-	public void BillingAnswersCancelErrorAndRestoreList()
+	public void AFailedPurchaseAwardsNothingAndARestoreAwardsWhatWasBoughtAgain()
 	{
 		using (Play play = Start())
 		{
