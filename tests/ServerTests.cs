@@ -5,8 +5,16 @@ using SimpleJSON;
 using UnityEngine;
 using Xunit;
 
-public class ServerTests
+public class ServerTests : IDisposable
 {
+	// A test may point the game at another server: each puts back the one it found.
+	readonly string server = RenmetraConfiguration.GAME_SERVER;
+
+	public void Dispose()
+	{
+		RenmetraConfiguration.GAME_SERVER = server;
+	}
+
 	static GameServer Server
 	{
 		get { return GameServer.Shared(); }
