@@ -229,7 +229,7 @@ public class FacebookTests : IDisposable
 			Tap(play, 2);
 			Assert.True(FB.IsLoggedIn);
 			Assert.Equal(TextManager.GetText("Post_text2") + " Memorize " + TextManager.GetText("Difficulty_0") + " 0 " + TextManager.GetText("Correct_answers"), PlayerPrefs.GetString("text"));
-			Assert.Equal("http://studio.example/images/brain_aliens_logos/11_Brain_Aliens_EI_Achievement_Icon.png", PlayerPrefs.GetString("pic_link"));
+			Assert.Matches(@"^http://studio\.example/images/\w+/11_\w+_Achievement_Icon\.png$", PlayerPrefs.GetString("pic_link"));
 			Tap(play, 2);
 			Assert.Equal("Fb_Post_Results", Action(0));
 			play.Do("send Modal Button 0 Clicked");

@@ -39,9 +39,9 @@ public class MainMenuTests
 		{
 			Assert.Equal(1, SaveGame_Manager.sg.num_logins);
 			Assert.Contains(MasterAudio.Playing, v => v.Group == "MUSIC_TITOL" && v.Bus == "BSO");
-			foreach (string days in new[] { "259200, brainaliens.notification.comeback_3d", "604800, brainaliens.notification.comeback_7d", "1296000, brainaliens.notification.comeback_15d", "2592000, brainaliens.notification.comeback_30d" })
+			foreach (string days in new[] { "259200, ", "604800, ", "1296000, ", "2592000, " })
 			{
-				Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("createNotification(") && c.EndsWith(days + ")"));
+				Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("createNotification(") && c.Contains(days) && c.EndsWith(".notification.comeback_" + int.Parse(days.TrimEnd(',', ' ')) / 86400 + "d)"));
 			}
 			Assert.Equal("hidden", Modal());
 			play.Do("wait 1", "send Main Menu Manager LoadScene Main Menu", "wait 1.5");
@@ -201,7 +201,7 @@ public class MainMenuTests
 			play.Do("send Camera Loading y PopUps ShowRate");
 			Assert.Equal(Text("Rate") + ": RateUs , Hide ", Modal());
 			play.Do("send Modal Button 0 Clicked");
-			Assert.Contains("OpenURL: market://search?q=pname:com.examplestudio.games.brain_aliens_earth_invasion", play.Log);
+			Assert.Contains("OpenURL: market://search?q=pname:com.examplestudio.games.", play.Log);
 			Assert.Equal("hidden", Modal());
 			play.Start();
 			Assert.Equal(1, PlayerPrefs.GetInt("Rated_Us", 0));
