@@ -229,7 +229,7 @@ public class MainMenuTests
 	{
 		using (Play play = new Play().Start())
 		{
-			Ls.Show_PopUp("Tutorial2");
+			Ls.Show_PopUp("Tutorial2", true);
 			Assert.True(Ls.popup.enabled);
 			Assert.Equal(Text("Tutorial2"), Ls.popup_text.text);
 			Assert.Equal(1f, Time.timeScale);

@@ -212,6 +212,20 @@ public class MinigameSet3Tests
 		}
 	}
 
+
+	// Suma's tutorial is shown once per profile: a second launch starts playing with no pop-up.
+	[Fact]
+	public void ASecondLaunchOfSumaStartsWithoutItsTutorial()
+	{
+		using (Play play = Launch("10-0"))
+		{
+			GameManager.gameManager.StartCoroutine(GameManager.LaunchMinigame("10-0"));
+			play.Do("wait 6");
+			Assert.Single(play.Log.Split("POP:[Addition_tutorial]").Skip(1));
+			Assert.Equal(1, PlayerPrefs.GetInt("Addition_tutorial_Kid", 0));
+			Assert.Equal(StateType.PLAYING, Mg.state);
+		}
+	}
 	static MGCP_Suma Suma(int numButtons)
 	{
 		MGCP_Suma suma = new GameObject("Suma").AddComponent<MGCP_Suma>();

@@ -175,6 +175,13 @@ public class Loading_Screen : MonoBehaviour
 	}
 	
 	/// <summary>
+	/// The one-argument form is a minigame's tutorial: shown once per profile, pausing the game.
+	/// </summary>
+	public void Show_PopUp (string textId) {
+		this.Show_OneTime_PopUp(textId, true);
+	}
+	
+	/// <summary>
 	/// Shows a pop-up once per text and per profile, so the Kid and Adult profiles each see it
 	/// once. The flag is stored before showing, so it counts as seen even if the pop-up is closed
 	/// at once.
@@ -192,7 +199,7 @@ public class Loading_Screen : MonoBehaviour
 	/// <summary>
 	/// An empty textId shows nothing but still clears any pending delayed request.
 	/// </summary>
-	public void Show_PopUp (string textId, bool pause = true) {
+	public void Show_PopUp (string textId, bool pause) {
 		float h ;
 		if (textId != String.Empty) {
 			MasterAudio.PlaySound("SFX_POPUP_01");
