@@ -38,12 +38,16 @@ public class MinigameSet2Tests
 		return new[] { c.image1, c.image2, c.image3, c.image4 }.Take(n).Select(Icon).ToArray();
 	}
 
+	// A row of the group table: its icons, without the question's id and the trailing 0.
+	static string[] Row(int q)
+	{
+		return ((TextAsset)Resources.Load("Csv/Kid/group_rules")).text.Split('\n')[q].Split(',').Skip(1).Where(c => c != "0").ToArray();
+	}
+
 	// Agrupa's question, found by its text, and its icons in that row of the group table.
 	static string[] Group()
 	{
-		string[] rows = ((TextAsset)Resources.Load("Csv/Kid/group_rules")).text.Split('\n');
-		int q = Enumerable.Range(0, 64).First(n => TextManager.GetText("qg_" + n) == Centre.text_central.actual_text);
-		return rows[q].Split(',').Skip(1).ToArray();
+		return Row(Enumerable.Range(0, 63).First(n => TextManager.GetText("qg_" + n) == Centre.text_central.actual_text));
 	}
 
 	// Whether the button is the next right answer, read from the screen.
@@ -123,27 +127,16 @@ public class MinigameSet2Tests
 		}
 	}
 
-	// A group of four icons (its row ends in a trailing 0): the fourth is a right answer too.
+	// Every icon of a group's row is one of its right answers, the last of the widest row too (each
+	// row ends in a 0, as the game's loop stops one cell short of the widest).
 	[Fact]
-	public void TheFourthIconOfAGroupIsARightAnswer()
+	public void EveryIconOfAGroupsRowIsARightAnswer()
 	{
 		using (Play play = Launch("6-2"))
 		{
-			int[] fourth = new int[0];
-			for (int round = 0; round < 30 && fourth.Length == 0; round++)
-			{
-				WaitFor(play, StateType.PLAYING);
-				string[] group = Group();
-				fourth = Active.Where(i => group.Length > 4 && Icon(Button(i).b_icon) == group[3]).ToArray();
-				if (fourth.Length == 0)
-				{
-					Right(play, 0.2f);
-				}
-			}
-			Assert.Single(fourth);
-			Tap(play, fourth[0]);
-			Assert.Equal(Minigame_Button.ButtonStates.correct, Button(fourth[0]).state);
-			Assert.Equal(0, Mg.misses);
+			MGCP_Agrupa agrupa = (MGCP_Agrupa)Mg;
+			Assert.Equal(63, agrupa.sets_agrupa.Count);
+			Assert.All(agrupa.sets_agrupa, g => Assert.Equal(Row(g.Key).Select(int.Parse), g.Value));
 		}
 	}
 
