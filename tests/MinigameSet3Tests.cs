@@ -212,7 +212,6 @@ public class MinigameSet3Tests
 		}
 	}
 
-
 	// Suma's tutorial is shown once per profile: a second launch starts playing with no pop-up.
 	[Fact]
 	public void ASecondLaunchOfSumaStartsWithoutItsTutorial()
