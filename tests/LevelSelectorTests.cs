@@ -249,6 +249,17 @@ public class LevelSelectorTests
 		}
 	}
 
+	// A win on difficulty 1 also queues the next minigame, as a win in the minigame does.
+	[Fact]
+	public void AWinStarOnDifficultyOneQueuesTheNextMinigame()
+	{
+		using (Play play = Selector(sg => { sg.minigame_energia[0, 0] = 1f; sg.minigame_energia[0, 1] = 0f; sg.minigame_energia[1, 0] = -1f; }))
+		{
+			Controller.WinStar();
+			Assert.Equal(new[] { -10f, -10f }, new[] { SaveGame_Manager.sg.minigame_energia[0, 2], SaveGame_Manager.sg.minigame_energia[1, 0] });
+		}
+	}
+
 	[Fact]
 	public void OnlyALockedDifficultyIsQueued()
 	{

@@ -238,6 +238,11 @@ public class MainMenuTests
 			play.Do("send Camera Loading y PopUps Boton_Clicked");
 			Assert.False(Ls.popup.enabled);
 			Assert.Equal(1f, Time.timeScale);
+			// A pop-up that does not pause, over a modal that stopped time, still lets its button restart time.
+			play.Do("send Camera Loading y PopUps ShowRate");
+			Ls.Show_PopUp("Tutorial3", false);
+			play.Do("send Camera Loading y PopUps Boton_Clicked");
+			Assert.Equal(1f, Time.timeScale);
 		}
 	}
 

@@ -406,13 +406,15 @@ public partial class LevelSelectorController : MonoBehaviour
 
     public virtual void CheckDesbloqueos(float energiaActual, float energiaAnterior, int difficulty) {
         // Unlocks happen only when the new result beats the stored one. Difficulty 0 opens
-        // difficulty 1 of the same minigame, and difficulty 1 opens difficulty 2. Difficulty 2
-        // opens nothing here.
+        // difficulty 1 of the same minigame, and difficulty 1 opens difficulty 2 and the next
+        // minigame. Difficulty 2 opens nothing here.
         if ((double)energiaActual <= (double)energiaAnterior) return;
         if (difficulty == 0 && (double)energiaActual >= 0.5) 
             this.DesbloquearMinijuego(this.minijuego_actual, 1);
-        if (difficulty == 1 && (double)energiaActual >= 0.5) 
+        if (difficulty == 1 && (double)energiaActual >= 0.5) {
             this.DesbloquearMinijuego(this.minijuego_actual, 2);
+            this.DesbloquearMinijuego(this.minijuego_actual + 1, 0);
+        }
     }
 
     public virtual void DesbloquearMinijuego(int id, int diff) {

@@ -232,8 +232,9 @@ public class Loading_Screen : MonoBehaviour
 
 			this.need_refresh = true;
 			// The pause only takes effect in Refresh_PopUp on the next frame, so the pop-up gets
-			// one frame of normal time to lay out.
-			this.pause = pause;
+			// one frame of normal time to lay out. A pause already in force stays, so that Hide
+			// still restores time.
+			this.pause = this.pause || pause;
 		}
 		
 		this.delayed_textId   = String.Empty;
