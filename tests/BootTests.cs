@@ -73,11 +73,15 @@ public class BootTests
 		Assert.Equal(2, rules.GetLength(1));
 	}
 
-	[Fact]
-	public void StoreAndRetrieveKeepEveryField()
+	// A phone whose decimal separator is a comma keeps its fractional energy too.
+	[Theory]
+	[InlineData("en-US")]
+	[InlineData("es-ES")]
+	public void StoreAndRetrieveKeepEveryField(string culture)
 	{
 		using (Play play = new Play().Start())
 		{
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo(culture);
 			SaveGame sg = SaveGame_Manager.sg;
 			sg.user_id = 41; sg.payed_version = 2; sg.extra_time = 2.5f; sg.num_logins = 3; sg.game_profile = 1;
 			sg.ultimo_minijuego = 4; sg.ultimo_dificultad = 2; sg.ultimo_energia = 0.75f;
@@ -90,6 +94,7 @@ public class BootTests
 			sg = SaveGame_Manager.sg;
 			Assert.Equal(new object[] { 41, 2, 2.5f, 3, 1, 4, 2, 0.75f }, new object[] { sg.user_id, sg.payed_version, sg.extra_time, sg.num_logins, sg.game_profile, sg.ultimo_minijuego, sg.ultimo_dificultad, sg.ultimo_energia });
 			Assert.Equal(new object[] { 0.125f, 12, 2, 6, 30, 9, 1, 0.5f }, new object[] { sg.minigame_energia[11, 2], sg.minigame_aciertos[3, 1], sg.minigame_fallos[5, 0], sg.minigame_max_combo[7, 2], sg.minigame_infinite_record[2, 2], sg.minigame_played_times[0, 0], sg.minigame_ayudas[1, 1], sg.stats[4, 1] });
+			System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		}
 	}
 }

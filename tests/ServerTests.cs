@@ -125,6 +125,20 @@ public class ServerTests : IDisposable
 		}
 	}
 
+	// A server save that fails its checksum leaves every difficulty as it was.
+	[Fact]
+	public void AServerSaveThatFailsItsChecksumUnlocksNothing()
+	{
+		using (Play play = Adult())
+		{
+			Me.Adult = "bad";
+			PlayerPrefs.SetInt("Social_Login", 1);
+			Queue(play, "GetSaveGame");
+			Assert.Contains("SAVE AUX MAL", play.Log);
+			Assert.Equal(-1f, SaveGame_Manager.sg.minigame_energia[2, 1]);
+		}
+	}
+
 	[Theory]
 	[InlineData("{\"response\":{\"id\":\"99\"},\"token\":\"0123456789abcdef0123456789abcdef\"}", "Malformed Response")]
 	[InlineData(null, "Login Error: ")]

@@ -244,7 +244,7 @@ public class ModalDialog : MonoBehaviour
         SaveGame_Manager.sg.minigame_ayudas[GameManager.selectedMiniGameId, GameManager.difficulty]++;
 
         // Uses the last positive bonus entry for this minigame.
-        for (int i = 0; i < GameManager.bonusMJ[GameManager.difficulty].GetLength(1); i++)
+        for (int i = 0; i < GameManager.bonusMJ[GameManager.difficulty].GetLength(0); i++)
             if (GameManager.bonusMJ[GameManager.difficulty][i, GameManager.GetMGOrderedId()] > 0)
                 extra_sec_xpoint = GameManager.bonusMJ[GameManager.difficulty][i, GameManager.GetMGOrderedId()];
 

@@ -128,7 +128,7 @@ public class SaveGame_Manager : UnityEngine.MonoBehaviour {
         this.sg_aux = new SaveGame();
         for (int game = 0; (game < this.numGames); game++) {
             for (int difficulty = 0; (difficulty < 3); difficulty++) {
-                this.sg_aux.minigame_energia[game, difficulty] = 0;
+                this.sg_aux.minigame_energia[game, difficulty] = -1;
                 this.sg_aux.minigame_aciertos[game, difficulty] = 0;
                 this.sg_aux.minigame_fallos[game, difficulty] = 0;
                 this.sg_aux.minigame_max_combo[game, difficulty] = 0;
@@ -386,7 +386,7 @@ public class SaveGame_Manager : UnityEngine.MonoBehaviour {
         string str = string.Empty;
         for (int row = 0; (row < inArray.GetLength(0)); row++) {
             for (int col = 0; (col < inArray.GetLength(1)); col++) {
-                str = (str + ((UnityEngine.Mathf.Round((inArray[row, col] * 1000)) / 1000) + ","));
+                str = (str + ((UnityEngine.Mathf.Round((inArray[row, col] * 1000)) / 1000).ToString(System.Globalization.CultureInfo.InvariantCulture) + ","));
             }
             str = (str + "|");
         }
@@ -420,7 +420,7 @@ public class SaveGame_Manager : UnityEngine.MonoBehaviour {
         float[,] array = new float[((int)(size0)), ((int)(size1))];
         for (int row = 0; (row < ((int)(size0))); row++) {
             for (int col = 0; (col < ((int)(size1))); col++) {
-                array[row, col] = float.Parse(this.auxArray[row, col]);
+                array[row, col] = float.Parse(this.auxArray[row, col], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         return array;
