@@ -40,6 +40,14 @@ public class DebugScreenTests
 			Assert.Equal(8, test.spritesIds.length);
 			Assert.All(test.spritesCentroIds.Cast<object>(), id => Assert.Contains(id, test.spritesIds.Cast<object>()));
 			Assert.Contains(string.Join(",", test.spritesIds.Cast<object>()), play.Log);
+			// A set that notIn leaves short of the request gives no icons, rather than drawing forever.
+			UnityScript.Lang.Array one = new UnityScript.Lang.Array();
+			one.Add(test.sets[0][0]);
+			UnityScript.Lang.Array got = null;
+			System.Threading.Thread draw = new System.Threading.Thread(() => got = test.GetImagesSet(0, test.sets[0].length, one)) { IsBackground = true };
+			draw.Start();
+			Assert.True(draw.Join(5000));
+			Assert.Equal(0, got.length);
 		}
 	}
 
@@ -74,11 +82,17 @@ public class DebugScreenTests
 		}
 	}
 
-	[Fact]
-	public void TestMinigamesButtonsControlsActOnEveryButtonAndTheBackKeyGoesToTheMainMenu()
+	// The screen started with its eight buttons, or with four as its inspector may set.
+	[Theory]
+	[InlineData(8)]
+	[InlineData(4)]
+	public void TestMinigamesButtonsControlsActOnEveryButtonAndTheBackKeyGoesToTheMainMenu(int start)
 	{
 		using (Play play = new Play().Start("Test_Minigames_Buttons"))
 		{
+			System.Action build = Engine.SceneBuilders["Test_Minigames_Buttons"];
+			Engine.SceneBuilders["Test_Minigames_Buttons"] = () => { build(); Find<Test_Minigames_Buttons>("Test_Minigames_Buttons").num_botones = start; };
+			Engine.LoadScene("Test_Minigames_Buttons");
 			play.Do("wait 1", "send Test_Minigames_Buttons SetNumBotones 6", "send Test_Minigames_Buttons SetGlowColor 2",
 				"send Toggle Encendido Press", "send Toggle Blink Press");
 			// The controls act on the six buttons now in play, and on no other.

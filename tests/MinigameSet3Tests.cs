@@ -94,6 +94,32 @@ public class MinigameSet3Tests
 		}
 	}
 
+	// Over quick right rounds a lone right answer lands on the first button and on the last, wherever
+	// the generator put it before the shuffle.
+	[Theory]
+	[InlineData("7-0")]
+	[InlineData("9-0")]
+	public void ALoneRightAnswerLandsOnTheFirstAndTheLastButton(string info)
+	{
+		using (Play play = Launch(info))
+		{
+			List<int> lone = new List<int>();
+			for (int round = 0; round < 12; round++)
+			{
+				WaitFor(play, StateType.PLAYING);
+				int[] right = RightButtons().ToArray();
+				lone.AddRange(right.Length == 1 ? right : new int[0]);
+				foreach (int i in right)
+				{
+					Tap(play, i);
+				}
+				play.Do("wait 0.8");
+			}
+			Assert.Contains(0, lone);
+			Assert.Contains(Mg.numButtons - 1, lone);
+		}
+	}
+
 	[Fact]
 	public void TheFinalBossHandsOverCarryingTheScoreThenShowsItsResultsAndReplayKeepsIt()
 	{

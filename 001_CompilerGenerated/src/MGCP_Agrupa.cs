@@ -318,11 +318,9 @@ public class MGCP_Agrupa : MGCP_BASE
 	
 	public virtual UnityScript.Lang.Array RandomizeArray(UnityScript.Lang.Array arr, int max_pos)
     {
-        // Random.Range(0, i) never returns i, so every element moves; index 0 ends up swapped with
-        // itself.
         for (int i = max_pos - 1; i >= 0; --i)
         {
-            int randomIndex = Random.Range(0, i);
+            int randomIndex = Random.Range(0, i + 1);
             object tmp = arr[i];
             arr[i] = arr[randomIndex];
             arr[randomIndex] = tmp;

@@ -334,7 +334,7 @@ public class MGCP_Deletrea: MGCP_BASE {
 		
 		//randomiza
 		for (var i = max_pos - 1; i > 0; i--){
-			var j = Random.Range(0, i);
+			var j = Random.Range(0, i + 1);
 			tmpanswer = arr[i];
 			arr[i] = arr[j];
 			arr[j] = tmpanswer;
@@ -393,8 +393,8 @@ public class MGCP_Deletrea: MGCP_BASE {
 		
 		string tmp = "";
 		
-		for(var i = 0; i < inArray.GetUpperBound(1); i++){
-			for (var j = 0; j < inArray.GetUpperBound(0); j++){
+		for(var i = 0; i <= inArray.GetUpperBound(1); i++){
+			for (var j = 0; j <= inArray.GetUpperBound(0); j++){
 				tmp += inArray[j,i] +" | ";
 			}
 			tmp += "\n\r";

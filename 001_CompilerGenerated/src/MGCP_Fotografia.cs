@@ -212,8 +212,7 @@ public class MGCP_Fotografia : MGCP_BASE {
   		}
   		
   		while(numIds>0){
-  			// Draws start at index 1, so the first id in the pool is never picked.
-  			id = from[Random.Range(1,from.Count)];
+  			id = from[Random.Range(0,from.Count)];
   			if(id_of.IndexOf(id)>=0 || notIn.IndexOf(id)>=0){
   				id=-1;
   			}
@@ -265,10 +264,8 @@ public class MGCP_Fotografia : MGCP_BASE {
 
 	public virtual UnityScript.Lang.Array RandomizeArray(UnityScript.Lang.Array arr,int max_pos)
 	{
-		// Random.Range with int arguments excludes the upper bound, so an element never stays in
-		// its own slot. This is not a uniform shuffle.
 		for (int i = max_pos - 1; i > 0; i--) {
-			int rnd = Random.Range(0, i);
+			int rnd = Random.Range(0, i + 1);
 			object temp = arr[i];
 			arr[i] = arr[rnd];
 			arr[rnd] = temp;

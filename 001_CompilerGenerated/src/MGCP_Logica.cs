@@ -273,7 +273,7 @@ public class MGCP_Logica : MGCP_BASE {
 	public static UnityScript.Lang.Array RandomizeArray(UnityScript.Lang.Array arr)
 	{
 		for (int i = arr.length - 1; i > 0; i--) {
-			int rnd = Random.Range(0, i);
+			int rnd = Random.Range(0, i + 1);
 			object temp = arr[i];
 			arr[i] = arr[rnd];
 			arr[rnd] = temp;

@@ -376,7 +376,7 @@ public class MGCP_Memoir : MGCP_BASE
 		// possible.
 		if (usedIds.length >= candidateIds.length - 1)
 		{
-			usedIds = new Array();
+			usedIds.Clear();
 		}
 		while (!found)
 		{
@@ -473,8 +473,8 @@ public class MGCP_Memoir : MGCP_BASE
 	{
 		for (int i = arr.length - 1; i > 0; i--)
 		{
-			// Random.Range with ints excludes its maximum, so j runs from 0 to i - 1.
-			int j = UnityEngine.Random.Range(0, i);
+			// Random.Range with ints excludes its maximum, so j runs from 0 to i.
+			int j = UnityEngine.Random.Range(0, i + 1);
 			object temp = arr[i];
 			arr[i] = arr[j];
 			arr[j] = temp;
@@ -528,9 +528,9 @@ public class MGCP_Memoir : MGCP_BASE
 	public static void PrintMatrixFloat(float[,] inArray)
 	{
 		string text = string.Empty;
-		for (int i = 0; i < inArray.GetUpperBound(1); i++)
+		for (int i = 0; i <= inArray.GetUpperBound(1); i++)
 		{
-			for (int j = 0; j < inArray.GetUpperBound(0); j++)
+			for (int j = 0; j <= inArray.GetUpperBound(0); j++)
 			{
 				text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(inArray[j, i], " | "));
 			}

@@ -581,13 +581,12 @@ public class MGCP_Siluetas : MGCP_BASE
     }
 
     /// <summary>
-    /// Shuffles in place. The index is drawn from 0 to i-1 and never equals i, so every element
-    /// moves each pass.
+    /// Shuffles in place. The index is drawn from 0 to i, so an element may keep its slot.
     /// </summary>
     public static void RandomizeArray(Array arr)
     {
         for(int i = arr.length - 1; i > 0; i--) {
-          int index = UnityEngine.Random.Range(0, i);
+          int index = UnityEngine.Random.Range(0, i + 1);
           object item = arr[i];
           arr[i] = arr[index];
           arr[index] = item;
@@ -637,9 +636,9 @@ public class MGCP_Siluetas : MGCP_BASE
     {
 
         string completo = "";
-        for (int y = 0; y < inArray.GetUpperBound(1); y++)
+        for (int y = 0; y <= inArray.GetUpperBound(1); y++)
         {
-            for (int x = 0; x < inArray.GetUpperBound(0); x++)
+            for (int x = 0; x <= inArray.GetUpperBound(0); x++)
                 completo += inArray[x, y] + " | ";
 
             completo += "\n\r";

@@ -166,12 +166,11 @@ public class MGCP_Wanted : MGCP_BASE
 
         spritesIds.Add(spriteCentroId);
 
-        // These ids skip the set * 100 offset, so they are faces of set 0, still limited by the
-        // question set's size.
+        // These ids skip the set * 100 offset, so they are faces of set 0.
         while (spritesIds.Count < rondas[2, rondaReglas] + 1)
         {
 
-              index = UnityEngine.Random.Range(0, imagenes_por_set[set_pregunta]);
+              index = UnityEngine.Random.Range(0, imagenes_por_set[0]);
               if (!spritesIds.Contains(index))
               {
                     spritesIds.Add(index);
@@ -252,10 +251,9 @@ public class MGCP_Wanted : MGCP_BASE
 
     public static UnityScript.Lang.Array RandomizeArray (UnityScript.Lang.Array arr)
     {
-        // Range(0, i) excludes i, so no element keeps its own slot.
         for (int i = (arr.length)-1; i > 0; --i)
         {
-            int j = UnityEngine.Random.Range(0,i);
+            int j = UnityEngine.Random.Range(0,i+1);
             object temp = arr[i];
             arr[i] = arr[j];
             arr[j] = temp;

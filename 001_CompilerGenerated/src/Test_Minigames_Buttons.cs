@@ -23,11 +23,11 @@ public class Test_Minigames_Buttons : UnityEngine.MonoBehaviour {
 	public new virtual void Start() {
 		pantalla_minijuegos.InitUI();
 		hud.InitUI(99f, 60);
-		// The array holds num_botones entries, yet SetNumBotones walks max_botones, so the start
-		// count must not be below max_botones.
-		buttons = new Minigame_Button[num_botones];
+		// All max_botones buttons are made, as SetNumBotones lays out each of them; num_botones only
+		// sets the layout.
+		buttons = new Minigame_Button[max_botones];
 		int i = 0;
-		for (; (i < num_botones); i++) {
+		for (; (i < max_botones); i++) {
 			buttons[i] = UnityEngine.Object.Instantiate(buttonPrefab, new UnityEngine.Vector3(0, 0, 0), UnityEngine.Quaternion.identity);
 			buttons[i].transform.SetParent(canvas, false);
 			buttons[i].name = ("Contenedor_Boton_" + i);
@@ -38,10 +38,10 @@ public class Test_Minigames_Buttons : UnityEngine.MonoBehaviour {
 			buttons[i].InitUI(i, num_botones);
 		}
 		i = 0;
-		for (; (i < num_botones); i++) {
+		for (; (i < max_botones); i++) {
 			// Labels step by 50, so button 3 reads "150".
 			buttons[i].SetText((((i * 50)) + string.Empty));
-			// SpritesArray needs at least num_botones sprites.
+			// SpritesArray needs at least max_botones sprites.
 			buttons[i].ShowIcon(sprites.SpritesArray[i]);
 		}
 		array = CSVReader.SplitCsvGrid(csv.text);

@@ -87,13 +87,14 @@ public class testCSV : MonoBehaviour {
 	}
 
 	public virtual UnityScript.Lang.Array GetImagesSet(int setId,int numIconos,UnityScript.Lang.Array notIn) {
-		int imgId = -1;
+		int imgId = -1, libres = 0;
 		UnityScript.Lang.Array setImagesSelected = new UnityScript.Lang.Array();
-		// When the set is too small this returns an empty list instead of looping forever.
-		if (sets[setId].length < numIconos) print("El set no tiene suficientes imagenes.");
+		// When the set's icons outside notIn are too few this returns an empty list instead of
+		// looping forever.
+		for (int i = 0; i < sets[setId].length; i++) if (notIn == null || !InArray(notIn,(int)sets[setId][i])) libres++;
+		if (libres < numIconos) print("El set no tiene suficientes imagenes.");
 		else {
-			// Loops until enough distinct icons are drawn; if notIn excludes too many of the set's
-			// icons, it never ends.
+			// Loops until enough distinct icons are drawn.
 			while (numIconos > 0) {
 				imgId = (int)sets[setId][UnityEngine.Random.Range(0,sets[setId].length)];
 				if (InArray(setImagesSelected,imgId)) imgId = -1;
@@ -114,9 +115,7 @@ public class testCSV : MonoBehaviour {
 		// Once nearly all sets have been used, the history resets so a new pick can succeed.
 		if (setsUsadosIds.length >= setsIds.length-1) setsUsadosIds = new UnityScript.Lang.Array();
 		while (!seleccionado) {
-			// Range(int,int) excludes the upper bound, so the last entry of setsIds is never
-			// chosen.
-			setRes = (int)setsIds[UnityEngine.Random.Range(0,setsIds.length-1)];
+			setRes = (int)setsIds[UnityEngine.Random.Range(0,setsIds.length)];
 			if (!InArray(setsUsadosIds,setRes)) {
 				setsUsadosIds.Add(setRes);
 				seleccionado = true;
@@ -159,9 +158,7 @@ public class testCSV : MonoBehaviour {
 	public static void RandomizeArray(UnityScript.Lang.Array arr)
 	{
 		for (int i = arr.length - 1; i > 0; i --) {
-			// Range(0,i) excludes i, so an element never stays in place; the shuffle is not
-			// uniform.
-			var j = UnityEngine.Random.Range(0,i);
+			var j = UnityEngine.Random.Range(0,i+1);
 			var tmp = arr[i];
 			arr[i] = arr[j];
 			arr[j] = tmp;
@@ -208,8 +205,8 @@ public class testCSV : MonoBehaviour {
 
 	public static void PrintMatrixFloat(float[,] inArray) {
 		string rowString = string.Empty;
-		for (int i =0;i<inArray.GetUpperBound(1);i++) {
-			for (int e=0;e<inArray.GetUpperBound(0);e++) {
+		for (int i =0;i<=inArray.GetUpperBound(1);i++) {
+			for (int e=0;e<=inArray.GetUpperBound(0);e++) {
 				rowString = rowString + inArray[e,i]+" | ";
 			}
 			rowString = rowString + "\n\r";
