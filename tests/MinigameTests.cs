@@ -352,9 +352,13 @@ public class MinigameTests
 			timer.StopTime();
 			play.Do("wait 3");
 			Assert.Equal(left - 2f, timer.GetTime(), 1);
+			Assert.Equal(left - 2f, timer.playTime, 1);
 			timer.ContinueDownFromStopTime();
 			play.Do("wait 1");
 			Assert.Equal(left - 3f, timer.GetTime(), 1);
+			timer.AddToTime(100f);
+			play.Do("wait 0.1");
+			Assert.InRange(timer.fraction, 0, 9);
 		}
 	}
 }

@@ -100,7 +100,7 @@ public class Main_Menu_Manager : MonoBehaviour
 			StartCoroutine(GameManager.LoadScene(scene));
 			
 		MasterAudio.PlaySound("SFX_BUTTON_STATS_C");
-		MasterAudio.FadeBusToVolume(Application.loadedLevelName, 0.6f, 0);
+		MasterAudio.FadeBusToVolume(Application.loadedLevelName, 0f, 0.6f);
 	}
 	
 	/// <summary>

@@ -174,8 +174,8 @@ case ButtonStates.incorrect_blink:
 Active( false );
 SetGlowColor( GlowColor.incorrect );
 ShowGlow( false );
-Blink( true );
 Blink_Slow( false );
+Blink( true );
 break;
 case ButtonStates.inactive:
 Active( false );

@@ -31,6 +31,7 @@ public class Minigame_HUD : MonoBehaviour{
 	public float ini_answers;
 	
 	public float time_init_leping;
+	public float time_init_answers;
 	
 	
 	public Image pause_on;
@@ -83,8 +84,8 @@ public class Minigame_HUD : MonoBehaviour{
 		if(emptying_energy == true )
 		{
 			
-			// Both drains share time_init_leping and lerping_speed, so at 1.2 a full drain takes
-			// about 0.83 seconds; starting one drain restarts the other's clock.
+			// Both drains share lerping_speed, so at 1.2 a full drain takes about 0.83 seconds; each
+			// keeps its own start time.
 			float t = lerping_speed * ( Time.time - time_init_leping );
 
 			SetEnergia( Mathf.Lerp( ini_energy,0,t) );
@@ -99,7 +100,7 @@ public class Minigame_HUD : MonoBehaviour{
 		if(emptying_answers == true )
 		{
 		
-			float t = lerping_speed * ( Time.time - time_init_leping );
+			float t = lerping_speed * ( Time.time - time_init_answers );
 		
 			// Drains only the score text, leaving the energy bar as it is.
 			SetScoreOnly( Mathf.Lerp( ini_answers,0,t) );
@@ -127,7 +128,7 @@ public class Minigame_HUD : MonoBehaviour{
 		// is built for times under 100.
 		seconds = (int) ( time % 100);
 		// One decimal digit from what is left, e.g. 7.38 gives seconds 7 and fraction 3.
-		fraction = (int) ( (time - seconds) * 10);
+		fraction = (int) ( (time % 1) * 10);
 		
 		crono_text_frac.text = fraction.ToString();
 		crono_text_frac.Commit();
@@ -228,7 +229,7 @@ public class Minigame_HUD : MonoBehaviour{
 	{
 		
 		emptying_answers = true;
-		time_init_leping = Time.time;
+		time_init_answers = Time.time;
 	}
 	
 	public virtual float GetMaxTime()

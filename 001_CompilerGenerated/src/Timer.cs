@@ -118,7 +118,7 @@ public class Timer : MonoBehaviour
         hours = (int)((int)(playTime / 3600) % 24);
         minutes = (int)((int)(playTime / 60) % 60);
         seconds = (int)((int)(playTime) % 100);
-        fraction = (int)((int)((playTime - seconds) * 10));
+        fraction = (int)((int)((playTime % 1) * 10));
         secs_fracs = playTime;
 
     }
@@ -170,7 +170,7 @@ public class Timer : MonoBehaviour
         continueTimeEnabled = false;
         realTimeEnabled = false;
         countDownEnabled = false;
-        fromLoadTimeEnabled = true;
+        fromLoadTimeEnabled = false;
     }
 
     /// <summary>
@@ -265,7 +265,7 @@ public class Timer : MonoBehaviour
     {
         // Pads values below 10 with a leading zero, for example 5 gives "05". The tenths come from
         // time*10 modulo 10.
-        fixedTimeStr = (time % 100) < 10 ? ("0" + time) : ("" + time % 100);
+        fixedTimeStr = (time % 100) < 10 ? ("0" + time % 100) : ("" + time % 100);
         fixedTimeFracStr = ("" + ((time * 10) % 10));
     }
 

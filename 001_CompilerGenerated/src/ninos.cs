@@ -45,15 +45,15 @@ permitir_parpadeo = true;
 
 public void  ParpadearNino (  )
 {
-// While blinking is suppressed, the counter is not reset, so no new blink is scheduled until the
-// next call after it is allowed again.
+// While blinking is suppressed the blink is skipped, but the counter is still reset so Update
+// schedules the next one.
 if ( permitir_parpadeo )
 {
 // The eye sprite shows the closed eyes for 0.2 seconds.
 ojos_nino.transform.GetComponent<Renderer>().enabled = true;
 Invoke( "OcultarParpadeoNino", 0.2f );
-proximo_parpadeo_nino = 0f;
 }
+proximo_parpadeo_nino = 0f;
 }
 
 public void  OcultarParpadeoNino (  )
@@ -67,8 +67,8 @@ if ( permitir_parpadeo )
 {
 ojos_nina.transform.GetComponent<Renderer>().enabled = true;
 Invoke( "OcultarParpadeoNina", 0.2f );
-proximo_parpadeo_nina = 0f;
 }
+proximo_parpadeo_nina = 0f;
 }
 
 public void  OcultarParpadeoNina (  )
