@@ -212,6 +212,11 @@ public class LibraryTests
 			Assert.Equal(1080, mobileIntegration.WidthPixels);
 			Assert.Equal(2f, mobileIntegration.Density);
 			Assert.True(mobileIntegration.hasInternet());
+			Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+			Assert.True(mobileIntegration.hasInternet());
+			Application.internetReachability = NetworkReachability.NotReachable;
+			Assert.False(mobileIntegration.hasInternet());
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 	}
 

@@ -387,9 +387,8 @@ public partial class MGCP_Suma : MGCP_BASE
     {
         for (int i = max_pos - 1; i >= 0; --i)
         {
-            // Range(0, i) excludes i, so an element never stays in its own slot, and at i = 0 the
-            // swap does nothing.
-            int j = UnityEngine.Random.Range(0,i);
+            // At i = 0 the swap does nothing.
+            int j = UnityEngine.Random.Range(0,i+1);
             object temp = arr[i];
             arr[i] = arr[j];
             arr[j] = temp;

@@ -133,12 +133,10 @@ public class UIDemo: MonoBehaviour
 
 	public void ButtonSeeInterstitialVideo()
 	{
-		// Checks availability for the "defaultVideo" zone, while the show call passes a different
-		// string.
 		if (AdVideoManager.isInterstitialVideoAvailable("defaultVideo"))
 		{
 			Debug.Log("RenmetraTest -> ShowInterstitialVideo: Start defaultVideo");
-			AdVideoManager.ShowInterstitialVideo("ButtonSeeInterstitialVideo");
+			AdVideoManager.ShowInterstitialVideo("defaultVideo");
 		}	
 	}
 

@@ -160,7 +160,7 @@ public abstract class InAppBase : MonoBehaviour
 
     protected void purchaseRestoreCallback(string productId)
     {
-        purchaseErrorCallbackNative(productId);
+        purchaseRestoreCallbackNative(productId);
         eventRestoreCompleted(getProductByNameID(productId));
     }
 

@@ -143,9 +143,9 @@ public class InterstitialManager : MonoBehaviour
 
 		public void show() {
 			if (zoneIDs.Length == networks.Length) {
-				if (networks[current_network] == "admob") {
+				if (networks[current_network].Trim() == "admob") {
 					Banners.showInterstitial(zoneIDs[current_network]);
-				} else if (networks[current_network] == "videoad"){
+				} else if (networks[current_network].Trim() == "videoad"){
 					GameObject go = GameObject.Find("AdVideoManager");
 					go.SendMessage("ShowInterstitialVideoJS", "interstitial_"+zoneIDs[current_network]);
 				}
@@ -191,7 +191,11 @@ public class InterstitialManager : MonoBehaviour
 			install_start_time = DateTime.Parse(first_install_time);
 		}
 
+		#if UNITY_IOS
+		current_platform = Platform.iOS;
+		#else
 		current_platform = Platform.GooglePlay;
+		#endif
 	}
 
 	private static DateTime session_start_time;

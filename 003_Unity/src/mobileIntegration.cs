@@ -118,7 +118,7 @@ public class mobileIntegration:MonoBehaviour {
 
 	public static bool hasInternet () {
 		bool hasInternet = false;
-		if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork) {
+		if (Application.internetReachability != NetworkReachability.NotReachable) {
 			hasInternet = true;
 		}
 		return hasInternet;

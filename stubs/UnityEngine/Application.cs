@@ -46,10 +46,8 @@ namespace UnityEngine
 
         public static string loadedLevelName { get; internal set; } = "";
 
-        public static NetworkReachability internetReachability
-        {
-            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
-        }
+        // The phone's network: a test may put it on mobile data or offline.
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static string persistentDataPath
         {

@@ -312,7 +312,7 @@ namespace Facebook.Unity  {
             yield return www;
             
             callback(www.texture);
-            
+            www.Dispose();
         }
         
         
