@@ -1,4 +1,4 @@
-// The library example: a calling game's part for the calls of the maker's library (003_Unity) that the
+// The library example: a calling game's part for the calls of the maker's library that the
 // game itself never makes. It starts the engine stand-in as the host does (on its own PlayerPrefs file,
 // the server setting left to the host: the stand-in server on 127.0.0.1), calls each on data of its own
 // and prints what each gives. Run it with `dotnet run --project example`.

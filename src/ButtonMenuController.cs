@@ -12,7 +12,7 @@ public class ButtonMenuController : MonoBehaviour {
 		gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
 		button = (tk2dButton)this.GetComponent(typeof(tk2dButton));
 		// Subscribes once in Start; the sender argument is ignored.
-		button.ButtonPressedEvent += CompilerGenerated.ButtonInvokeAdapter.Adapt(ButtonPressed);
+		button.ButtonPressedEvent += ButtonInvokeAdapter.Adapt(ButtonPressed);
 	}
 	public virtual void ButtonPressed() {
 		// Ignored unless this button belongs to the currently selected minigame.

@@ -1,9 +1,0 @@
-using System;
-
-namespace CompilerGenerated {
-	/// <summary>
-	/// A parameterless button handler, adapted to tk2d by ButtonInvokeAdapter.
-	/// </summary>
-	[Serializable]
-	public delegate void ButtonAction();
-}
