@@ -25,10 +25,10 @@ public class AdVideoManager : MonoBehaviour
         plataformas = new List<AdVideoPlatform>();
 
         // Empty leaves plataformas empty, so every availability check returns false.
-        string genres = RenmetraConfiguration.VIDEO_PLATFORMS_AVAILABLE;
-        if (!string.IsNullOrEmpty(genres))
+        string platformNames = RenmetraConfiguration.VIDEO_PLATFORMS_AVAILABLE;
+        if (!string.IsNullOrEmpty(platformNames))
         {
-            string[] split = genres.Split(",".ToCharArray());
+            string[] split = platformNames.Split(",".ToCharArray());
             foreach (string s in split)
             {
                 switch (s)

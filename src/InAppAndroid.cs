@@ -131,9 +131,9 @@ public abstract class InAppAndroid : InAppBase {
 					break;
 				
 				case STATE_COMPLETE_RESTORE:{
-					ArrayList keyValuePairs = (ArrayList) JsonParser.JsonDecode(skuCode);
-					for (int i = 0; i < keyValuePairs.Count; i++) {
-						purchaseRestoreCallback (keyValuePairs[i].ToString());
+					ArrayList restoredIds = (ArrayList) JsonParser.JsonDecode(skuCode);
+					for (int i = 0; i < restoredIds.Count; i++) {
+						purchaseRestoreCallback (restoredIds[i].ToString());
 					}
 					break;
 				}				

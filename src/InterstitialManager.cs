@@ -209,7 +209,7 @@ public class InterstitialManager : MonoBehaviour
 		{
 			DateTime lastShown = System.DateTime.Parse(last_time_shown); 
 			int secondsFromLastVideo =  (int)(DateTime.Now-lastShown).TotalSeconds;
-			if(secondsFromLastVideo>=30)
+			if(secondsFromLastVideo>=RenmetraConfiguration.INTERSTITIALS_FLOOD_CONTROL)
 				return false;
 			else return true;
 		}
@@ -255,9 +255,9 @@ public class InterstitialManager : MonoBehaviour
 					Debug.Log("Interstitials: skipping line with missing fields: " + lines[i]);
 					continue;
 				}
-				InterstitialCondition tmp;
+				InterstitialCondition condition;
 				try {
-					tmp = InterstitialCondition.Parse(lines[i]);
+					condition = InterstitialCondition.Parse(lines[i]);
 				} catch (FormatException) {
 					Debug.Log("Interstitials: skipping unreadable line: " + lines[i]);
 					continue;
@@ -268,9 +268,9 @@ public class InterstitialManager : MonoBehaviour
 					Debug.Log("Interstitials: skipping unreadable line: " + lines[i]);
 					continue;
 				}
-				if(tmp.platform == Platform.Any || tmp.platform == current_platform){
-					tmp.initAds();
-					conditionsList.Add(tmp);
+				if(condition.platform == Platform.Any || condition.platform == current_platform){
+					condition.initAds();
+					conditionsList.Add(condition);
 				}
 			}
 		}

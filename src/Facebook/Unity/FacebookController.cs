@@ -22,7 +22,7 @@ namespace Facebook.Unity  {
         {
             // Ends with a separator so file names can be appended directly, e.g. friendPicsDir +
             // "me.png".
-            friendPicsDir = Application.persistentDataPath + (char)Path.DirectorySeparatorChar + "friendPics" + (char)Path.DirectorySeparatorChar;
+            friendPicsDir = Application.persistentDataPath + Path.DirectorySeparatorChar + "friendPics" + Path.DirectorySeparatorChar;
             
             // Init runs once per process; a later Awake only logs an app activation.
             if (!FB.IsInitialized) {
