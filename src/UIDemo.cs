@@ -176,7 +176,6 @@ public class UIDemo: MonoBehaviour
 
 	public void ButtonBuyInApp()
 	{
-		InAppBase.InAppProduct prod = InAppBase.GetInstance ().getProductByID (1);
 		InAppBase.GetInstance ().RequestPurchase (1);
 	}
 }
