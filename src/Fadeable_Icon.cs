@@ -71,28 +71,26 @@ using System;
 	{
 		
 		
-		const bool True = true;
-		const bool False = false;
 		
-		if( show == False )
+		if( show == false )
 		{
 		
 			// Fades only the front image, and only if it is shown; hiding twice does nothing.
-			if( visible_icon == False && showing == True )
+			if( visible_icon == false && showing == true )
 				icon_0_anim.Play( "Fade Out Icon", -1,0.0f);
 		
-			if( visible_icon == True && showing == True )
+			if( visible_icon == true && showing == true )
 				icon_1_anim.Play( "Fade Out Icon" , -1,0.0f);	
 		
 		}
 		
-		if( show == True )
+		if( show == true )
 		{
 		
-			if( visible_icon == True && showing == False )
+			if( visible_icon == true && showing == false )
 				icon_1_anim.Play( "Fade In Icon" , -1, 0.0f);
 		
-			if( visible_icon == False && showing == False )
+			if( visible_icon == false && showing == false )
 				icon_0_anim.Play( "Fade In Icon", -1,0.0f);
 		
 		}
@@ -106,11 +104,9 @@ using System;
 	{
 		
 		
-		const bool True = true;
-		const bool False = false;
 		
 		
-		if( visible_icon == False )
+		if( visible_icon == false )
 		{
 			
 			// A null sprite falls back to null_icon, though actual_icon keeps the null.
@@ -118,7 +114,7 @@ using System;
 		
 			icon_1_anim.Play( "Fade In Icon", -1, 0.0f);
 			
-			if( showing == True )
+			if( showing == true )
 				icon_0_anim.Play( "Fade Out Icon", -1, 0.0f);
 			
 		}
@@ -128,7 +124,7 @@ using System;
 		
 			icon_0_anim.Play( "Fade In Icon" , -1, 0.0f);
 		
-			if( showing == True )
+			if( showing == true )
 				icon_1_anim.Play( "Fade Out Icon", -1, 0.0f);
 		
 		}

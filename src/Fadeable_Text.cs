@@ -53,30 +53,28 @@ using System;
 	{
 		
 		
-		const bool True = true;
-		const bool False = false;
 		
 		
 		
 		// Acts only on a real change, so repeated Show calls do not restart a fade.
-		if( show == False  && showing == True )
+		if( show == false  && showing == true )
 		{
 		
-			if( visible_text == False )
+			if( visible_text == false )
 				text_0_anim.Play( "Fade Out Text", -1 , 0.0f );
 		
-			if( visible_text == True )
+			if( visible_text == true )
 				text_1_anim.Play( "Fade Out Text" , -1, 0.0f );	
 		
 		}
 		
-		if( show == True  && showing == False )
+		if( show == true  && showing == false )
 		{
 		
-			if( visible_text == True )
+			if( visible_text == true )
 				text_1_anim.Play( "Fade In Text" , -1 , 0.0f );
 		
-			if( visible_text == False )
+			if( visible_text == false )
 				text_0_anim.Play( "Fade In Text" , -1 , 0.0f );
 		
 		}
@@ -91,20 +89,18 @@ using System;
 	public virtual void SetText( string text )
 	{
 		
-		const bool True = true;
-		const bool False = false;
 		
 		
 		// The new text goes into the hidden slot and fades in, while the old front fades out only
 		// if it was showing.
-		if( visible_text == False )
+		if( visible_text == false )
 		{
 			
 			text_1.text = text;
 		
 			text_1_anim.Play( "Fade In Text" , -1 , 0.0f );
 			
-			if( showing == True )
+			if( showing == true )
 				text_0_anim.Play( "Fade Out Text" , -1, 0.0f);
 			
 			
@@ -117,7 +113,7 @@ using System;
 		
 			text_0_anim.Play("Fade In Text" , -1 , 0.0f );
 		
-			if( showing == True )
+			if( showing == true )
 				text_1_anim.Play( "Fade Out Text" , -1, 0.0f);
 		
 		}

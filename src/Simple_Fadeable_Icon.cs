@@ -43,20 +43,18 @@ public class Simple_Fadeable_Icon : MonoBehaviour{
 	{
 		
 		
-		const bool True = true;
-		const bool False = false;
 		
 		
 		// Plays only on a state change, so calling Show(true) while shown does not replay the
 		// fade.
-		if( show == True  && showing == False )
+		if( show == true  && showing == false )
 		{
 
 			icon_anim.Play( "Fade In Icon", -1, 0.0f);
 			showing = true;
 		}
 		
-		if( show == False  && showing == True )
+		if( show == false  && showing == true )
 		{
 			
 			icon_anim.Play( "Fade Out Icon" , -1,0.0f);	

@@ -31,16 +31,14 @@ public class Simple_Fadeable_Text : MonoBehaviour{
 	{
 		
 		
-		const bool True = true;
-		const bool False = false;
 		
 		
 		
-		if( show == True  && showing == False )
+		if( show == true  && showing == false )
 			text_anim.Play( "Fade In Text" , -1 , 0.0f );
 		
 		
-		if( show == False  && showing == True )
+		if( show == false  && showing == true )
 			text_anim.Play( "Fade Out Text" , -1 , 0.0f );
 		
 	
