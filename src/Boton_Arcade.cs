@@ -45,9 +45,8 @@ public class Boton_Arcade : MonoBehaviour {
 		}
 	}
 	public virtual void Release() {
-		bool verdadero = true;
 		// Only releases that follow a press do anything, so a stray release does not fire.
-		if ((clicked == verdadero)) {
+		if (clicked) {
 			clicked = false;
 			up.enabled = true;
 			down.enabled = false;

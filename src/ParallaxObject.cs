@@ -32,7 +32,7 @@ public class ParallaxObject : MonoBehaviour
 
         // Closer objects move more: distance 500 gives a factor of 2, distance 2000 gives 0.5. A
         // distance of 0 makes the factor infinite.
-        parallaxFactor = (float)MAX_DIST / (float)distance;
+        parallaxFactor = MAX_DIST / distance;
 
         cielo = (RectTransform)GameObject.Find("Cielo").GetComponent(typeof(RectTransform));
         

@@ -3,8 +3,8 @@ using System;
 [Serializable]
 public class fbButton : UnityEngine.MonoBehaviour {
 	
-	public new virtual void Start() {
+	public virtual void Start() {
 		// Shown only when the profile is exactly "Adult", case-sensitive.
-		this.transform.gameObject.SetActive(GameManager.game_profile == "Adult" ? true : false);
+		this.transform.gameObject.SetActive(GameManager.game_profile == "Adult");
 	}
 }
