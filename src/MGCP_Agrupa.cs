@@ -214,7 +214,7 @@ public class MGCP_Agrupa : MGCP_BASE
         }
 
         // CARGAMOS PRIMERO LAS RESPUESTAS A LA PREGUNTA
-        System.Collections.Generic.List<int> res = new System.Collections.Generic.List<int>();
+        List<int> res = new List<int>();
         res.AddRange(id_iconos_actuales);
         id_sprites_botones = (new UnityScript.Lang.Array()).ToBuiltin(typeof(int)) as int[];
         // res starts with the answers, so those always take the first slots before the shuffle.
@@ -334,7 +334,7 @@ public class MGCP_Agrupa : MGCP_BASE
         // GetUpperBound returns the last index, one less than the length, so the output is one row
         // and one column smaller than the parsed grid, and the loops below never read the last row
         // or column.
-        int[,] outArray  = (int[,])System.Array.CreateInstance(typeof(int), new int[] { inArray.GetUpperBound(0), inArray.GetUpperBound(1) });
+        int[,] outArray  = new int[inArray.GetUpperBound(0), inArray.GetUpperBound(1)];
         for (int j = 0; j < inArray.GetUpperBound(1); j++)
         {
  

@@ -82,7 +82,7 @@ public partial class MGCP_Suma : MGCP_BASE
                     ls.Show_PopUp("Addition_tutorial");
                     // Button count is fixed for the level here, before PLAYING builds the question
                     // that reads it.
-                    numButtons = (int)numButtonsLevel[difficultyLevel];
+                    numButtons = numButtonsLevel[difficultyLevel];
                     Wait(3, StateType.PLAYING);
                 }
                 break;
@@ -304,7 +304,7 @@ public partial class MGCP_Suma : MGCP_BASE
         
         // Only the first numButtons entries are shuffled, so the tail of the array keeps its
         // place.
-        numbers = (int[])RandomizeArray(numbers, (int)numButtons).ToBuiltin(typeof(int));
+        numbers = (int[])RandomizeArray(numbers, numButtons).ToBuiltin(typeof(int));
         suma_actual = 0;
         
         PrintIntArray(numbers);

@@ -197,13 +197,13 @@ public class MGCP_Wanted : MGCP_BASE
             spritesIds.Add(-1);
         }
 
-        aux = RandomizeArray((int[])spritesIds.ToArray());
+        aux = RandomizeArray(spritesIds.ToArray());
 
         // Reshuffles until the target is off the slot it used last round, so it never shows twice
         // in a row in the same place.
         while (object.Equals(aux[last_position], spriteCentroId))
         {
-              aux = RandomizeArray((int[])spritesIds.ToArray());
+              aux = RandomizeArray(spritesIds.ToArray());
         }
 
         last_position = IndexOfArray(aux, spriteCentroId);
@@ -291,11 +291,7 @@ public class MGCP_Wanted : MGCP_BASE
         num = 0;
         // GetUpperBound is the last index, so the output loses the last row and column of the
         // grid; cells that don't parse become -1.
-        int[,] outArray = (int[,])Array.CreateInstance(typeof(int),new int[]
-		{
-			inArray.GetUpperBound(0),
-			inArray.GetUpperBound(1)
-		});
+        int[,] outArray = new int[inArray.GetUpperBound(0), inArray.GetUpperBound(1)];
         for (int x = 0; x < inArray.GetUpperBound(1); x++)
         {
             for (int y = 0; y < inArray.GetUpperBound(0); y++)

@@ -119,7 +119,7 @@ is_clicked = true;
 // animation.
 if ( is_active )
 {
-target.SendMessage( "ButtonPressed", (object)button_id );
+target.SendMessage( "ButtonPressed", button_id );
 button_anim.SetBool( "Pulsado", true );
 }
 }
@@ -128,7 +128,7 @@ public void  ButtonReleased (  )
 {
 is_clicked = false;
 button_anim.SetBool( "Pulsado", false );
-if ( is_active ) target.SendMessage( "ButtonReleased", (object)button_id );
+if ( is_active ) target.SendMessage( "ButtonReleased", button_id );
 }
 
 public void  SetTarget ( GameObject newTarget )

@@ -79,22 +79,22 @@ public class Minigame_Controller : MonoBehaviour
         
         for (int i = 0; i < maxButtons; i++)
         {
-            buttons[i] = (Minigame_Button)Instantiate(buttonPrefab, new Vector3(0,0,0), Quaternion.identity);
+            buttons[i] = Instantiate(buttonPrefab, new Vector3(0,0,0), Quaternion.identity);
             buttons[i].transform.SetParent(canvas, false);
             buttons[i].name = "Contenedor_Boton_" + i;
         }
 
-        timer = (Timer)Instantiate(timerPrefab, new Vector3(0,0,0), Quaternion.identity);
+        timer = Instantiate(timerPrefab, new Vector3(0,0,0), Quaternion.identity);
         timer.miniGameController = gameObject;
         timer.name = "Timer";
         // Only this timer sends messages back to the controller; TimeOut then goes on to the
         // plugin.
         timer.sendMessageEnabled = true;
         
-        countDown = (Timer)Instantiate(timerPrefab, new Vector3(0,0,0), Quaternion.identity);
+        countDown = Instantiate(timerPrefab, new Vector3(0,0,0), Quaternion.identity);
         countDown.name = "Countdown";
         
-        roundTimer = (Timer)Instantiate(timerPrefab, new Vector3(0,0,0), Quaternion.identity);
+        roundTimer = Instantiate(timerPrefab, new Vector3(0,0,0), Quaternion.identity);
         roundTimer.name = "roundTimer";
 
         pause_icons = new Sprite[4];
