@@ -166,7 +166,7 @@ public class MGCP_Agrupa : MGCP_BASE
 
 	public virtual  void createNewQuestion ()
 	{
-		int t = 0;
+		int intentos = 0;
 		// Random.Range with ints excludes the upper bound, and GetUpperBound is already the last
 		// index, so the last two columns of the group table are never picked as questions.
 		id_pregunta = Random.Range (0, reglasAgrupa.GetUpperBound (1));
@@ -203,10 +203,10 @@ public class MGCP_Agrupa : MGCP_BASE
             if (temp != 0)
                 id_iconos_actuales.Add(temp); 
 
-            t++;
+            intentos++;
             // With only one distinct icon in the group and two answers wanted, this loop can only
             // end through this cap.
-            if(t > 100000)
+            if(intentos > 100000)
             {
                 print("peto creando respuesta " + id_pregunta);
                 break;
@@ -242,17 +242,17 @@ public class MGCP_Agrupa : MGCP_BASE
             if(temp != 0)
                 res.Add (temp);
          
-            t++;
+            intentos++;
 			// If the filters leave too few candidates, the loop stops here and res can hold fewer
 			// than numButtons entries.
-			if(t > 200000)
+			if(intentos > 200000)
             {
                 print("peto rellenando");
 				break;
             }
         }
 
-        string str = t + " " + id_iconos_actuales.Count + " " + num_quedan_completar + "\n";
+        string str = intentos + " " + id_iconos_actuales.Count + " " + num_quedan_completar + "\n";
         for(int i = 0; i < numButtons;i++)
             str += res[i] + " " + reglasIconos[1,res[i]] + " |";
 

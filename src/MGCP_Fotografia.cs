@@ -177,9 +177,9 @@ public class MGCP_Fotografia : MGCP_BASE {
 
   	public virtual void CrearSets()
   	{
-  		string print=string.Empty;
+  		string texto=string.Empty;
 
-		print=string.Empty;
+		texto=string.Empty;
 
 		// The bound is inclusive, so ids 0 to max_iconos are read. A word whose text repeats an
 		// earlier one is skipped, so each shown word matches only one icon.
@@ -188,11 +188,11 @@ public class MGCP_Fotografia : MGCP_BASE {
 
 				palabras.Add(TextManager.GetText("i_"+i));
 				id_palabras.Add(i);
-				print+=TextManager.GetText("i_"+i)+" ";
+				texto+=TextManager.GetText("i_"+i)+" ";
 			}
 		}
-		MonoBehaviour.print(print);
-		print=string.Empty;
+		print(texto);
+		texto=string.Empty;
 
   	}
 

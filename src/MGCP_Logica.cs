@@ -144,7 +144,7 @@ public class MGCP_Logica : MGCP_BASE {
 		List<int> sets_usados=new List<int>();
   		bool corrrectaValida=false;
 		bool newSpriteValido=false;
-		int p=0;
+		int inicio=0;
 		Vector2 relacion_actual;
 
 		
@@ -168,9 +168,9 @@ public class MGCP_Logica : MGCP_BASE {
 				}
 			}
 			//Selecciona una opcion del centro que no sea usada
-			p=Random.Range(0,relaciones[spriteCentroId].Count);
+			inicio=Random.Range(0,relaciones[spriteCentroId].Count);
 			for(int j=0;j<relaciones[spriteCentroId].Count;j++){
-				respuestaId=relaciones[spriteCentroId][(p+j)%relaciones[spriteCentroId].Count];
+				respuestaId=relaciones[spriteCentroId][(inicio+j)%relaciones[spriteCentroId].Count];
 				relacion_actual=new Vector2(spriteCentroId,respuestaId);
 				if(relaciones_usadas.Contains(relacion_actual)==false){
 					corrrectaValida=true;

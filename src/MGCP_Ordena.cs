@@ -95,7 +95,7 @@ public class MGCP_Ordena : MGCP_BASE
 
 	public override void CheckIfCorrect(int id)
 	{
-		bool enabled = true;
+		bool godMode = true;
 		// Each tap must match the next value in ordenados; a single wrong tap ends the round.
 		buttons[id].SetState((numbers[id] != ordenados[actual]) ? Minigame_Button.ButtonStates.incorrect : Minigame_Button.ButtonStates.correct);
 		if (numbers[id] == ordenados[actual])
@@ -108,7 +108,7 @@ public class MGCP_Ordena : MGCP_BASE
 			MasterAudio.PlaySound("SFX_REPLY_WRONG_02");
 			SetState(StateType.ROUND_RESULT);
 		}
-		if (actual == ordenados.Length || GameManager.modoDios == enabled)
+		if (actual == ordenados.Length || GameManager.modoDios == godMode)
 		{
 			isCorrect = true;
 			SetState(StateType.ROUND_RESULT);
@@ -222,9 +222,9 @@ public class MGCP_Ordena : MGCP_BASE
 
 	public override void ShowSolution(bool show)
 	{
-		bool enabled = true;
+		bool showMe = true;
 		pantalla.minigame.text_central.SetText((!direccion) ? TextManager.GetText("High_to_Low") : TextManager.GetText("Low_to_High"));
-		if (show == enabled)
+		if (show == showMe)
 		{
 			for (int i = 0; i < numButtons; i++)
 			{

@@ -149,7 +149,7 @@ public class MGCP_Wanted : MGCP_BASE
     public virtual void createNewQuestion ()
     {
         int index = 0;
-        UnityScript.Lang.Array aux = null;
+        UnityScript.Lang.Array barajados = null;
 
         spritesIds.Clear();
         // The face is drawn only while spriteCentroId is 0, so after the first draw the same face
@@ -197,19 +197,19 @@ public class MGCP_Wanted : MGCP_BASE
             spritesIds.Add(-1);
         }
 
-        aux = RandomizeArray(spritesIds.ToArray());
+        barajados = RandomizeArray(spritesIds.ToArray());
 
         // Reshuffles until the target is off the slot it used last round, so it never shows twice
         // in a row in the same place.
-        while (object.Equals(aux[last_position], spriteCentroId))
+        while (object.Equals(barajados[last_position], spriteCentroId))
         {
-              aux = RandomizeArray(spritesIds.ToArray());
+              barajados = RandomizeArray(spritesIds.ToArray());
         }
 
-        last_position = IndexOfArray(aux, spriteCentroId);
+        last_position = IndexOfArray(barajados, spriteCentroId);
 
         
-        LoadSprites(aux);
+        LoadSprites(barajados);
 
         PrintList(spritesIds);
         print(spriteCentroId + "\n");
@@ -287,8 +287,8 @@ public class MGCP_Wanted : MGCP_BASE
 
     public static int[,] ArrayCastInt (string[,] inArray)
     {
-        int num;
-        num = 0;
+        int valor;
+        valor = 0;
         // GetUpperBound is the last index, so the output loses the last row and column of the
         // grid; cells that don't parse become -1.
         int[,] outArray = new int[inArray.GetUpperBound(0), inArray.GetUpperBound(1)];
@@ -296,7 +296,7 @@ public class MGCP_Wanted : MGCP_BASE
         {
             for (int y = 0; y < inArray.GetUpperBound(0); y++)
             {
-                outArray[y,x] = !int.TryParse(inArray[y,x], out num) ? -1 : int.Parse(inArray[y,x]);
+                outArray[y,x] = !int.TryParse(inArray[y,x], out valor) ? -1 : int.Parse(inArray[y,x]);
             }
         }
         return outArray;

@@ -197,11 +197,11 @@ public void  SetContentType ( ButtonContent content_type )
 this.content_type = content_type;
 }
 
-public void  SetGlowColor ( GlowColor state )
+public void  SetGlowColor ( GlowColor color )
 {
-if ( state == GlowColor.active ) b_glow.sprite = b_glow_sprites[0];
-if ( state == GlowColor.correct ) b_glow.sprite = b_glow_sprites[1];
-if ( state == GlowColor.incorrect ) b_glow.sprite = b_glow_sprites[2];
+if ( color == GlowColor.active ) b_glow.sprite = b_glow_sprites[0];
+if ( color == GlowColor.correct ) b_glow.sprite = b_glow_sprites[1];
+if ( color == GlowColor.incorrect ) b_glow.sprite = b_glow_sprites[2];
 }
 
 public void  ShowGlow ( bool show )
