@@ -191,17 +191,17 @@ public class MGCP_Agrupa : MGCP_BASE
         else
             num_quedan_completar = Random.Range(1, 3);
         id_iconos_actuales.Clear ();
-        int temp = 0;
+        int candidato = 0;
         // SI ES LA 1 O LA 2 (GRUPOS CON 1 Y CON 2 ICONOS, LO QUE HACEMOS ES ELEGIR EL QUE ESTA PARA QUE EL USUARIO NO SE TERMINE LA PRUEBA ALUCINADO)
         while(id_iconos_actuales.Count < num_quedan_completar)
         {
-            temp = sets_agrupa[id_pregunta][Random.Range(0, sets_agrupa[id_pregunta].Count)];
+            candidato = sets_agrupa[id_pregunta][Random.Range(0, sets_agrupa[id_pregunta].Count)];
             // A repeated icon is turned into 0, which the next check treats as a rejected pick.
-            if (id_iconos_actuales.Contains(temp))
-                temp = 0;
+            if (id_iconos_actuales.Contains(candidato))
+                candidato = 0;
 
-            if (temp != 0)
-                id_iconos_actuales.Add(temp); 
+            if (candidato != 0)
+                id_iconos_actuales.Add(candidato); 
 
             intentos++;
             // With only one distinct icon in the group and two answers wanted, this loop can only
@@ -222,25 +222,25 @@ public class MGCP_Agrupa : MGCP_BASE
         {
             // Candidate icon ids run from 1 up to two less than the column bound of the icon
             // table.
-            temp = Random.Range (1, reglasIconos.GetUpperBound (1));
-            print("Candidato " + temp + " Grupo " + reglasIconos[1, temp -1] + " Indice Dic " + reglasIconos[1, id_iconos_actuales[0] -1] + " Candidato " + id_iconos_actuales[0]);
-            if (temp == 38 || (temp >= 128 && temp <= 134) || (temp >= 142 && temp <= 162)) //PREGUNTA CAPCIOSA CON LAS COMPARTIR Y UNA PROHIBIDA
-               temp = 0;
+            candidato = Random.Range (1, reglasIconos.GetUpperBound (1));
+            print("Candidato " + candidato + " Grupo " + reglasIconos[1, candidato -1] + " Indice Dic " + reglasIconos[1, id_iconos_actuales[0] -1] + " Candidato " + id_iconos_actuales[0]);
+            if (candidato == 38 || (candidato >= 128 && candidato <= 134) || (candidato >= 142 && candidato <= 162)) //PREGUNTA CAPCIOSA CON LAS COMPARTIR Y UNA PROHIBIDA
+               candidato = 0;
             // A filler must not belong to the question's group, or it would also count as a right
             // answer.
-            if (temp != 0 && sets_agrupa[id_pregunta].Contains(temp))
-                temp = 0;
+            if (candidato != 0 && sets_agrupa[id_pregunta].Contains(candidato))
+                candidato = 0;
             // A filler must not share the icon table group of the first answer, unless that group
             // is 0.
-            if (temp != 0 && sets_memoir[reglasIconos[1,id_iconos_actuales[0] -1]].Contains(temp) && reglasIconos[1,id_iconos_actuales[0] -1] != 0)
-                temp = 0;
+            if (candidato != 0 && sets_memoir[reglasIconos[1,id_iconos_actuales[0] -1]].Contains(candidato) && reglasIconos[1,id_iconos_actuales[0] -1] != 0)
+                candidato = 0;
             // The same rule holds for the second answer, when there is one.
-            if (temp != 0 && id_iconos_actuales.Count == 2 && sets_memoir[reglasIconos[1,id_iconos_actuales[1] -1]].Contains(temp) && reglasIconos[1,id_iconos_actuales[1] -1] != 0)
-                temp = 0;
-            if (temp != 0 && res.Contains(temp))
-                temp = 0;
-            if(temp != 0)
-                res.Add (temp);
+            if (candidato != 0 && id_iconos_actuales.Count == 2 && sets_memoir[reglasIconos[1,id_iconos_actuales[1] -1]].Contains(candidato) && reglasIconos[1,id_iconos_actuales[1] -1] != 0)
+                candidato = 0;
+            if (candidato != 0 && res.Contains(candidato))
+                candidato = 0;
+            if(candidato != 0)
+                res.Add (candidato);
          
             intentos++;
 			// If the filters leave too few candidates, the loop stops here and res can hold fewer

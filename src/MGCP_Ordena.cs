@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
 

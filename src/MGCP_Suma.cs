@@ -226,15 +226,15 @@ public partial class MGCP_Suma : MGCP_BASE
 
     public virtual string ObtenerStrResultado()
     {
-        String temp = string.Empty;
+        String resultado = string.Empty;
         // Needs at least one entry in answer; an empty list reads index -1 and throws.
         for (int i = 0; i < answer.Count - 1; i++)
         {
-            temp = temp + answer[i] + "+";
+            resultado = resultado + answer[i] + "+";
         }
-        temp = temp + answer[(answer.Count) - 1] + "=";
-        temp = temp + suma_actual;
-        return temp;
+        resultado = resultado + answer[(answer.Count) - 1] + "=";
+        resultado = resultado + suma_actual;
+        return resultado;
     }
 
     public virtual void createNewQuestion ()
