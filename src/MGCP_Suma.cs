@@ -82,7 +82,7 @@ public partial class MGCP_Suma : MGCP_BASE
                     ls.Show_PopUp("Addition_tutorial");
                     // Button count is fixed for the level here, before PLAYING builds the question
                     // that reads it.
-                    numButtons = (int)numButtonsLevel[difficultyLevel];
+                    numButtons = numButtonsLevel[difficultyLevel];
                     Wait(3, StateType.PLAYING);
                 }
                 break;
@@ -226,15 +226,15 @@ public partial class MGCP_Suma : MGCP_BASE
 
     public virtual string ObtenerStrResultado()
     {
-        String temp = string.Empty;
+        String resultado = string.Empty;
         // Needs at least one entry in answer; an empty list reads index -1 and throws.
         for (int i = 0; i < answer.Count - 1; i++)
         {
-            temp = temp + answer[i] + "+";
+            resultado = resultado + answer[i] + "+";
         }
-        temp = temp + answer[(answer.Count) - 1] + "=";
-        temp = temp + suma_actual;
-        return temp;
+        resultado = resultado + answer[(answer.Count) - 1] + "=";
+        resultado = resultado + suma_actual;
+        return resultado;
     }
 
     public virtual void createNewQuestion ()
@@ -304,7 +304,7 @@ public partial class MGCP_Suma : MGCP_BASE
         
         // Only the first numButtons entries are shuffled, so the tail of the array keeps its
         // place.
-        numbers = (int[])RandomizeArray(numbers, (int)numButtons).ToBuiltin(typeof(int));
+        numbers = (int[])RandomizeArray(numbers, numButtons).ToBuiltin(typeof(int));
         suma_actual = 0;
         
         PrintIntArray(numbers);

@@ -119,7 +119,7 @@ is_clicked = true;
 // animation.
 if ( is_active )
 {
-target.SendMessage( "ButtonPressed", (object)button_id );
+target.SendMessage( "ButtonPressed", button_id );
 button_anim.SetBool( "Pulsado", true );
 }
 }
@@ -128,7 +128,7 @@ public void  ButtonReleased (  )
 {
 is_clicked = false;
 button_anim.SetBool( "Pulsado", false );
-if ( is_active ) target.SendMessage( "ButtonReleased", (object)button_id );
+if ( is_active ) target.SendMessage( "ButtonReleased", button_id );
 }
 
 public void  SetTarget ( GameObject newTarget )
@@ -197,11 +197,11 @@ public void  SetContentType ( ButtonContent content_type )
 this.content_type = content_type;
 }
 
-public void  SetGlowColor ( GlowColor state )
+public void  SetGlowColor ( GlowColor color )
 {
-if ( state == GlowColor.active ) b_glow.sprite = b_glow_sprites[0];
-if ( state == GlowColor.correct ) b_glow.sprite = b_glow_sprites[1];
-if ( state == GlowColor.incorrect ) b_glow.sprite = b_glow_sprites[2];
+if ( color == GlowColor.active ) b_glow.sprite = b_glow_sprites[0];
+if ( color == GlowColor.correct ) b_glow.sprite = b_glow_sprites[1];
+if ( color == GlowColor.incorrect ) b_glow.sprite = b_glow_sprites[2];
 }
 
 public void  ShowGlow ( bool show )
