@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public partial class LevelSelectorController : MonoBehaviour
@@ -48,7 +47,7 @@ public partial class LevelSelectorController : MonoBehaviour
         // fades in over 1 s.
         if (PlayerPrefs.GetInt("Sound_ON", 1) == 0)  MasterAudio.MasterVolumeLevel = 0f;
         MasterAudio.SetBusVolumeByName(Application.loadedLevelName, 0f);
-        MasterAudio.FadeBusToVolume(Application.loadedLevelName, 1f, 1f, (Action) null);
+        MasterAudio.FadeBusToVolume(Application.loadedLevelName, 1f, 1f);
         this.idNombresMinigame = GameManager.idNombresMinigame;
         this.ls = (Loading_Screen)GameObject.Find("Camera Loading y PopUps").GetComponent(typeof(Loading_Screen));
         this.botonesActivos = true;
@@ -62,7 +61,7 @@ public partial class LevelSelectorController : MonoBehaviour
         this.estrellasMinimasMegaBrain = 55;
         this.menu = (RectTransform)GameObject.Find("Menu").GetComponent(typeof(RectTransform));
         this.contenedoresMinigame = new Minijuego_Contenedor[this.num_minijuegos];
-        this.menu_size = (float)this.num_minijuegos * this.espacio_entre_slots;
+        this.menu_size = this.num_minijuegos * this.espacio_entre_slots;
         this.contenedoresMinigame[0] = this.minijuegoBase;
         this.contenedoresMinigame[0] = (Minijuego_Contenedor)GameObject.Find("Contenedor Minijuego").GetComponent(typeof(Minijuego_Contenedor));
         this.naves_sprite = new Sprite[this.num_minijuegos];
@@ -73,11 +72,11 @@ public partial class LevelSelectorController : MonoBehaviour
             // cloned from that first clone. Slots are spaced 400 apart on y, starting at
             // -menu_size. With 12 minigames, menu_size is 4800, slot 0 sits at y -4800 and slot 11
             // at y -400.
-            this.contenedoresMinigame[index] = (Minijuego_Contenedor)UnityEngine.Object.Instantiate((UnityEngine.Object)this.contenedoresMinigame[0], new Vector3(0.0f, -this.menu_size + (float)index * this.espacio_entre_slots, 0.0f), Quaternion.identity);
-            this.contenedoresMinigame[index] = (Minijuego_Contenedor)((Component)this.contenedoresMinigame[index]).GetComponent<Minijuego_Contenedor>();
-            ((Component)this.contenedoresMinigame[index]).transform.SetParent((Transform)this.menu, false);
+            this.contenedoresMinigame[index] = (Minijuego_Contenedor)UnityEngine.Object.Instantiate((UnityEngine.Object)this.contenedoresMinigame[0], new Vector3(0.0f, -this.menu_size + index * this.espacio_entre_slots, 0.0f), Quaternion.identity);
+            this.contenedoresMinigame[index] = this.contenedoresMinigame[index].GetComponent<Minijuego_Contenedor>();
+            this.contenedoresMinigame[index].transform.SetParent(this.menu, false);
             this.contenedoresMinigame[index].Start();
-            this.contenedoresMinigame[index].SetName(index, TextManager.GetText(RuntimeServices.op_Addition(RuntimeServices.op_Addition("mg", (object)this.idNombresMinigame[index]), "_name")));
+            this.contenedoresMinigame[index].SetName(index, TextManager.GetText("mg" + this.idNombresMinigame[index] + "_name"));
             this.contenedoresMinigame[index].SetButtons(index);
             // Only the last slot gets GetMegaBrain.
             if (index == this.num_minijuegos - 1) this.contenedoresMinigame[index].GetMegaBrain();
@@ -99,17 +98,17 @@ public partial class LevelSelectorController : MonoBehaviour
         int num = 0;
         // The last minigame counts as reachable at any energy of 0 or more. Locked (-1) and queued
         // (-10) values keep the regular menu music.
-        if ((double)SaveGame_Manager.sg.minigame_energia[this.num_minijuegos - 1, 0] >= 0.0) MasterAudio.PlaySound("MUSIC_MENU_SUPERBOSS", 2f, new float?(), 0f, (string)null, false, false);
-        else MasterAudio.PlaySound("MUSIC_MENU_VERSION100LOOP", 2f, new float?(), 0f, (string)null, false, false);
+        if (SaveGame_Manager.sg.minigame_energia[this.num_minijuegos - 1, 0] >= 0.0) MasterAudio.PlaySound("MUSIC_MENU_SUPERBOSS", 2f);
+        else MasterAudio.PlaySound("MUSIC_MENU_VERSION100LOOP", 2f);
         // An energy of exactly 0 on the first minigame means it is unlocked but never played, so
         // the first tutorial is shown.
-        if ((double)SaveGame_Manager.sg.minigame_energia[0, 0] == 0.0) {
+        if (SaveGame_Manager.sg.minigame_energia[0, 0] == 0.0) {
             this.ls.Show_PopUp("Tutorial2", false, true, 0.5f);
             this.ls.Show_Puntero(true, -381f, -2f);
         }
         // A last result of 0.5 or more on minigame 0, difficulty 0, means stars are waiting to be
         // fired, so the pointer guides the player to the cannon.
-        if ((double)SaveGame_Manager.sg.ultimo_energia >= 0.5 && SaveGame_Manager.sg.ultimo_minijuego == 0 && SaveGame_Manager.sg.ultimo_dificultad == 0) {
+        if (SaveGame_Manager.sg.ultimo_energia >= 0.5 && SaveGame_Manager.sg.ultimo_minijuego == 0 && SaveGame_Manager.sg.ultimo_dificultad == 0) {
             this.ls.Show_PopUp("Tutorial3", false, true, 0.5f);
             this.ls.Show_Puntero(true, 53f, -58f);
         }
@@ -119,14 +118,14 @@ public partial class LevelSelectorController : MonoBehaviour
         this.InicializarMenu();
         // This popup appears only while the last minigame is at exactly 0. Once it is played, or
         // while it is still locked, the popup is skipped.
-        if ((GameManager.estrellasTotales >= this.estrellasMinimasMegaBrain) && ((double)SaveGame_Manager.sg.minigame_energia[this.num_minijuegos - 1, 0] == 0.0)) this.ls.Show_PopUp("Megabrain_unlock", true, true, 0.5f);
+        if ((GameManager.estrellasTotales >= this.estrellasMinimasMegaBrain) && (SaveGame_Manager.sg.minigame_energia[this.num_minijuegos - 1, 0] == 0.0)) this.ls.Show_PopUp("Megabrain_unlock", true, true, 0.5f);
         GameManager.gestor_eventos.Check_Logros_Fb();
         this.Invoke("ServerCom", 0.5f);
         if (SaveGame_Manager.sg.payed_version == 0) {
             if ((GameManager.escenaAnterior != "Stats")) InterstitialManager.showInterstitial(InterstitialManager.KeyPoint.EnterPoint6);
             else InterstitialManager.showInterstitial(InterstitialManager.KeyPoint.EnterPoint10);
         }
-        Tracker.trackEvent("Evento", "Screen", "LevelSelector", (long)num);
+        Tracker.trackEvent("Evento", "Screen", "LevelSelector", num);
     }
 
     public virtual void ServerCom() {
@@ -170,7 +169,7 @@ public partial class LevelSelectorController : MonoBehaviour
         // trae una lista de struct con los valores de luna nave en cuestion por cada estrella
         for (int index = 0; index < this.destruccion_naves.GetLength(1); ++index) {
             // chequea el valor de la 3era posicion del Vector4 que es el valor de la estrella que ejecuta
-            if (destruccion_naves[idMinigame, index][2] == (float)numEstrellas)
+            if (destruccion_naves[idMinigame, index][2] == numEstrellas)
                 // si coincide con las estrellas del minijuego, pone las particulas en el contenedor
                 this.contenedoresMinigame[idMinigame].PonerParticulas(this.destruccion_naves[idMinigame, index].x, this.destruccion_naves[idMinigame, index].y, this.destruccion_naves_particulas[(int)this.destruccion_naves[idMinigame, index][3]]);
         }
@@ -185,9 +184,9 @@ public partial class LevelSelectorController : MonoBehaviour
         float f1 = SaveGame_Manager.sg.ultimo_energia;
         float f2 = SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad];
         this.num_disparos = 0;
-        if ((double)f1 >= 0.5 && (double)f2 < 0.5) ++this.num_disparos;
-        if ((double)f1 >= 0.75 && (double)f2 < 0.75) ++this.num_disparos;
-        if ((double)f1 == 1.0 && (double)f2 < 1.0) ++this.num_disparos;
+        if (f1 >= 0.5 && f2 < 0.5) ++this.num_disparos;
+        if (f1 >= 0.75 && f2 < 0.75) ++this.num_disparos;
+        if (f1 == 1.0 && f2 < 1.0) ++this.num_disparos;
     }
 
     /// <summary>
@@ -200,9 +199,9 @@ public partial class LevelSelectorController : MonoBehaviour
         float f;
         for (int index = 0; index < 3; ++index) {
             f = SaveGame_Manager.sg.minigame_energia[idMinigame, index];
-            if ((double)f >= 0.5) ++num;
-            if ((double)f >= 0.75) ++num;
-            if ((double)f == 1.0) ++num;
+            if (f >= 0.5) ++num;
+            if (f >= 0.75) ++num;
+            if (f == 1.0) ++num;
         }
         return num;
     }
@@ -213,19 +212,19 @@ public partial class LevelSelectorController : MonoBehaviour
         this.contenedoresMinigame[this.minijuego_actual].SetPilasGlow(false);
         // During the Tutorial4 condition, swiping also stays off after the shot. DesbloquearNave
         // then moves the view to minigame 1 itself.
-        if ((double)SaveGame_Manager.sg.minigame_energia[0, 1] >= 0.5 && (double)SaveGame_Manager.sg.minigame_energia[1, 0] == 0.0 && PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Tutorial4", "_"), GameManager.game_profile), 0) == 0)  
+        if (SaveGame_Manager.sg.minigame_energia[0, 1] >= 0.5 && SaveGame_Manager.sg.minigame_energia[1, 0] == 0.0 && PlayerPrefs.GetInt("Tutorial4" + "_" + GameManager.game_profile, 0) == 0)  
             this.swipe_controller.swipe_activo = false;
         this.swipe_controller.enabled = false;
         this.botonesActivos = false;
     }
 
     public virtual void CargarCannon() {
-        MasterAudio.PlaySound3DAtTransform("SFX_CANNON_CHARGE", this.transform, 1f, new float?(), 0f, (string)null, false, false);
+        MasterAudio.PlaySound3DAtTransform("SFX_CANNON_CHARGE", this.transform, 1f);
     }
 
     public virtual void PrepararImpacto() {
         MasterAudio.StopSoundGroupOfTransform(this.transform, "SFX_CANNON_CHARGE");
-        MasterAudio.PlaySound("SFX_SPACEGUN_SHOOT_00", 1f, new float?(), 0f, (string)null, false, false);
+        MasterAudio.PlaySound("SFX_SPACEGUN_SHOOT_00", 1f);
         this.boton_disparo.enabled = false;
         this.contenedoresMinigame[this.minijuego_actual].SetSound(false, 0);
         // Impactar runs 0.75 s before EjecutarDesbloqueos. That way, the energy raised by the shot
@@ -246,11 +245,11 @@ public partial class LevelSelectorController : MonoBehaviour
 
         // Each impact raises the stored energy by exactly one threshold. The flag stops a value
         // below 0.5 from jumping straight to 0.75 in the same shot.
-        if ((double)SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad] < 0.5) {
+        if (SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad] < 0.5) {
             SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad] = 0.5f;
             flag = true;
         }
-        if ((double)SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad] < 0.75 && !flag) {
+        if (SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad] < 0.75 && !flag) {
             SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad] = 0.75f;
             flag = true;
         }
@@ -272,7 +271,7 @@ public partial class LevelSelectorController : MonoBehaviour
         this.swipe_controller.enabled = true;
         this.botonesActivos = true;
         this.disparando = false;
-        Tracker.trackEvent("LevelSelector", "Button", RuntimeServices.op_Addition(RuntimeServices.op_Addition("Shoot_Cannon", "_"), GameManager.game_profile), (long)this.minijuego_actual);
+        Tracker.trackEvent("LevelSelector", "Button", "Shoot_Cannon" + "_" + GameManager.game_profile, this.minijuego_actual);
     }
 
     public virtual void EjecutarDesbloqueos() {
@@ -283,7 +282,7 @@ public partial class LevelSelectorController : MonoBehaviour
                 // -10 marks a difficulty queued for unlock by DesbloquearMinijuego. It becomes 0,
                 // meaning unlocked but not yet played, and is stored at once so it is consumed
                 // only once.
-                if ((double)SaveGame_Manager.sg.minigame_energia[index1, index2] == -10.0) {
+                if (SaveGame_Manager.sg.minigame_energia[index1, index2] == -10.0) {
                     SaveGame_Manager.sg.minigame_energia[index1, index2] = 0.0f;
                     GameManager.sgm.Store();
                     // Only a newly opened difficulty 0 counts as a new minigame. Update then calls
@@ -302,7 +301,7 @@ public partial class LevelSelectorController : MonoBehaviour
         // choice Start makes.
         if (this.minijuego_desbloqueado == this.num_minijuegos - 1) {
             MasterAudio.StopBus("BSO");
-            MasterAudio.PlaySound("MUSIC_MENU_SUPERBOSS", 2f, new float?(), 0f, (string)null, false, false);
+            MasterAudio.PlaySound("MUSIC_MENU_SUPERBOSS", 2f);
         }
     }
 
@@ -313,7 +312,7 @@ public partial class LevelSelectorController : MonoBehaviour
     public virtual void ShowBuyMinigamesInApp() { this.ls.ShowBuyMinigamesInApp(); }
 
     public virtual void DesbloquearNave() {
-        if ((double)SaveGame_Manager.sg.minigame_energia[0, 1] >= 0.5 && (double)SaveGame_Manager.sg.minigame_energia[1, 0] == 0.0 && PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Tutorial4", "_"), GameManager.game_profile), 0) == 0) {
+        if (SaveGame_Manager.sg.minigame_energia[0, 1] >= 0.5 && SaveGame_Manager.sg.minigame_energia[1, 0] == 0.0 && PlayerPrefs.GetInt("Tutorial4" + "_" + GameManager.game_profile, 0) == 0) {
             this.ls.Show_PopUp("Tutorial4", false, true, 0.5f);
             this.contenedoresMinigame[0].SetPilasGlow(false);
             this.Invoke("SetMinijuegoDestino", 1f);
@@ -335,7 +334,7 @@ public partial class LevelSelectorController : MonoBehaviour
         for (int index = 0; index < GameManager.num_minijuegos; ++index) {
             // Values of 0 or below mean unplayed or locked. A single unplayed or locked minigame
             // makes this false.
-            if ((double)SaveGame_Manager.sg.minigame_energia[index, 0] <= 0.0) return false;
+            if (SaveGame_Manager.sg.minigame_energia[index, 0] <= 0.0) return false;
         }
         return true;
     }
@@ -344,9 +343,9 @@ public partial class LevelSelectorController : MonoBehaviour
         GameManager.sgm.Retrieve();
         for (int index = 0; index < GameManager.num_minijuegos; ++index) {
             // All three difficulties of every minigame must be at 1.0, which is 9 stars each.
-            if ((double)SaveGame_Manager.sg.minigame_energia[index, 0] < 1.0 || 
-                (double)SaveGame_Manager.sg.minigame_energia[index, 1] < 1.0 || 
-                (double)SaveGame_Manager.sg.minigame_energia[index, 2] < 1.0) return false;
+            if (SaveGame_Manager.sg.minigame_energia[index, 0] < 1.0 || 
+                SaveGame_Manager.sg.minigame_energia[index, 1] < 1.0 || 
+                SaveGame_Manager.sg.minigame_energia[index, 2] < 1.0) return false;
         }
         return true;
     }
@@ -359,14 +358,14 @@ public partial class LevelSelectorController : MonoBehaviour
     public virtual void LaunchMinigame(string minigameStr) {
         // botonesActivos is false while a shot is in progress, which blocks launching a minigame.
         if (this.botonesActivos == true) {
-            print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("check! ", (object)GameManager.estrellasTotales), " <> "), (object)estrellasMinimasMegaBrain));
+            print("check! " + GameManager.estrellasTotales + " <> " + estrellasMinimasMegaBrain);
             // "11-0" is difficulty 0 of the last slot when there are 12 minigames. It stays closed
             // below estrellasMinimasMegaBrain stars.
             if (minigameStr == "11-0" && GameManager.estrellasTotales < estrellasMinimasMegaBrain) {
                 this.ls.puntero_mano.Show(false);
                 this.ls.Show_PopUp("Megabrain_lock", true);
             } else {
-                MasterAudio.PlaySound("SFX_BUTTON_BATTERY", 1f, new float?(), 0f, (string)null, false, false);
+                MasterAudio.PlaySound("SFX_BUTTON_BATTERY", 1f);
                 this.ls.Show_Loading();
                 StartCoroutine(GameManager.LaunchMinigame(minigameStr));
             }
@@ -381,15 +380,15 @@ public partial class LevelSelectorController : MonoBehaviour
         // These checks run from the highest difficulty down, so the last match wins. The target is
         // the lowest difficulty still below 1.0. If all three are at 1.0, num stays 0 and nothing
         // is awarded.
-        if ((double)SaveGame_Manager.sg.minigame_energia[minijuego_actual, 2] < 1.0) num = 2;
-        if ((double)SaveGame_Manager.sg.minigame_energia[minijuego_actual, 1] < 1.0) num = 1;
-        if ((double)SaveGame_Manager.sg.minigame_energia[minijuego_actual, 0] < 1.0) num = 0;
-        if ((double)SaveGame_Manager.sg.minigame_energia[minijuego_actual, num] < 1.0) {
+        if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, 2] < 1.0) num = 2;
+        if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, 1] < 1.0) num = 1;
+        if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, 0] < 1.0) num = 0;
+        if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, num] < 1.0) {
             // The next threshold above the stored energy becomes the new result. Stored 0.6 gives
             // 0.75, and stored 0.3 gives 0.5.
-            if ((double)SaveGame_Manager.sg.minigame_energia[minijuego_actual, num] < 1.0) num2 = 1f;
-            if ((double)SaveGame_Manager.sg.minigame_energia[minijuego_actual, num] < 0.75) num2 = 0.75f;
-            if ((double)SaveGame_Manager.sg.minigame_energia[minijuego_actual, num] < 0.5) num2 = 0.5f;
+            if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, num] < 1.0) num2 = 1f;
+            if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, num] < 0.75) num2 = 0.75f;
+            if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, num] < 0.5) num2 = 0.5f;
             SaveGame_Manager.sg.minigame_fallos[this.minijuego_actual, num] = 0;
             SaveGame_Manager.sg.ultimo_minijuego = minijuego_actual;
             SaveGame_Manager.sg.ultimo_dificultad = num;
@@ -408,10 +407,10 @@ public partial class LevelSelectorController : MonoBehaviour
         // Unlocks happen only when the new result beats the stored one. Difficulty 0 opens
         // difficulty 1 of the same minigame, and difficulty 1 opens difficulty 2 and the next
         // minigame. Difficulty 2 opens nothing here.
-        if ((double)energiaActual <= (double)energiaAnterior) return;
-        if (difficulty == 0 && (double)energiaActual >= 0.5) 
+        if (energiaActual <= energiaAnterior) return;
+        if (difficulty == 0 && energiaActual >= 0.5) 
             this.DesbloquearMinijuego(this.minijuego_actual, 1);
-        if (difficulty == 1 && (double)energiaActual >= 0.5) {
+        if (difficulty == 1 && energiaActual >= 0.5) {
             this.DesbloquearMinijuego(this.minijuego_actual, 2);
             this.DesbloquearMinijuego(this.minijuego_actual + 1, 0);
         }
@@ -421,7 +420,7 @@ public partial class LevelSelectorController : MonoBehaviour
         // Only a locked difficulty (-1) is queued. A difficulty already unlocked, queued or played
         // is left as it is, so it is never locked again. Indexes past the last minigame are
         // ignored.
-        if (id >= GameManager.num_minijuegos || (double)SaveGame_Manager.sg.minigame_energia[id, diff] != -1.0) 
+        if (id >= GameManager.num_minijuegos || SaveGame_Manager.sg.minigame_energia[id, diff] != -1.0) 
             return;
         SaveGame_Manager.sg.minigame_energia[id, diff] = -10f;
     }
@@ -436,11 +435,11 @@ public partial class LevelSelectorController : MonoBehaviour
 
     public virtual void ModoDios() {
         GameManager.modoDios = !GameManager.modoDios;
-        print(RuntimeServices.op_Addition("Modo Dios ", (object)GameManager.modoDios));
+        print("Modo Dios " + GameManager.modoDios);
     }
 
     public virtual void Desbloquear_Todo() {
-        PlayerPrefs.SetInt(RuntimeServices.op_Addition("Intro_Played_", GameManager.game_profile), 1);
+        PlayerPrefs.SetInt("Intro_Played_" + GameManager.game_profile, 1);
         GameManager.sgm.ResetSaveGame();
         GameManager.sgm.Retrieve();
         // This debug preset assumes exactly 12 minigames. Minigames 0 to 9 get 2 + 1 stars each,
@@ -491,7 +490,7 @@ public partial class LevelSelectorController : MonoBehaviour
     }
 
     public virtual void Desbloquear_Todo_100() {
-        PlayerPrefs.SetInt(RuntimeServices.op_Addition("Intro_Played_", GameManager.game_profile), 1);
+        PlayerPrefs.SetInt("Intro_Played_" + GameManager.game_profile, 1);
         GameManager.sgm.ResetSaveGame();
         GameManager.sgm.Retrieve();
         // ultimo_energia at 0 means no shots are fired after the reload.

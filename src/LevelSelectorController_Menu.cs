@@ -18,13 +18,13 @@ public partial class LevelSelectorController
         this.minijuegos_desbloqueados = 0;
         for (int index1 = 0; index1 < this.num_minijuegos; ++index1) {
             for (int index2 = 0; index2 < 3; ++index2) {
-                this.contenedoresMinigame[index1].BloquearPilas(index2, (double)SaveGame_Manager.sg.minigame_energia[index1, index2] < 0.0);
-                if ((double)SaveGame_Manager.sg.minigame_energia[index1, index2] == -10.0) desbloqueo_pendiente = true;
+                this.contenedoresMinigame[index1].BloquearPilas(index2, SaveGame_Manager.sg.minigame_energia[index1, index2] < 0.0);
+                if (SaveGame_Manager.sg.minigame_energia[index1, index2] == -10.0) desbloqueo_pendiente = true;
             }
-            if ((double)SaveGame_Manager.sg.minigame_energia[index1, 0] >= 0.0) ++this.minijuegos_desbloqueados;
+            if (SaveGame_Manager.sg.minigame_energia[index1, 0] >= 0.0) ++this.minijuegos_desbloqueados;
             // Visibility goes first: for the boss, SetNave in ActualizarNave may hide the ship and
             // switch its lights off, which SetVisibilidadNave(true) would undo.
-            this.contenedoresMinigame[index1].SetVisibilidadNave((double)SaveGame_Manager.sg.minigame_energia[index1, 0] >= 0.0);
+            this.contenedoresMinigame[index1].SetVisibilidadNave(SaveGame_Manager.sg.minigame_energia[index1, 0] >= 0.0);
             this.contenedoresMinigame[index1].SetVortexScore(SaveGame_Manager.sg.minigame_infinite_record[index1, 2]);
             // The same ship picture as the results screen of that minigame.
             this.naves_sprite[index1] = (Sprite)Resources.Load("Naves/ufo" + index1, typeof(Sprite));
@@ -38,9 +38,9 @@ public partial class LevelSelectorController
         // and each next slot 400 lower.
         this.minijuego_actual = SaveGame_Manager.sg.ultimo_minijuego;
         this.swipe_controller.minijuego_actual = this.minijuego_actual;
-        float desfase = Mathf.Floor((float)(this.num_minijuegos + 1) - 2550f / this.espacio_entre_slots);
+        float desfase = Mathf.Floor((this.num_minijuegos + 1) - 2550f / this.espacio_entre_slots);
         Vector2 pos = this.menu.anchoredPosition;
-        pos.y = 2550f - ((float)this.minijuego_actual - desfase) * this.espacio_entre_slots;
+        pos.y = 2550f - (this.minijuego_actual - desfase) * this.espacio_entre_slots;
         this.menu.anchoredPosition = pos;
         this.contenedoresMinigame[this.minijuego_actual].SetPilasGlow();
 
@@ -60,7 +60,7 @@ public partial class LevelSelectorController
         string[] niveles_destruccion = new string[] { "A", "B", "C", "*" };
         int estrellas = this.CalcularEstrellas(minijuego);
         // Locked values (-1, -10) show as an empty battery.
-        for (int index = 0; index < 3; ++index) this.contenedoresMinigame[minijuego].CargaPilas(index, (double)SaveGame_Manager.sg.minigame_energia[minijuego, index] < 0.0 ? 0f : SaveGame_Manager.sg.minigame_energia[minijuego, index]);
+        for (int index = 0; index < 3; ++index) this.contenedoresMinigame[minijuego].CargaPilas(index, SaveGame_Manager.sg.minigame_energia[minijuego, index] < 0.0 ? 0f : SaveGame_Manager.sg.minigame_energia[minijuego, index]);
         this.contenedoresMinigame[minijuego].ResetearParticulas();
         for (int index = 0; index <= estrellas; ++index) this.PonerParticulas(minijuego, index);
         this.contenedoresMinigame[minijuego].SetNave(this.naves_sprite[minijuego], niveles_destruccion[estrellas / 3]);
