@@ -181,12 +181,12 @@ public partial class LevelSelectorController : MonoBehaviour
     /// result of 1.0, that gives 2 shots (0.75 and 1.0).
     /// </summary>
     public virtual void CalcularDisparos() {
-        float f1 = SaveGame_Manager.sg.ultimo_energia;
-        float f2 = SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad];
+        float energiaActual = SaveGame_Manager.sg.ultimo_energia;
+        float energiaAnterior = SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad];
         this.num_disparos = 0;
-        if (f1 >= 0.5 && f2 < 0.5) ++this.num_disparos;
-        if (f1 >= 0.75 && f2 < 0.75) ++this.num_disparos;
-        if (f1 == 1.0 && f2 < 1.0) ++this.num_disparos;
+        if (energiaActual >= 0.5 && energiaAnterior < 0.5) ++this.num_disparos;
+        if (energiaActual >= 0.75 && energiaAnterior < 0.75) ++this.num_disparos;
+        if (energiaActual == 1.0 && energiaAnterior < 1.0) ++this.num_disparos;
     }
 
     /// <summary>
@@ -195,15 +195,15 @@ public partial class LevelSelectorController : MonoBehaviour
     /// none. For energies 0.75, 0.5 and 0, the count is 2 + 1 + 0 = 3.
     /// </summary>
     public virtual int CalcularEstrellas(int idMinigame) {
-        int num = 0;
-        float f;
+        int estrellas = 0;
+        float energia;
         for (int index = 0; index < 3; ++index) {
-            f = SaveGame_Manager.sg.minigame_energia[idMinigame, index];
-            if (f >= 0.5) ++num;
-            if (f >= 0.75) ++num;
-            if (f == 1.0) ++num;
+            energia = SaveGame_Manager.sg.minigame_energia[idMinigame, index];
+            if (energia >= 0.5) ++estrellas;
+            if (energia >= 0.75) ++estrellas;
+            if (energia == 1.0) ++estrellas;
         }
-        return num;
+        return estrellas;
     }
 
     public virtual void Disparar() {
@@ -234,7 +234,7 @@ public partial class LevelSelectorController : MonoBehaviour
     }
 
     public virtual void Impactar() {
-        bool flag = false;
+        bool umbral_subido = false;
         this.boton_disparo.enabled = true;
         this.boton_disparo.Hide();
         this.contenedoresMinigame[this.minijuego_actual].SetPilasGlow();
@@ -247,11 +247,11 @@ public partial class LevelSelectorController : MonoBehaviour
         // below 0.5 from jumping straight to 0.75 in the same shot.
         if (SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad] < 0.5) {
             SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad] = 0.5f;
-            flag = true;
+            umbral_subido = true;
         }
-        if (SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad] < 0.75 && !flag) {
+        if (SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad] < 0.75 && !umbral_subido) {
             SaveGame_Manager.sg.minigame_energia[SaveGame_Manager.sg.ultimo_minijuego, SaveGame_Manager.sg.ultimo_dificultad] = 0.75f;
-            flag = true;
+            umbral_subido = true;
         }
         // On the last shot, the stored energy takes the real last result and ultimo_energia is
         // cleared to 0. This keeps CalcularDisparos from awarding the same stars again. A value
@@ -277,23 +277,23 @@ public partial class LevelSelectorController : MonoBehaviour
     public virtual void EjecutarDesbloqueos() {
         this.contenedoresMinigame[this.minijuego_actual].SetSound(true, this.CalcularEstrellas(this.minijuego_actual));
         GameManager.sgm.Retrieve();
-        for (int index1 = 0; index1 < this.num_minijuegos; ++index1) {
-            for (int index2 = 0; index2 < 3; ++index2) {
+        for (int minijuego = 0; minijuego < this.num_minijuegos; ++minijuego) {
+            for (int dificultad = 0; dificultad < 3; ++dificultad) {
                 // -10 marks a difficulty queued for unlock by DesbloquearMinijuego. It becomes 0,
                 // meaning unlocked but not yet played, and is stored at once so it is consumed
                 // only once.
-                if (SaveGame_Manager.sg.minigame_energia[index1, index2] == -10.0) {
-                    SaveGame_Manager.sg.minigame_energia[index1, index2] = 0.0f;
+                if (SaveGame_Manager.sg.minigame_energia[minijuego, dificultad] == -10.0) {
+                    SaveGame_Manager.sg.minigame_energia[minijuego, dificultad] = 0.0f;
                     GameManager.sgm.Store();
                     // Only a newly opened difficulty 0 counts as a new minigame. Update then calls
                     // DesbloquearNave once num_disparos reaches 0.
-                    if (index2 == 0) this.minijuego_desbloqueado = index1;
-                    this.contenedoresMinigame[index1].pilas[index2].Invoke("Desbloquear", 1f);
+                    if (dificultad == 0) this.minijuego_desbloqueado = minijuego;
+                    this.contenedoresMinigame[minijuego].pilas[dificultad].Invoke("Desbloquear", 1f);
                     // These follow-up prompts are delayed by 4 s so they appear after the unlock
                     // animation started above with a 1 s delay.
                     if ((this.minijuego_desbloqueado == 3 || this.minijuego_desbloqueado == 6 || this.minijuego_desbloqueado == 9) && SaveGame_Manager.sg.payed_version == 0) this.Invoke("ShowBuyNoAds", 4f);
                     if ((this.minijuego_desbloqueado == 2 || this.minijuego_desbloqueado == 5 || this.minijuego_desbloqueado == 8) && PlayerPrefs.GetInt("Rated_Us", 0) == 0) this.Invoke("ShowRate", 4f);
-                    if (index1 == this.minijuego_actual) this.contenedoresMinigame[index1].pilas[index2].glowing = true;
+                    if (minijuego == this.minijuego_actual) this.contenedoresMinigame[minijuego].pilas[dificultad].glowing = true;
                 }
             }
         }
@@ -374,28 +374,28 @@ public partial class LevelSelectorController : MonoBehaviour
 
     public virtual void WinStar() {
         int minijuego_actual = this.minijuego_actual;
-        int num = 0;
-        float num2 = 1f;
+        int dificultad = 0;
+        float nueva_energia = 1f;
         GameManager.sgm.Retrieve();
         // These checks run from the highest difficulty down, so the last match wins. The target is
-        // the lowest difficulty still below 1.0. If all three are at 1.0, num stays 0 and nothing
+        // the lowest difficulty still below 1.0. If all three are at 1.0, dificultad stays 0 and nothing
         // is awarded.
-        if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, 2] < 1.0) num = 2;
-        if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, 1] < 1.0) num = 1;
-        if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, 0] < 1.0) num = 0;
-        if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, num] < 1.0) {
+        if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, 2] < 1.0) dificultad = 2;
+        if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, 1] < 1.0) dificultad = 1;
+        if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, 0] < 1.0) dificultad = 0;
+        if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, dificultad] < 1.0) {
             // The next threshold above the stored energy becomes the new result. Stored 0.6 gives
             // 0.75, and stored 0.3 gives 0.5.
-            if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, num] < 1.0) num2 = 1f;
-            if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, num] < 0.75) num2 = 0.75f;
-            if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, num] < 0.5) num2 = 0.5f;
-            SaveGame_Manager.sg.minigame_fallos[this.minijuego_actual, num] = 0;
+            if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, dificultad] < 1.0) nueva_energia = 1f;
+            if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, dificultad] < 0.75) nueva_energia = 0.75f;
+            if (SaveGame_Manager.sg.minigame_energia[minijuego_actual, dificultad] < 0.5) nueva_energia = 0.5f;
+            SaveGame_Manager.sg.minigame_fallos[this.minijuego_actual, dificultad] = 0;
             SaveGame_Manager.sg.ultimo_minijuego = minijuego_actual;
-            SaveGame_Manager.sg.ultimo_dificultad = num;
-            SaveGame_Manager.sg.ultimo_energia = num2;
+            SaveGame_Manager.sg.ultimo_dificultad = dificultad;
+            SaveGame_Manager.sg.ultimo_energia = nueva_energia;
             // The stored energy is passed before any change, because this method writes only
             // ultimo_energia. The level selector then awards the difference through cannon shots.
-            this.CheckDesbloqueos(num2, SaveGame_Manager.sg.minigame_energia[minijuego_actual, num], num);
+            this.CheckDesbloqueos(nueva_energia, SaveGame_Manager.sg.minigame_energia[minijuego_actual, dificultad], dificultad);
             GameManager.sgm.Store();
             GameManager.server_com.cola.Add("SendStats");
             GameManager.server_com.Next_Communication();
@@ -499,8 +499,8 @@ public partial class LevelSelectorController : MonoBehaviour
         SaveGame_Manager.sg.ultimo_energia = 0.0f;
         // Every difficulty is set to 1.0, which makes AllAliensDestroyed and AllGamesPlayed both
         // true.
-        for (int index1 = 0; index1 < this.num_minijuegos; ++index1) {
-            for (int index2 = 0; index2 < 3; ++index2) SaveGame_Manager.sg.minigame_energia[index1, index2] = 1f;
+        for (int minijuego = 0; minijuego < this.num_minijuegos; ++minijuego) {
+            for (int dificultad = 0; dificultad < 3; ++dificultad) SaveGame_Manager.sg.minigame_energia[minijuego, dificultad] = 1f;
         }
         GameManager.sgm.Store();
         Application.LoadLevel("Main Menu");

@@ -16,20 +16,20 @@ public partial class LevelSelectorController
         GameManager.sgm.Retrieve();
         GameManager.estrellasTotales = 0;
         this.minijuegos_desbloqueados = 0;
-        for (int index1 = 0; index1 < this.num_minijuegos; ++index1) {
-            for (int index2 = 0; index2 < 3; ++index2) {
-                this.contenedoresMinigame[index1].BloquearPilas(index2, SaveGame_Manager.sg.minigame_energia[index1, index2] < 0.0);
-                if (SaveGame_Manager.sg.minigame_energia[index1, index2] == -10.0) desbloqueo_pendiente = true;
+        for (int minijuego = 0; minijuego < this.num_minijuegos; ++minijuego) {
+            for (int dificultad = 0; dificultad < 3; ++dificultad) {
+                this.contenedoresMinigame[minijuego].BloquearPilas(dificultad, SaveGame_Manager.sg.minigame_energia[minijuego, dificultad] < 0.0);
+                if (SaveGame_Manager.sg.minigame_energia[minijuego, dificultad] == -10.0) desbloqueo_pendiente = true;
             }
-            if (SaveGame_Manager.sg.minigame_energia[index1, 0] >= 0.0) ++this.minijuegos_desbloqueados;
+            if (SaveGame_Manager.sg.minigame_energia[minijuego, 0] >= 0.0) ++this.minijuegos_desbloqueados;
             // Visibility goes first: for the boss, SetNave in ActualizarNave may hide the ship and
             // switch its lights off, which SetVisibilidadNave(true) would undo.
-            this.contenedoresMinigame[index1].SetVisibilidadNave(SaveGame_Manager.sg.minigame_energia[index1, 0] >= 0.0);
-            this.contenedoresMinigame[index1].SetVortexScore(SaveGame_Manager.sg.minigame_infinite_record[index1, 2]);
+            this.contenedoresMinigame[minijuego].SetVisibilidadNave(SaveGame_Manager.sg.minigame_energia[minijuego, 0] >= 0.0);
+            this.contenedoresMinigame[minijuego].SetVortexScore(SaveGame_Manager.sg.minigame_infinite_record[minijuego, 2]);
             // The same ship picture as the results screen of that minigame.
-            this.naves_sprite[index1] = (Sprite)Resources.Load("Naves/ufo" + index1, typeof(Sprite));
-            this.ActualizarNave(index1);
-            GameManager.estrellasTotales += this.CalcularEstrellas(index1);
+            this.naves_sprite[minijuego] = (Sprite)Resources.Load("Naves/ufo" + minijuego, typeof(Sprite));
+            this.ActualizarNave(minijuego);
+            GameManager.estrellasTotales += this.CalcularEstrellas(minijuego);
         }
 
         // The shots hit the last minigame played (Impactar stores the energy of ultimo_minijuego
