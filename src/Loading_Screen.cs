@@ -146,7 +146,7 @@ public class Loading_Screen : MonoBehaviour
 		else
 			this.puntero_mano.Apuntar();
 		
-		(((Component)this.puntero_mano).GetComponent(typeof(RectTransform)) as RectTransform).anchoredPosition = new Vector3(x,y,0);
+		(this.puntero_mano.GetComponent(typeof(RectTransform)) as RectTransform).anchoredPosition = new Vector3(x,y,0);
 		
 		this.puntero_mano.Show(true);
 	}
@@ -358,7 +358,7 @@ public class Loading_Screen : MonoBehaviour
 			this.modal_dialog.FacebookLogin();
 			// Event value 0 marks "login started"; 1, 2 and 3 mark the options, results and stats
 			// dialogs.
-			Tracker.trackEvent("MainMenu","Button","Facebook", (long) eventID);
+			Tracker.trackEvent("MainMenu","Button","Facebook", eventID);
 		} else {
 			this.modal_dialog.SetTitle(TextManager.GetText(""));
 			this.modal_dialog.SetImage(Resources.Load("Modal/ModalFaceBookIcon", typeof(Sprite)) as Sprite);
@@ -377,7 +377,7 @@ public class Loading_Screen : MonoBehaviour
 		
 		if (! Facebook.Unity.FB.IsLoggedIn) {
 			this.modal_dialog.FacebookLogin();
-			Tracker.trackEvent("MainMenu","Button","Facebook", (long) eventID);
+			Tracker.trackEvent("MainMenu","Button","Facebook", eventID);
 		} else {
 			this.modal_dialog.SetTitle(TextManager.GetText(""));
 			this.modal_dialog.SetImage(Resources.Load("Modal/ModalFaceBookIcon", typeof(Sprite)) as Sprite);
@@ -397,7 +397,7 @@ public class Loading_Screen : MonoBehaviour
 		
 		if (! Facebook.Unity.FB.IsLoggedIn) {
 			this.modal_dialog.FacebookLogin();
-			Tracker.trackEvent("MainMenu","Button","Facebook", (long) eventID);
+			Tracker.trackEvent("MainMenu","Button","Facebook", eventID);
 		} else {
 			this.modal_dialog.SetTitle(TextManager.GetText(""));
 			this.modal_dialog.SetImage(Resources.Load("Modal/ModalFaceBookIcon", typeof(Sprite)) as Sprite);
@@ -471,7 +471,7 @@ public class Loading_Screen : MonoBehaviour
 		// the options.
 		if (! GameServicesBase.isLoggedGames()) {
 			GameServicesBase.signInGames();
-			Tracker.trackEvent("MainMenu","Button","GooglePlay", (long) eventID);
+			Tracker.trackEvent("MainMenu","Button","GooglePlay", eventID);
 		} else {
 			this.modal_dialog.SetTitle(TextManager.GetText(""));
 			this.modal_dialog.SetImage(Resources.Load("Modal/ModalPlayIcon", typeof(Sprite)) as Sprite);
@@ -490,7 +490,7 @@ public class Loading_Screen : MonoBehaviour
 		
 		if (! GameServicesBase.isLoggedGames()) {
 			GameServicesBase.signInGames();
-			Tracker.trackEvent("MainMenu","Button","GamesCenter", (long) eventID);
+			Tracker.trackEvent("MainMenu","Button","GamesCenter", eventID);
 		} else {
 			this.modal_dialog.SetTitle(TextManager.GetText(""));
 			this.modal_dialog.SetImage(Resources.Load("Modal/ModalsGameCenter", typeof(Sprite)) as Sprite);

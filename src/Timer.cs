@@ -114,11 +114,11 @@ public class Timer : MonoBehaviour
 
         // The seconds field wraps at 100, not 60, so it pairs with the two-digit display. fraction
         // holds tenths, for example 12.37 gives 3.
-        days = (int)((int)(playTime / 86400) % 365);
-        hours = (int)((int)(playTime / 3600) % 24);
-        minutes = (int)((int)(playTime / 60) % 60);
-        seconds = (int)((int)(playTime) % 100);
-        fraction = (int)((int)((playTime % 1) * 10));
+        days = (int)(playTime / 86400) % 365;
+        hours = (int)(playTime / 3600) % 24;
+        minutes = (int)(playTime / 60) % 60;
+        seconds = (int)playTime % 100;
+        fraction = (int)((playTime % 1) * 10);
         secs_fracs = playTime;
 
     }
