@@ -113,9 +113,7 @@ public class PilaLevelSelector : MonoBehaviour
         difficulty_level = difficulty;
         // The label is one-based while id and difficulty are zero-based: id 0, difficulty 2 shows
         // "1·3".
-        var id1 = id + 1;
-        var difficulty1 = difficulty + 1;
-        this.texto.text = id1+"·"+difficulty1;
+        this.texto.text = (id + 1)+"·"+(difficulty + 1);
     }
 
     /// <summary>
