@@ -245,8 +245,6 @@ public class MGCP_BASE : MonoBehaviour
 
 	public virtual void InitPartida()
 	{
-		int fps = 0;
-		
 		InitBSO();
 
 		pantalla.results.ShowResults(false);
@@ -270,12 +268,11 @@ public class MGCP_BASE : MonoBehaviour
 		
 		GameManager.server_com.cola.Add("GetFriendsScores");
 		GameManager.server_com.Next_Communication();
-		Tracker.trackEvent("Evento","Screen", ("Minigame_" + GameManager.selectedMiniGameId + "_" + GameManager.difficulty +"_" + GameManager.game_profile), fps);
+		Tracker.trackEvent("Evento","Screen", ("Minigame_" + GameManager.selectedMiniGameId + "_" + GameManager.difficulty +"_" + GameManager.game_profile), 0);
 	}
 
 	public virtual void Update()
 	{
-		bool du = true;
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			if (Input.GetKeyDown(KeyCode.Escape))
@@ -286,7 +283,7 @@ public class MGCP_BASE : MonoBehaviour
 				}
 				else if (state == StateType.GAME_RESULT || state == StateType.COUNTDOWN)
 				{
-					if (ls.canvas.enabled == du)
+					if (ls.canvas.enabled == true)
 					{
 						ls.Hide();
 					}
@@ -694,7 +691,6 @@ public class MGCP_BASE : MonoBehaviour
 	}
 
 	public virtual void PauseClicked() {
-		int fps = 0;
 		MasterAudio.PlaySound("SFX_BUTTON_PAUSE", 1f, null, 0f, null, false, false);
 		
 		if (!pause_disabled)
@@ -726,7 +722,7 @@ public class MGCP_BASE : MonoBehaviour
 				}
 
 
-				Tracker.trackEvent("Evento","Screen", "Pause", fps);
+				Tracker.trackEvent("Evento","Screen", "Pause", 0);
 
 
 			}
@@ -796,8 +792,7 @@ public class MGCP_BASE : MonoBehaviour
 		if (!GameManager.infinityMode) {
 			if (TooManyRetries()){
 				print("isAwardedVideoAvailableJS");
-				GameObject jsvidz = GameObject.Find("JSVideos");
-				jsvidz.GetComponent<JSVideos>().SeeVideo();
+				GameObject.Find("JSVideos").GetComponent<JSVideos>().SeeVideo();
 			}
 		} 
 		
@@ -818,7 +813,6 @@ public class MGCP_BASE : MonoBehaviour
 	}
 	
 	public virtual void ShowResults() {
-		int fps = 0;
 		if (!GameManager.infinityMode) {
 			
 			pantalla.results.ShowResults(true);
@@ -855,7 +849,7 @@ public class MGCP_BASE : MonoBehaviour
 		if (GameManager.infinityMode)
 			showDiff = 3;
 		
-		Tracker.trackEvent("Evento","Screen", "Results_" + GameManager.selectedMiniGameId + "_" + showDiff +"_" + GameManager.game_profile, fps);
+		Tracker.trackEvent("Evento","Screen", "Results_" + GameManager.selectedMiniGameId + "_" + showDiff +"_" + GameManager.game_profile, 0);
 		
 		Tracker.trackEvent("Dificultad","Results", "FastCombo_" + GameManager.selectedMiniGameId + "_" + showDiff +"_" + GameManager.game_profile, maxCombo);
 		Tracker.trackEvent("Dificultad","Results", "Aciertos_" + GameManager.selectedMiniGameId + "_" + showDiff +"_" + GameManager.game_profile, hits);
