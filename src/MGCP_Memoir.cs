@@ -148,7 +148,7 @@ public class MGCP_Memoir : MGCP_BASE
 				if (timer.playTimeEnabled)
 				{
 					timer.StopTime();
-					UnityEngine.MonoBehaviour.print("STOP");
+					print("STOP");
 				}
 				spritesIds = new Array();
 				spritesCentroIds = new Array();
@@ -210,7 +210,6 @@ public class MGCP_Memoir : MGCP_BASE
 
 	public override void CheckIfCorrect(int id)
 	{
-		bool enabled = true;
 		bool found = false;
 		// A tap counts as correct if its icon is any of the memorised ones, in any order.
 		for (int i = 0; i < numImages; i++)
@@ -235,7 +234,7 @@ public class MGCP_Memoir : MGCP_BASE
 			buttons[id].SetState(Minigame_Button.ButtonStates.incorrect);
 		}
 		// Turning on modoDios ends the round as correct after any tap.
-		if (numCorrects == numImages || GameManager.modoDios == enabled)
+		if (numCorrects == numImages || GameManager.modoDios == true)
 		{
 			SetButtonsStateIf(Minigame_Button.ButtonStates.active, Minigame_Button.ButtonStates.inactive);
 			isCorrect = true;
@@ -289,7 +288,7 @@ public class MGCP_Memoir : MGCP_BASE
 		// fewer icons than the rules ask for.
 		if (sets[setId].length < numIconos)
 		{
-			UnityEngine.MonoBehaviour.print("El set no tiene suficientes imagenes.");
+			print("El set no tiene suficientes imagenes.");
 		}
 		else
 		{
@@ -306,7 +305,7 @@ public class MGCP_Memoir : MGCP_BASE
 				{
 					iconId = -1;
 				}
-				if (!RuntimeServices.EqualityOperator(notIn, null) && iconId != -1 && InArray(notIn, iconId))
+				if (notIn != null && iconId != -1 && InArray(notIn, iconId))
 				{
 					iconId = -1;
 				}
@@ -325,7 +324,7 @@ public class MGCP_Memoir : MGCP_BASE
 				// After 1000 draws the result is null, not a partial list.
 				if (attempts > 1000)
 				{
-					UnityEngine.MonoBehaviour.print("GetImagesSet Peto | Set " + setId + " numIcos " + numIconos + " arrIconos " + chosenIcons);
+					print("GetImagesSet Peto | Set " + setId + " numIcos " + numIconos + " arrIconos " + chosenIcons);
 					chosenIcons = null;
 					break;
 				}
@@ -392,7 +391,7 @@ public class MGCP_Memoir : MGCP_BASE
 			if (attempts > 1000)
 			{
 				result = 0;
-				UnityEngine.MonoBehaviour.print("Peto ObtenerSets");
+				print("Peto ObtenerSets");
 				break;
 			}
 		}
@@ -443,17 +442,16 @@ public class MGCP_Memoir : MGCP_BASE
 
 	public override void ShowSolution(bool show)
 	{
-		bool enabled = true;
 		pantalla.minigame.ShowIcons(show, numImages);
 		pantalla.minigame.text_abajo.SetText(string.Empty);
-		if (show != enabled)
+		if (show != true)
 		{
 			return;
 		}
 		pantalla.minigame.text_abajo.SetText(TextManager.GetText("Mistake"));
 		for (int i = 0; i < numButtons; i++)
 		{
-			if (pendientesEncontrar[i] == enabled)
+			if (pendientesEncontrar[i] == true)
 			{
 				buttons[i].SetState(Minigame_Button.ButtonStates.incorrect_blink);
 			}
@@ -495,10 +493,10 @@ public class MGCP_Memoir : MGCP_BASE
 
 	public static int[,] ArrayCastInt(string[,] inArray)
 	{
-		int result = default(int);
+		int result;
 		// GetUpperBound returns the last index, so the output is one smaller in each dimension and
 		// the grid's last row and last column are not copied.
-		int[,] output = (int[,])System.Array.CreateInstance(typeof(int), inArray.GetUpperBound(0), inArray.GetUpperBound(1));
+		int[,] output = new int[inArray.GetUpperBound(0), inArray.GetUpperBound(1)];
 		for (int i = 0; i < inArray.GetUpperBound(1); i++)
 		{
 			for (int j = 0; j < inArray.GetUpperBound(0); j++)
@@ -512,7 +510,7 @@ public class MGCP_Memoir : MGCP_BASE
 
 	public static void PrintMatrixInt(int[,] inArray)
 	{
-		UnityEngine.MonoBehaviour.print("PrintMatrixInt " + inArray.GetUpperBound(0) + " " + inArray.GetUpperBound(1));
+		print("PrintMatrixInt " + inArray.GetUpperBound(0) + " " + inArray.GetUpperBound(1));
 		string text = string.Empty;
 		for (int i = 0; i <= inArray.GetUpperBound(1); i++)
 		{
@@ -520,9 +518,9 @@ public class MGCP_Memoir : MGCP_BASE
 			{
 				text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(inArray[j, i], " | "));
 			}
-			text = RuntimeServices.op_Addition(text, "\n\r");
+			text = text + "\n\r";
 		}
-		UnityEngine.MonoBehaviour.print(text);
+		print(text);
 	}
 
 	public static void PrintMatrixFloat(float[,] inArray)
@@ -534,9 +532,9 @@ public class MGCP_Memoir : MGCP_BASE
 			{
 				text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(inArray[j, i], " | "));
 			}
-			text = RuntimeServices.op_Addition(text, "\n\r");
+			text = text + "\n\r";
 		}
-		UnityEngine.MonoBehaviour.print(text);
+		print(text);
 	}
 
 	public virtual void PrintArraySets()
@@ -545,23 +543,23 @@ public class MGCP_Memoir : MGCP_BASE
 		int i;
 		for (i = 0; i < setsFacilesIds.length; i++)
 		{
-			text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(setsFacilesIds[i], " | "));
+			text = text + setsFacilesIds[i] + " | ";
 		}
-		text = RuntimeServices.op_Addition(text, "SETS_DIFICILES -> ");
+		text = text + "SETS_DIFICILES -> ";
 		for (i = 0; i < setsDificilesIds.length; i++)
 		{
-			text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(setsDificilesIds[i], " | "));
+			text = text + setsDificilesIds[i] + " | ";
 		}
-		text = RuntimeServices.op_Addition(text, "\n\r");
+		text = text + "\n\r";
 		for (int j = 0; j < sets.Length; j++)
 		{
-			text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(RuntimeServices.op_Addition("SET ", j), " -> "));
+			text = text + "SET " + j + " -> ";
 			for (int k = 0; k < sets[j].length; k++)
 			{
 				text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(sets[j][k], " | "));
 			}
-			text = RuntimeServices.op_Addition(text, "\n\r");
+			text = text + "\n\r";
 		}
-		UnityEngine.MonoBehaviour.print(text);
+		print(text);
 	}
 }
