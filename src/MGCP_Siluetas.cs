@@ -267,9 +267,7 @@ public class MGCP_Siluetas : MGCP_BASE
 
     public override void CheckIfCorrect(int id)
     {        
-        // The flag only makes the god-mode test read as a comparison. In god mode, any click
-        // completes the round.
-        bool isDebug = true;
+        // In god mode, any click completes the round.
         bool found = false;
         // Only the first numImages centre ids count as targets.
         for (int iMain = 0; iMain < numImages; iMain++)
@@ -296,7 +294,7 @@ public class MGCP_Siluetas : MGCP_BASE
             buttons[id].SetState (Minigame_Button.ButtonStates.incorrect);
         }
 
-        if ( numCorrects == numImages || GameManager.modoDios == isDebug )
+        if ( numCorrects == numImages || GameManager.modoDios == true )
         {
             SetButtonsStateIf(Minigame_Button.ButtonStates.active, Minigame_Button.ButtonStates.inactive);
             isCorrect = true;
@@ -557,16 +555,15 @@ public class MGCP_Siluetas : MGCP_BASE
     /// </summary>
     public override void ShowSolution(bool show)
     {
-        bool isDebug = true;
         pantalla.minigame.ShowIcons(show, numImages);
         pantalla.minigame.text_abajo.SetText(string.Empty);
 
-        if (show == isDebug)
+        if (show == true)
         {
             pantalla.minigame.text_abajo.SetText(TextManager.GetText("Mistake"));
 
             for (int iRespuesta = 0; iRespuesta < numButtons; iRespuesta++)
-                if (pendientesEncontrar[iRespuesta] == isDebug)
+                if (pendientesEncontrar[iRespuesta] == true)
                     buttons[iRespuesta].SetState (Minigame_Button.ButtonStates.incorrect_blink);
 
             SetButtonsStateIf(Minigame_Button.ButtonStates.active, Minigame_Button.ButtonStates.inactive);           
@@ -609,7 +606,7 @@ public class MGCP_Siluetas : MGCP_BASE
     public static int[,] ArrayCastInt(string[,] inArray)
     {
         int checkValue;
-        int[,] intArray = (int[,])System.Array.CreateInstance(typeof(int), inArray.GetUpperBound(0), inArray.GetUpperBound(1));
+        int[,] intArray = new int[inArray.GetUpperBound(0), inArray.GetUpperBound(1)];
 
         for (int y = 0; y < inArray.GetUpperBound(1); y++)
             for (int x = 0; x < inArray.GetUpperBound(0); x++)

@@ -208,7 +208,6 @@ public class MGCP_Simon : MGCP_BASE
 
     public override void CheckIfCorrect(int id)
     {
-        bool isDebug = true;
         // A button id is mapped to a colour through the conversion table, offset by 8 - numButtons
         // so that fewer buttons use the table's tail. The result is compared with the expected
         // note.
@@ -226,7 +225,7 @@ public class MGCP_Simon : MGCP_BASE
         }
 
         // Reaching the end of the sequence wins the round. In god mode, any click wins it.
-        if (indiceColorActual == secuenciaColores.Count || GameManager.modoDios == isDebug)
+        if (indiceColorActual == secuenciaColores.Count || GameManager.modoDios == true)
         {
             isCorrect = true;
             SetButtonsState ( Minigame_Button.ButtonStates.inactive );
@@ -354,8 +353,7 @@ public class MGCP_Simon : MGCP_BASE
 
     public override void ShowSolution(bool show)
     {
-        bool isDebug = true;
-        if (show == isDebug)
+        if (show == true)
             buttons[indicesLectura((int)secuenciaColores[indiceColorActual])].SetState (Minigame_Button.ButtonStates.incorrect_blink);
 
         SetButtonsStateIf(Minigame_Button.ButtonStates.active, Minigame_Button.ButtonStates.inactive);
