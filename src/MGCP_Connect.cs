@@ -173,7 +173,6 @@ public class MGCP_Connect: MGCP_BASE {
 
 	override public void CheckIfCorrect(int id )
 	{
-		var tmp = true;
 		// A right press only plays a sound; the round is decided by the count of pressed buttons
 		// below.
 		if (id_notas_botones[id] == id_nota_centro)
@@ -194,12 +193,12 @@ public class MGCP_Connect: MGCP_BASE {
 
 		int count_pressed = 0;
 		for (var i2 = 0; i2 < numButtons; i2++)
-			if (buttons[i2].is_clicked == tmp)
+			if (buttons[i2].is_clicked == true)
 				count_pressed += 1;
 
 		// Success needs both matching buttons pressed and no earlier wrong press; god mode skips
 		// both checks.
-		if ((count_pressed == 2 && state != StateType.ROUND_RESULT) || GameManager.modoDios == tmp)
+		if ((count_pressed == 2 && state != StateType.ROUND_RESULT) || GameManager.modoDios == true)
 		{
 			isCorrect = true;
 			for (var i2 = 0; i2 < numButtons; i2++)
@@ -418,9 +417,7 @@ public class MGCP_Connect: MGCP_BASE {
 	
 	override public void ShowSolution(bool show){
 		
-		var tmp = true;
-		
-		if (show == tmp){
+		if (show == true){
 			for(var i = 0; i < numButtons; i++)
 				if (id_notas_botones[i] == id_nota_centro)
 					buttons[i].SetState(Minigame_Button.ButtonStates.incorrect_blink); // Set the right answer as incorrect
@@ -480,7 +477,7 @@ public class MGCP_Connect: MGCP_BASE {
 		// GetUpperBound gives the last index, so the last row and column of the CSV are dropped;
 		// cells that do not parse become -1.
 		var tmp = new int[inArray.GetUpperBound(0), inArray.GetUpperBound(1)]; 
-		var result = new int();
+		int result;
 		
 		for(var i = 0; i < inArray.GetUpperBound(1); i++){
 			for (var j = 0; j < inArray.GetUpperBound(0); j++){

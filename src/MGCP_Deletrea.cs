@@ -169,7 +169,6 @@ public class MGCP_Deletrea: MGCP_BASE {
 	// Each tap must give the next letter of the word; a wrong letter ends the round
 	override public void CheckIfCorrect(int id)
 	{
-		var tmp = true;
 		if (letras_boton[id] == palabra_actual[caracter_actual].ToString())
 		{
 			MasterAudio.PlaySound("SFX_REPLY_RIGHT");
@@ -183,7 +182,7 @@ public class MGCP_Deletrea: MGCP_BASE {
 			SetState(StateType.ROUND_RESULT);
 		}
 
-		if (caracter_actual == palabra_actual.Length || GameManager.modoDios == tmp)
+		if (caracter_actual == palabra_actual.Length || GameManager.modoDios == true)
 		{
 			isCorrect = true;
 			SetButtonsStateIf(Minigame_Button.ButtonStates.active, Minigame_Button.ButtonStates.inactive);
@@ -291,7 +290,7 @@ public class MGCP_Deletrea: MGCP_BASE {
 				tmpPalab = (string)set_palabras[i];
 				// Skips texts whose second character is an underscore, and repeated words so each
 				// word is used once.
-				if (tmpPalab[1] != "_"[0] && tmpTextPalab.IndexOf(tmpPalab) == -1 && tmpPalab.Length == j){
+				if (tmpPalab[1] != '_' && tmpTextPalab.IndexOf(tmpPalab) == -1 && tmpPalab.Length == j){
 					tmpIdPalab.Add(i);
 					tmpTextPalab.Add(tmpPalab);
 					
@@ -365,7 +364,7 @@ public class MGCP_Deletrea: MGCP_BASE {
 	public static int[,] ArrayCastInt(string[,] inArray){
 		
 		var tmp = new int[inArray.GetUpperBound(0), inArray.GetUpperBound(1)]; 
-		var result = new int();
+		int result;
 		
 		for(var i = 0; i < inArray.GetUpperBound(1); i++){
 			for (var j = 0; j < inArray.GetUpperBound(0); j++){
