@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [Serializable]
@@ -74,10 +73,10 @@ public class GameManager : MonoBehaviour
 		// Force 60 frames
 		Application.targetFrameRate = 60;
 
-		if (((GameManager[])UnityEngine.Object.FindObjectsOfType(typeof(GameManager))).Length > 1)
+		if (UnityEngine.Object.FindObjectsOfType(typeof(GameManager)).Length > 1)
 		{
 			UnityEngine.Object.Destroy(gameObject);
-			Debug.Log(RuntimeServices.Coerce(("Duplicated GameManager, destroying! ") + ((System.Array)(GameManager[])UnityEngine.Object.FindObjectsOfType(typeof(GameManager))).Length, typeof(object)));
+			Debug.Log("Duplicated GameManager, destroying! " + UnityEngine.Object.FindObjectsOfType(typeof(GameManager)).Length);
 		}
 		else
 		{
@@ -89,7 +88,7 @@ public class GameManager : MonoBehaviour
 			if (PlayerPrefs.GetString("Language", string.Empty) == string.Empty)
 			{
 				PlayerPrefs.SetString("Language", SelectLanguage());
-				print(RuntimeServices.Coerce(((object)"Lang: ") + SelectLanguage(), typeof(object)));
+				print("Lang: " + SelectLanguage());
 			}
 			TextManager.LoadLanguage(PlayerPrefs.GetString("Language", "EN"));
 			sgm = SaveGame_Manager.GetInstance();
@@ -129,14 +128,14 @@ public class GameManager : MonoBehaviour
 		// game_profile must be set before this runs, because it picks the Resources/Csv/<profile>/
 		// folder. A missing asset makes the .text access throw. bonusMJ always ends up with three
 		// tables, indexed 0..2.
-		csv = CSVReaderJS.SplitCsvGrid(((TextAsset)Resources.Load(RuntimeServices.Coerce(((object)"Csv/") + game_profile, typeof(string)) + "/tiempos_puntos", typeof(TextAsset))).text);
+		csv = CSVReaderJS.SplitCsvGrid(((TextAsset)Resources.Load("Csv/" + game_profile + "/tiempos_puntos", typeof(TextAsset))).text);
 		tiemposMJ = ArrayCastFloat(csv);
 		bonusMJ = new List<float[,]>();
-		csv = CSVReaderJS.SplitCsvGrid(((TextAsset)Resources.Load(RuntimeServices.Coerce(((object)"Csv/") + game_profile, typeof(string)) + "/time_bonus_0", typeof(TextAsset))).text);
+		csv = CSVReaderJS.SplitCsvGrid(((TextAsset)Resources.Load("Csv/" + game_profile + "/time_bonus_0", typeof(TextAsset))).text);
 		bonusMJ.Add(ArrayCastFloat(csv));
-		csv = CSVReaderJS.SplitCsvGrid(((TextAsset)Resources.Load(RuntimeServices.Coerce(((object)"Csv/") + game_profile, typeof(string)) + "/time_bonus_1", typeof(TextAsset))).text);
+		csv = CSVReaderJS.SplitCsvGrid(((TextAsset)Resources.Load("Csv/" + game_profile + "/time_bonus_1", typeof(TextAsset))).text);
 		bonusMJ.Add(ArrayCastFloat(csv));
-		csv = CSVReaderJS.SplitCsvGrid(((TextAsset)Resources.Load(RuntimeServices.Coerce(((object)"Csv/") + game_profile, typeof(string)) + "/time_bonus_2", typeof(TextAsset))).text);
+		csv = CSVReaderJS.SplitCsvGrid(((TextAsset)Resources.Load("Csv/" + game_profile + "/time_bonus_2", typeof(TextAsset))).text);
 		bonusMJ.Add(ArrayCastFloat(csv));
 	}
 
@@ -265,7 +264,6 @@ public class GameManager : MonoBehaviour
 			PlayerPrefs.SetString("GameProfile", new_profile);
 			LeerReglas();
 			sgm.Retrieve();
-			SaveGame obj = SaveGame_Manager.sg;
 			int profileIndex;
 			// The save stores the profile as an index: Kid is 0, Adult is 1.
 			if (new_profile == "Kid")
@@ -276,15 +274,15 @@ public class GameManager : MonoBehaviour
 			{
 				profileIndex = 1;
 			}
-			obj.game_profile = profileIndex;
+			SaveGame_Manager.sg.game_profile = profileIndex;
 			sgm.Store();
 		}
 	}
 
 	public static bool SwitchSound()
 	{
-		bool flag = PlayerPrefs.GetInt("Sound_ON", 0) == 1;
-		if (flag)
+		bool soundOn = PlayerPrefs.GetInt("Sound_ON", 0) == 1;
+		if (soundOn)
 		{
 			PlayerPrefs.SetInt("Sound_ON", 0);
 			MasterAudio.MasterVolumeLevel = 0f;
@@ -296,9 +294,9 @@ public class GameManager : MonoBehaviour
 			MasterAudio.MasterVolumeLevel = 1f;
 			MasterAudio.PlaylistMasterVolume = 1f;
 		}
-		print(RuntimeServices.Coerce(("Sound_ON ") + flag, typeof(object)));
+		print("Sound_ON " + soundOn);
 		// Returns the new state, which is the opposite of the one read.
-		return !flag;
+		return !soundOn;
 	}
 
 	public static float[,] ArrayCastFloat(string[,] inArray)
@@ -306,13 +304,13 @@ public class GameManager : MonoBehaviour
 		// Sizes come from GetUpperBound, which is length minus one, so the last row and last
 		// column are not copied. A 5x4 grid gives a 4x3 array. Cells that do not parse as a float
 		// become -1.
-		float[,] array = (float[,])System.Array.CreateInstance(typeof(float), inArray.GetUpperBound(0), inArray.GetUpperBound(1));
+		float[,] array = new float[inArray.GetUpperBound(0), inArray.GetUpperBound(1)];
 		for (int x = 0; x < inArray.GetUpperBound(1); x++)
 		{
 			for (int y = 0; y < inArray.GetUpperBound(0); y++)
 			{
-				float num;
-				array[y, x] = ((!float.TryParse(inArray[y, x], out num)) ? (-1) : float.Parse(inArray[y, x]));
+				float parsed;
+				array[y, x] = ((!float.TryParse(inArray[y, x], out parsed)) ? (-1) : float.Parse(inArray[y, x]));
 			}
 		}
 		return array;
