@@ -64,7 +64,6 @@ public class Gestion_Eventos_y_Logros : MonoBehaviour {
 		if ((GameServicesBase.isLoggedGames() && (PlayerPrefs.GetInt("logros_demorados", 0) == 1))) { Enviar_Logros_Demorados(); }
 	}
 	public virtual void Enviar_Logros_Demorados() {
-		bool verdadero = true;
 		print("Enviando Logros Demorados");
 		// The flags are cleared first so Send_Achievement_No_Track does not skip earned ones; each
 		// send sets its flag back to true and saves it.
@@ -72,20 +71,19 @@ public class Gestion_Eventos_y_Logros : MonoBehaviour {
 		string guardado = PlayerPrefs.GetString("logros_conseguidos", string.Empty);
 		bool[] conseguidos = RenmetraUtils.GetFromJson<bool[]>(guardado);
 		// The saved array may be shorter than 35; only its length is walked.
-		for (int x = 0; x < conseguidos.Length; x++) { if (conseguidos[x] == verdadero) { Send_Achievement_No_Track((object)x); } }
+		for (int x = 0; x < conseguidos.Length; x++) { if (conseguidos[x]) { Send_Achievement_No_Track(x); } }
 		PlayerPrefs.SetInt("logros_demorados", 0);
 	}
 	public virtual void init_logros() {
-		bool verdadero = true;
 		print("Init Logros");
 		string guardado = PlayerPrefs.GetString("logros_conseguidos", string.Empty);
 		for (int n = 0; n < logros_conseguidos.Length; n++) { logros_conseguidos[n] = false; }
 		// On first run an all-false array is saved so later reads always find valid JSON.
-		if (guardado == string.Empty) { PlayerPrefs.SetString("logros_conseguidos", RenmetraUtils.GetJsonFromClass((object)logros_conseguidos)); }
+		if (guardado == string.Empty) { PlayerPrefs.SetString("logros_conseguidos", RenmetraUtils.GetJsonFromClass(logros_conseguidos)); }
 		else {
 			bool[] conseguidos = RenmetraUtils.GetFromJson<bool[]>(guardado);
 			// Saved flags only ever turn entries on; a longer saved array would index past 35.
-			for (int x = 0; x < conseguidos.Length; x++) { if (conseguidos[x] == verdadero) { logros_conseguidos[x] = true; } }
+			for (int x = 0; x < conseguidos.Length; x++) { if (conseguidos[x]) { logros_conseguidos[x] = true; } }
 		}
 		id_logros[0, 0] = string.Empty;
 		id_logros[0, 1] = string.Empty;
@@ -163,19 +161,19 @@ public class Gestion_Eventos_y_Logros : MonoBehaviour {
 	/// do nothing, so repeated calls are harmless.
 	/// </summary>
 	public virtual void Send_Achievement(object id) {
-		if (!logros_conseguidos[(int)RuntimeServices.UnboxInt32(id)]) {
+		if (!logros_conseguidos[RuntimeServices.UnboxInt32(id)]) {
 			// Non-adult profiles never record the achievement locally, so they are tracked again
 			// on every call.
 			if ((GameManager.game_profile == "Adult")) {
 				if (((Application.platform == RuntimePlatform.Android) && (GameServicesBase.isLoggedGames()))) {
-					GameServicesBase.setAchievement(id_logros[(int)RuntimeServices.UnboxInt32(id), 0]);
+					GameServicesBase.setAchievement(id_logros[RuntimeServices.UnboxInt32(id), 0]);
 					print(RuntimeServices.op_Addition("Logro ", id));
 				}
-				else if (((Application.platform == RuntimePlatform.IPhonePlayer) && (GameServicesBase.isLoggedGames()))) { GameServicesBase.setAchievement(id_logros[(int)RuntimeServices.UnboxInt32(id), 1]); }
+				else if (((Application.platform == RuntimePlatform.IPhonePlayer) && (GameServicesBase.isLoggedGames()))) { GameServicesBase.setAchievement(id_logros[RuntimeServices.UnboxInt32(id), 1]); }
 				// Marked earned even if the service call was skipped while logged out;
 				// Check_Logros_Demorados resends it later.
-				logros_conseguidos[(int)RuntimeServices.UnboxInt32(id)] = true;
-				PlayerPrefs.SetString("logros_conseguidos", RenmetraUtils.GetJsonFromClass((object)logros_conseguidos));
+				logros_conseguidos[RuntimeServices.UnboxInt32(id)] = true;
+				PlayerPrefs.SetString("logros_conseguidos", RenmetraUtils.GetJsonFromClass(logros_conseguidos));
 			}
 			// Event label reads like "Complet_5_Adult", with the id as the value.
 			Tracker.trackEvent("Evento", "Achievements", RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Complet_", id), "_"), GameManager.game_profile), RuntimeServices.UnboxInt64(id));
@@ -185,83 +183,83 @@ public class Gestion_Eventos_y_Logros : MonoBehaviour {
 	/// Same as Send_Achievement but sends no analytics event, used for resending.
 	/// </summary>
 	public virtual void Send_Achievement_No_Track(object id) {
-		if ((!logros_conseguidos[(int)RuntimeServices.UnboxInt32(id)] && (GameManager.game_profile == "Adult"))) {
+		if ((!logros_conseguidos[RuntimeServices.UnboxInt32(id)] && (GameManager.game_profile == "Adult"))) {
 			if (((Application.platform == RuntimePlatform.Android) && (GameServicesBase.isLoggedGames()))) {
-				GameServicesBase.setAchievement(id_logros[(int)RuntimeServices.UnboxInt32(id), 0]);
+				GameServicesBase.setAchievement(id_logros[RuntimeServices.UnboxInt32(id), 0]);
 				print(RuntimeServices.op_Addition("Logro ", id));
 			}
-			else if (((Application.platform == RuntimePlatform.IPhonePlayer) && (GameServicesBase.isLoggedGames()))) { GameServicesBase.setAchievement(id_logros[(int)RuntimeServices.UnboxInt32(id), 1]); }
-			logros_conseguidos[(int)RuntimeServices.UnboxInt32(id)] = true;
-			PlayerPrefs.SetString("logros_conseguidos", RenmetraUtils.GetJsonFromClass((object)logros_conseguidos));
+			else if (((Application.platform == RuntimePlatform.IPhonePlayer) && (GameServicesBase.isLoggedGames()))) { GameServicesBase.setAchievement(id_logros[RuntimeServices.UnboxInt32(id), 1]); }
+			logros_conseguidos[RuntimeServices.UnboxInt32(id)] = true;
+			PlayerPrefs.SetString("logros_conseguidos", RenmetraUtils.GetJsonFromClass(logros_conseguidos));
 		}
 	}
 	public virtual void Check_Logros_Fb() {
-		if ((PlayerPrefs.GetInt("Social_Login", 0) == 1)) { Send_Achievement((object)1); }
-		int i = Num_Amigos_Fb();
+		if ((PlayerPrefs.GetInt("Social_Login", 0) == 1)) { Send_Achievement(1); }
+		int amigos = Num_Amigos_Fb();
 		// Friend thresholds: 1, 5 and 10 friends unlock 32, 33 and 34.
-		if ((i >= 1)) { Send_Achievement((object)32); }
-		if ((i >= 5)) { Send_Achievement((object)33); }
-		if ((i >= 10)) { Send_Achievement((object)34); }
+		if ((amigos >= 1)) { Send_Achievement(32); }
+		if ((amigos >= 5)) { Send_Achievement(33); }
+		if ((amigos >= 10)) { Send_Achievement(34); }
 	}
 	public virtual void Check_Time_Bonus_Achievements(int val) {
 		// A higher value unlocks every lower tier too; each id is sent only once.
-		if ((val >= 3)) { Send_Achievement((object)2); }
-		if ((val >= 5)) { Send_Achievement((object)3); }
-		if ((val >= 10)) { Send_Achievement((object)4); }
+		if ((val >= 3)) { Send_Achievement(2); }
+		if ((val >= 5)) { Send_Achievement(3); }
+		if ((val >= 10)) { Send_Achievement(4); }
 	}
 	public virtual void Check_Shoots_Achievements() {
-		int i = Contar("Estrellas");
-		if ((i >= 3)) { Send_Achievement((object)5); }
-		if ((i >= 10)) { Send_Achievement((object)6); }
-		if ((i >= 25)) { Send_Achievement((object)7); }
-		if ((i >= 50)) { Send_Achievement((object)8); }
-		if ((i >= 80)) { Send_Achievement((object)9); }
+		int estrellas = Contar("Estrellas");
+		if ((estrellas >= 3)) { Send_Achievement(5); }
+		if ((estrellas >= 10)) { Send_Achievement(6); }
+		if ((estrellas >= 25)) { Send_Achievement(7); }
+		if ((estrellas >= 50)) { Send_Achievement(8); }
+		if ((estrellas >= 80)) { Send_Achievement(9); }
 		// Exact match only; 108 is the star total that this id rewards.
-		if ((i == 108)) { Send_Achievement((object)22); }
+		if ((estrellas == 108)) { Send_Achievement(22); }
 	}
 	/// <summary>
 	/// Maps alien 0 to 11 onto achievements 10 to 21.
 	/// </summary>
 	public virtual void Dead_Alien_Achievement(int val) {
-		if ((val == 0)) { Send_Achievement((object)10); }
-		if ((val == 1)) { Send_Achievement((object)11); }
-		if ((val == 2)) { Send_Achievement((object)12); }
-		if ((val == 3)) { Send_Achievement((object)13); }
-		if ((val == 4)) { Send_Achievement((object)14); }
-		if ((val == 5)) { Send_Achievement((object)15); }
-		if ((val == 6)) { Send_Achievement((object)16); }
-		if ((val == 7)) { Send_Achievement((object)17); }
-		if ((val == 8)) { Send_Achievement((object)18); }
-		if ((val == 9)) { Send_Achievement((object)19); }
-		if ((val == 10)) { Send_Achievement((object)20); }
-		if ((val == 11)) { Send_Achievement((object)21); }
+		if ((val == 0)) { Send_Achievement(10); }
+		if ((val == 1)) { Send_Achievement(11); }
+		if ((val == 2)) { Send_Achievement(12); }
+		if ((val == 3)) { Send_Achievement(13); }
+		if ((val == 4)) { Send_Achievement(14); }
+		if ((val == 5)) { Send_Achievement(15); }
+		if ((val == 6)) { Send_Achievement(16); }
+		if ((val == 7)) { Send_Achievement(17); }
+		if ((val == 8)) { Send_Achievement(18); }
+		if ((val == 9)) { Send_Achievement(19); }
+		if ((val == 10)) { Send_Achievement(20); }
+		if ((val == 11)) { Send_Achievement(21); }
 	}
 	public virtual void Check_Infinite_Points_Achievements(int val) {
-		if ((val >= 10)) { Send_Achievement((object)23); }
-		if ((val >= 18)) { Send_Achievement((object)24); }
-		if ((val >= 25)) { Send_Achievement((object)25); }
-		if ((val >= 35)) { Send_Achievement((object)26); }
+		if ((val >= 10)) { Send_Achievement(23); }
+		if ((val >= 18)) { Send_Achievement(24); }
+		if ((val >= 25)) { Send_Achievement(25); }
+		if ((val >= 35)) { Send_Achievement(26); }
 	}
 	public virtual void Check_Games_Played_Achievements() {
-		int i = Contar("Partidas");
-		if ((i >= 5)) { Send_Achievement((object)27); }
-		if ((i >= 15)) { Send_Achievement((object)28); }
-		if ((i >= 40)) { Send_Achievement((object)29); }
-		if ((i >= 75)) { Send_Achievement((object)30); }
-		if ((i >= 150)) { Send_Achievement((object)31); }
+		int partidas = Contar("Partidas");
+		if ((partidas >= 5)) { Send_Achievement(27); }
+		if ((partidas >= 15)) { Send_Achievement(28); }
+		if ((partidas >= 40)) { Send_Achievement(29); }
+		if ((partidas >= 75)) { Send_Achievement(30); }
+		if ((partidas >= 150)) { Send_Achievement(31); }
 	}
 	public virtual bool Ha_Destruido_Alien(int alien_id) {
 		GameManager.sgm.Retrieve();
 		// An alien counts as destroyed only when all three levels have energy of at least 1.
-		if (((SaveGame_Manager.sg.minigame_energia[alien_id, 0] < 1) || ((SaveGame_Manager.sg.minigame_energia[alien_id, 1] < 1) || (SaveGame_Manager.sg.minigame_energia[alien_id, 2] < 1)))) { print(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Destruido ", alien_id), " False")); return false; }
+		if (((SaveGame_Manager.sg.minigame_energia[alien_id, 0] < 1) || ((SaveGame_Manager.sg.minigame_energia[alien_id, 1] < 1) || (SaveGame_Manager.sg.minigame_energia[alien_id, 2] < 1)))) { print("Destruido " + alien_id + " False"); return false; }
 		else {
-			print(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Destruido ", alien_id), " True"));
+			print("Destruido " + alien_id + " True");
 			return true;
 		}
 	}
 	public virtual int Num_Amigos_Fb() {
 		GameManager.sgm.RetrieveFriendsList();
-		print(RuntimeServices.op_Addition("Amigos ", SaveGame_Manager.friends_info_list.Count));
+		print("Amigos " + SaveGame_Manager.friends_info_list.Count);
 		return SaveGame_Manager.friends_info_list.Count;
 	}
 	/// <summary>
@@ -273,16 +271,15 @@ public class Gestion_Eventos_y_Logros : MonoBehaviour {
 		GameManager.sgm.Retrieve();
 		for (int juego = 0; juego < GameManager.num_minijuegos; juego++) {
 			for (int nivel = 0; nivel < 3; nivel++) {
-				string tipo = queContamos;
-				if (tipo == "Estrellas") {
+				if (queContamos == "Estrellas") {
 					// Up to three stars per level: energy 0.5 gives one, 0.75 two, exactly 1.0
 					// three.
 					total += SaveGame_Manager.sg.minigame_energia[juego, nivel] < 0.5F ? 0 : 1;
 					total += SaveGame_Manager.sg.minigame_energia[juego, nivel] < 0.75F ? 0 : 1;
 					total += SaveGame_Manager.sg.minigame_energia[juego, nivel] != 1.0F ? 0 : 1;
 				}
-				else if (tipo == "Partidas") { total += SaveGame_Manager.sg.minigame_played_times[juego, nivel]; }
-				else if (tipo == "Puntos") {
+				else if (queContamos == "Partidas") { total += SaveGame_Manager.sg.minigame_played_times[juego, nivel]; }
+				else if (queContamos == "Puntos") {
 					total += SaveGame_Manager.sg.minigame_aciertos[juego, nivel];
 					total += SaveGame_Manager.sg.minigame_infinite_record[juego, nivel];
 				}
@@ -300,11 +297,10 @@ public class Gestion_Eventos_y_Logros : MonoBehaviour {
 		GameManager.sgm.Retrieve();
 		for (int juego = 0; juego < GameManager.num_minijuegos; juego++) {
 			for (int nivel = 0; nivel < 3; nivel++) {
-				string tipo = queContamos;
-				if (tipo == "BonusTiempo") {
+				if (queContamos == "BonusTiempo") {
 					if ((SaveGame_Manager.sg.minigame_max_combo[juego, nivel] >= minVal)) { tiene = true; }
 				}
-				else if (tipo == "PuntosInfinito") { if ((SaveGame_Manager.sg.minigame_infinite_record[juego, nivel] >= minVal)) { tiene = true; } }
+				else if (queContamos == "PuntosInfinito") { if ((SaveGame_Manager.sg.minigame_infinite_record[juego, nivel] >= minVal)) { tiene = true; } }
 			}
 		}
 		print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Tiene mas ", queContamos), " de "), minVal), " = "), tiene));
