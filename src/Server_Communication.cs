@@ -16,9 +16,8 @@ public class Server_Communication : MonoBehaviour {
 	}
 
 	public virtual void Next_Communication () {
-		var isWorking = true;
 		string first = null;
-		if (this.working == isWorking) {
+		if (this.working) {
 			return;
 		}
 		while (this.cola.Count > 0) {
@@ -217,10 +216,8 @@ public class Server_Communication : MonoBehaviour {
 		if (GameManager.game_profile != "Adult" || PlayerPrefs.GetInt("Send_Stats", 0) == 0) {
 			yield break;
 		}
-		Stats_Helper statsHelper = null;
-		float[] porcentaje_vals = null;
-		statsHelper = (Stats_Helper)ScriptableObject.CreateInstance (typeof(Stats_Helper));
-		porcentaje_vals = statsHelper.GetStats();
+		Stats_Helper statsHelper = (Stats_Helper)ScriptableObject.CreateInstance (typeof(Stats_Helper));
+		float[] porcentaje_vals = statsHelper.GetStats();
 		var query = new JSONClass();
 		var stats = new JSONClass();
 		stats["memory"] = this.RoundStat (porcentaje_vals [0]);
@@ -286,7 +283,6 @@ public class Server_Communication : MonoBehaviour {
 	}
 
 	public virtual IEnumerator SendSaveGame () {
-		bool isTrue = true;
 		if (PlayerPrefs.GetInt("Send_Savegame", 0) != 1) {
 			yield break;
 		}
@@ -307,7 +303,7 @@ public class Server_Communication : MonoBehaviour {
 		response = (JSONClass)JSON.Parse(www.text);
 		if (this.CheckResponse (response)) {
 			response = (JSONClass)JSON.Parse (response ["response"].ToString());
-			if (response ["success"].AsBool == isTrue) {
+			if (response ["success"].AsBool == true) {
 				PlayerPrefs.SetInt("Send_Savegame", 0);
 				print("Game saved on server");
 			}
