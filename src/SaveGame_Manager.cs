@@ -212,7 +212,7 @@ public class SaveGame_Manager : UnityEngine.MonoBehaviour {
         bool save_stats = false;
         bool save_puntos = false;
         bool savegameUpdated = false;
-        for (int game = 0; (game < 12); game++) {
+        for (int game = 0; (game < this.numGames); game++) {
             for (int difficulty = 0; (difficulty < 3); difficulty++) {
                 if ((((sg_aux.minigame_energia[game, difficulty] > sg.minigame_energia[game, difficulty]) 
                                 && (sg_aux.minigame_energia[game, difficulty] != -1)) 
@@ -294,8 +294,7 @@ public class SaveGame_Manager : UnityEngine.MonoBehaviour {
             }
             scores[game, 3] = sg.minigame_infinite_record[game, 2];
         }
-        string scoreString = this.IntArrayToString(scores);
-        return scoreString;
+        return this.IntArrayToString(scores);
     }
     
     public virtual FriendInfo GetFriendInfo(string info_str) {
@@ -451,12 +450,12 @@ public class SaveGame_Manager : UnityEngine.MonoBehaviour {
     public virtual void PrintSaveState() {
         string str = "SAVE STATE\n\r";
         string savegame = UnityEngine.PlayerPrefs.GetString(("GameState" + GameManager.game_profile));
-        UnityScript.Lang.Array auxArray = ((UnityScript.Lang.Array)(savegame.Split(new char[] {
+        UnityScript.Lang.Array save = ((UnityScript.Lang.Array)(savegame.Split(new char[] {
                         '$'})));
         {
             int i = 0;
-            for (; (i < auxArray.length); i++) {
-                str = (str + (auxArray[i] + "\n\r"));
+            for (; (i < save.length); i++) {
+                str = (str + (save[i] + "\n\r"));
             }
         }
         print(str);
