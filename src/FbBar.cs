@@ -38,7 +38,7 @@ visible = false;
 public void  Show ( bool show )
 {
 // The bar only opens for the "Adult" profile and only on a change from hidden to visible.
-if ( ( show && ! ( visible ) ) && object.Equals( (object)GameManager.game_profile, (object)"Adult" ) )
+if ( ( show && ! ( visible ) ) && GameManager.game_profile == "Adult" )
 {
 marco.SetIcon( contenedor );
 SetValues (  );
@@ -93,26 +93,26 @@ current = enumerator.Current;
 if ( ! ( current is FriendInfo ) ) current = Boo.Lang.Runtime.RuntimeServices.Coerce( current, typeof(FriendInfo) );
 friend = (FriendInfo)current;
 puntos = friend.minigame_puntos[GameManager.selectedMiniGameId,nivel];
-UnityRuntimeServices.Update( enumerator, (object)friend );
+UnityRuntimeServices.Update( enumerator, friend );
 // The left slot keeps the highest friend score below the player's, the right slot the lowest at or
 // above it; zero scores are ignored.
 if ( ( ( puntos < val_middle ) && ( puntos > val_left ) ) && ( puntos > 0 ) )
 {
 val_left = puntos;
 id_left = friend.id_friend;
-UnityRuntimeServices.Update( enumerator, (object)friend );
+UnityRuntimeServices.Update( enumerator, friend );
 }
 if ( ( ( puntos >= val_middle ) && ( puntos < val_right ) ) && ( puntos > 0 ) )
 {
 val_right = puntos;
 id_right = friend.id_friend;
-UnityRuntimeServices.Update( enumerator, (object)friend );
+UnityRuntimeServices.Update( enumerator, friend );
 }
 print( "friend " + friend.id_friend );
-UnityRuntimeServices.Update( enumerator, (object)friend );
+UnityRuntimeServices.Update( enumerator, friend );
 // The slots are refreshed on every pass, so after the loop they show the final best matches.
-if ( ! object.Equals( (object)id_left, (object)string.Empty ) ) players[0].SetValues( GetAvatar( id_left ), val_left.ToString() );
-if ( ! object.Equals( (object)id_right, (object)string.Empty ) ) players[2].SetValues( GetAvatar( id_right ), val_right.ToString() );
+if ( id_left != string.Empty ) players[0].SetValues( GetAvatar( id_left ), val_left.ToString() );
+if ( id_right != string.Empty ) players[2].SetValues( GetAvatar( id_right ), val_right.ToString() );
 }
 }
 
@@ -123,12 +123,12 @@ if ( ! object.Equals( (object)id_right, (object)string.Empty ) ) players[2].SetV
 public Sprite GetAvatar ( string filename )
 {
 string path;
-path = Boo.Lang.Runtime.RuntimeServices.op_Addition( Boo.Lang.Runtime.RuntimeServices.op_Addition( Boo.Lang.Runtime.RuntimeServices.op_Addition( Boo.Lang.Runtime.RuntimeServices.op_Addition( Boo.Lang.Runtime.RuntimeServices.op_Addition( Application.persistentDataPath, Path.DirectorySeparatorChar ), "friendPics" ), Path.DirectorySeparatorChar ), filename ), ".png" );
+path = Application.persistentDataPath + Path.DirectorySeparatorChar + "friendPics" + Path.DirectorySeparatorChar + filename + ".png";
 Sprite result;
 if ( File.Exists( path ) )
 {
 byte[] imageBytes;
-imageBytes = File.ReadAllBytes( Boo.Lang.Runtime.RuntimeServices.op_Addition( Boo.Lang.Runtime.RuntimeServices.op_Addition( Boo.Lang.Runtime.RuntimeServices.op_Addition( Boo.Lang.Runtime.RuntimeServices.op_Addition( Boo.Lang.Runtime.RuntimeServices.op_Addition( Application.persistentDataPath, Path.DirectorySeparatorChar ), "friendPics" ), Path.DirectorySeparatorChar ), filename ), ".png" ) );
+imageBytes = File.ReadAllBytes( Application.persistentDataPath + Path.DirectorySeparatorChar + "friendPics" + Path.DirectorySeparatorChar + filename + ".png" );
 Texture2D tex;
 tex = new Texture2D( 64, 64 );
 tex.filterMode = FilterMode.Bilinear;
