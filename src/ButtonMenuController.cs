@@ -18,8 +18,8 @@ public class ButtonMenuController : MonoBehaviour {
 		// Ignored unless this button belongs to the currently selected minigame.
 		if ((GameManager.selectedMiniGameId == miniGameId)) {
 			// Difficulty is sent before the minigame, in case SetMiniGame acts on it.
-			gameManager.SendMessage("SetDifficulty", (object)difficulty);
-			gameManager.SendMessage("SetMiniGame", (object)miniGameId);
+			gameManager.SendMessage("SetDifficulty", difficulty);
+			gameManager.SendMessage("SetMiniGame", miniGameId);
 		}
 	}
 	public virtual void SetGameAndDifficulty(int gameId, int diff) {

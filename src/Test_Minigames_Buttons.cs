@@ -20,7 +20,7 @@ public class Test_Minigames_Buttons : UnityEngine.MonoBehaviour {
 	public UnityEngine.UI.Toggle toggle_encendido;
 	public UnityEngine.UI.Toggle toggle_blink;
 	
-	public new virtual void Start() {
+	public virtual void Start() {
 		pantalla_minijuegos.InitUI();
 		hud.InitUI(99f, 60);
 		// All max_botones buttons are made, as SetNumBotones lays out each of them; num_botones only
@@ -49,18 +49,18 @@ public class Test_Minigames_Buttons : UnityEngine.MonoBehaviour {
 		UnityEngine.Debug.Log(array[1, 30] + string.Empty);
 	}
 	
-	public new virtual void Update() {
+	public virtual void Update() {
 		// The back key returns to the menu only on Android.
 		if ((((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android)) && UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))) {
 			UnityEngine.Application.LoadLevel("Main Menu");
 		}
 	}
 	
-	public new virtual void ButtonPressed(int buttonID) {
+	public virtual void ButtonPressed(int buttonID) {
 		UnityEngine.Debug.Log("UI Button " + buttonID);
 	}
 	
-	public new virtual void SetNumBotones(int num_botones) {
+	public virtual void SetNumBotones(int num_botones) {
 		int i = 0;
 		for (; (i < max_botones); i++) {
 			buttons[i].InitUI(i, num_botones);
@@ -68,7 +68,7 @@ public class Test_Minigames_Buttons : UnityEngine.MonoBehaviour {
 		this.num_botones = num_botones;
 	}
 	
-	public new virtual void ShowEncendido(bool show) {
+	public virtual void ShowEncendido(bool show) {
 		// The argument is replaced by the toggle state.
 		show = toggle_encendido.isOn;
 		int i = 0;
@@ -77,7 +77,7 @@ public class Test_Minigames_Buttons : UnityEngine.MonoBehaviour {
 		}
 	}
 	
-	public new virtual void SetGlowColor(int color) {
+	public virtual void SetGlowColor(int color) {
 		int i = 0;
 		for (; (i < num_botones); i++) {
 			// Any int is cast to GlowColor without a range check.
@@ -85,7 +85,7 @@ public class Test_Minigames_Buttons : UnityEngine.MonoBehaviour {
 		}
 	}
 	
-	public new virtual void ShowBlink(bool show) {
+	public virtual void ShowBlink(bool show) {
 		show = toggle_blink.isOn;
 		int i = 0;
 		for (; (i < num_botones); i++) {
@@ -93,9 +93,9 @@ public class Test_Minigames_Buttons : UnityEngine.MonoBehaviour {
 		}
 	}
 	
-	public new virtual void ShowTextoCentral() {
+	public virtual void ShowTextoCentral() {
 	}
 	
-	public new virtual void ShowTextoInferior() {
+	public virtual void ShowTextoInferior() {
 	}
 }

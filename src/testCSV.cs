@@ -29,7 +29,7 @@ public class testCSV : MonoBehaviour {
 		rondaActual = 0;
 		// Rule rows index by column: column 0 holds the icon id, column 1 its set id. Cells that
 		// do not parse become -1.
-		csv = CSVReaderJS.SplitCsvGrid(((TextAsset)Resources.Load("Csv/"+GameManager.game_profile+"/minigames_rules",typeof(TextAsset))).text.ToString());
+		csv = CSVReaderJS.SplitCsvGrid(((TextAsset)Resources.Load("Csv/"+GameManager.game_profile+"/minigames_rules",typeof(TextAsset))).text);
 		reglasIconos = ArrayCastInt(csv);
 		PrintMatrixInt(reglasIconos);
 		print(FindMaxSet(reglasIconos,1));
@@ -42,7 +42,7 @@ public class testCSV : MonoBehaviour {
 			// previous one.
 			setsUsadosIds = new UnityScript.Lang.Array();
 			print("Dificultad "+dif);
-			csv = CSVReaderJS.SplitCsvGrid(((TextAsset)Resources.Load("Csv/"+GameManager.game_profile+"/rondasMemoir_"+dif,typeof(TextAsset))).text.ToString());
+			csv = CSVReaderJS.SplitCsvGrid(((TextAsset)Resources.Load("Csv/"+GameManager.game_profile+"/rondasMemoir_"+dif,typeof(TextAsset))).text);
 			rondas = ArrayCastInt(csv);
 			PrintMatrixInt(rondas);
 			for (int l = 0; l <= 100; l++) {
@@ -134,7 +134,7 @@ public class testCSV : MonoBehaviour {
 		sets = new UnityScript.Lang.Array[maxSetId+1];
 		// Slot 0 exists for icons whose set id is 0; CrearSets never adds id 0 to setsIds, so it
 		// is never picked at random.
-		for (int set1Size = 0; set1Size < (maxSetId+1); set1Size++) sets[set1Size] = new UnityScript.Lang.Array();
+		for (int setId = 0; setId < (maxSetId+1); setId++) sets[setId] = new UnityScript.Lang.Array();
 		// GetUpperBound returns the last index, so "<" skips the final row.
 		for (int i = 0; i < reglasIconos.GetUpperBound(1); i++) {
 			// Rows with an unparsable set id (-1) are ignored.
