@@ -6,7 +6,7 @@ using System;
 [Serializable]
 internal sealed class ButtonInvokeAdapter {
 	
-	protected ButtonAction handler;
+	private ButtonAction handler;
 	
 	public ButtonInvokeAdapter(ButtonAction from) {
 		this.handler = from;
