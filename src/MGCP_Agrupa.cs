@@ -136,7 +136,6 @@ public class MGCP_Agrupa : MGCP_BASE
 
     public override void CheckIfCorrect(int id)
 	{
-		bool db = true;
 		// The button index maps to an icon id through id_sprites_botones, which createNewQuestion
 		// fills in shuffled order.
 		if(id_iconos_actuales.Contains(id_sprites_botones[id]))
@@ -154,8 +153,8 @@ public class MGCP_Agrupa : MGCP_BASE
 			SetState (StateType.ROUND_RESULT);
 		}
 
-		// db is always true, so this finishes the round after any pick whenever modoDios is true.
-		if(num_quedan_completar == 0 || GameManager.modoDios == db)
+		// This finishes the round after any pick whenever modoDios is true.
+		if(num_quedan_completar == 0 || GameManager.modoDios == true)
 		{
 			isCorrect = true;
 			// Buttons still active are disabled so no more picks come in while the result shows.

@@ -113,7 +113,6 @@ public class MGCP_Fotografia : MGCP_BASE {
 
   	public override void CheckIfCorrect(int id)
   	{
-  		bool db=true;
   		if(id_palabras_actuales.IndexOf(id_sprites_botones[id])>=0){
   			MasterAudio.PlaySound("SFX_REPLY_RIGHT");
 			buttons[id].SetState(Minigame_Button.ButtonStates.correct);
@@ -126,7 +125,7 @@ public class MGCP_Fotografia : MGCP_BASE {
 
   		// Ends the round once every target word has been picked. A wrong pick has already switched
   		// to ROUND_RESULT above.
-  		if(id_palabras_actuales.Count==0 || GameManager.modoDios==db){
+  		if(id_palabras_actuales.Count==0 || GameManager.modoDios==true){
   			isCorrect=true;
   			SetButtonsStateIf(Minigame_Button.ButtonStates.active,Minigame_Button.ButtonStates.inactive);
   			SetState(StateType.ROUND_RESULT);
@@ -244,9 +243,8 @@ public class MGCP_Fotografia : MGCP_BASE {
 	public override void ShowSolution(bool show){
 
 		
-		bool db=true;
 		pantalla.minigame.text_abajo.SetText(string.Empty);
-		if(show==db){
+		if(show==true){
 			for(int i=0;i<id_sprites_botones.Length;i++){
 				if(id_palabras_actuales.IndexOf(id_sprites_botones[i])>=0)
 					buttons[i].SetState(Minigame_Button.ButtonStates.incorrect_blink);

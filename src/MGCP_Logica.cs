@@ -119,8 +119,7 @@ public class MGCP_Logica : MGCP_BASE {
 
   	public override void CheckIfCorrect(int id)
   	{
-  		bool db=true;
-  		if(spritesIds[id]==respuestaId || GameManager.modoDios==db){
+  		if(spritesIds[id]==respuestaId || GameManager.modoDios==true){
   			MasterAudio.PlaySound("SFX_REPLY_RIGHT");
 			buttons[id].SetState(Minigame_Button.ButtonStates.correct);
   			SetButtonsStateIf(Minigame_Button.ButtonStates.active,Minigame_Button.ButtonStates.inactive);
@@ -134,7 +133,6 @@ public class MGCP_Logica : MGCP_BASE {
   	}
   	public virtual void createNewQuestion()
   	{
-  		bool db=true;
   		spritesIds.Clear();
 		spriteCentroId=0;
 		respuestaId=0;
@@ -212,7 +210,7 @@ public class MGCP_Logica : MGCP_BASE {
 			if(relaciones.ContainsKey(newSprite)==true && relaciones[newSprite].Contains(spriteCentroId))newSpriteValido=false;
 			if(reglasIconos[1,newSprite-1]!=0 && sets_usados.Contains(reglasIconos[1,newSprite-1]) ==true) newSpriteValido=false;
 
-			if(newSpriteValido==db){
+			if(newSpriteValido==true){
 				sets_usados.Add(reglasIconos[1,newSprite-1]);
 				// A set-0 icon is recorded in sets_usados but never added as a button. Every later
 				// set-0 candidate passes the set check yet is still not added, so only non-zero
@@ -259,9 +257,8 @@ public class MGCP_Logica : MGCP_BASE {
 
 	public override void ShowSolution(bool show){
 		
-		bool db=true;
 		
-		if(show==db){
+		if(show==true){
 			pantalla.minigame.text_abajo.SetText(TextManager.GetText("Mistake"));
 			for(int i=0;i<numButtons;i++){
 				if(spritesIds[i]==respuestaId)

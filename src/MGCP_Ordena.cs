@@ -94,7 +94,6 @@ public class MGCP_Ordena : MGCP_BASE
 
 	public override void CheckIfCorrect(int id)
 	{
-		bool godMode = true;
 		// Each tap must match the next value in ordenados; a single wrong tap ends the round.
 		buttons[id].SetState((numbers[id] != ordenados[actual]) ? Minigame_Button.ButtonStates.incorrect : Minigame_Button.ButtonStates.correct);
 		if (numbers[id] == ordenados[actual])
@@ -107,7 +106,7 @@ public class MGCP_Ordena : MGCP_BASE
 			MasterAudio.PlaySound("SFX_REPLY_WRONG_02");
 			SetState(StateType.ROUND_RESULT);
 		}
-		if (actual == ordenados.Length || GameManager.modoDios == godMode)
+		if (actual == ordenados.Length || GameManager.modoDios == true)
 		{
 			isCorrect = true;
 			SetState(StateType.ROUND_RESULT);
@@ -221,9 +220,8 @@ public class MGCP_Ordena : MGCP_BASE
 
 	public override void ShowSolution(bool show)
 	{
-		bool showMe = true;
 		pantalla.minigame.text_central.SetText((!direccion) ? TextManager.GetText("High_to_Low") : TextManager.GetText("Low_to_High"));
-		if (show == showMe)
+		if (show == true)
 		{
 			for (int i = 0; i < numButtons; i++)
 			{

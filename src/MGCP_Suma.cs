@@ -135,9 +135,7 @@ public partial class MGCP_Suma : MGCP_BASE
 
     public override void CheckIfCorrect (int id)
     {
-        // Compared against GameManager.modoDios below, so with that flag on every tap ends the
-        // round as correct.
-        bool godMode = true;
+        // With GameManager.modoDios on, every tap ends the round as correct.
         suma_actual += numbers[id];
         answer.Add(numbers[id]);
         // Asks whether the remaining gap can still be reached with untapped numbers; an empty list
@@ -184,7 +182,7 @@ public partial class MGCP_Suma : MGCP_BASE
 
         // Runs after the wrong-tap branch, so in god mode a wrong tap still flips isCorrect to
         // true.
-        if (suma_actual == suma_objetivo || GameManager.modoDios == godMode)
+        if (suma_actual == suma_objetivo || GameManager.modoDios == true)
         {
             isCorrect = true;
             SetState(StateType.ROUND_RESULT);
@@ -368,8 +366,7 @@ public partial class MGCP_Suma : MGCP_BASE
 
     public override void ShowSolution(bool show)
     {
-        bool showMe = true;
-        if (show == showMe)
+        if (show == true)
         {
             SetButtonsStateIf(Minigame_Button.ButtonStates.active, Minigame_Button.ButtonStates.inactive);
         }

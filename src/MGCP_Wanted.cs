@@ -130,8 +130,7 @@ public class MGCP_Wanted : MGCP_BASE
 
     public override void CheckIfCorrect (int id)
     {
-        bool godMode = true;
-        if(spritesIds[id] == spriteCentroId || GameManager.modoDios == godMode)
+        if(spritesIds[id] == spriteCentroId || GameManager.modoDios == true)
         {
             MasterAudio.PlaySound("SFX_REPLY_RIGHT");
             buttons[id].SetState(Minigame_Button.ButtonStates.correct);
@@ -234,8 +233,7 @@ public class MGCP_Wanted : MGCP_BASE
 
     public override void ShowSolution(bool show)
     {
-        bool showMe = true;
-        if (show == showMe)
+        if (show == true)
         {
             pantalla.minigame.text_abajo.SetText(TextManager.GetText("Mistake"));
             for(int i = 0; i < numButtons; i++)

@@ -288,10 +288,8 @@ public class Minijuego_Contenedor : MonoBehaviour
     /// </summary>
     public virtual void SetSound(bool on, int estrellas)
     {
-        const bool activo = true;
-        const bool no_activo = false;
-        if (sonido_activo == activo && on == activo) return;
-        if (sonido_activo == no_activo && on == no_activo) return;
+        if (sonido_activo == true && on == true) return;
+        if (sonido_activo == false && on == false) return;
 
         MasterAudio.StopAllSoundsOfTransform(transform);
         sonido_activo = on;
