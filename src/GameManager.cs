@@ -198,7 +198,7 @@ public class GameManager : MonoBehaviour
 	{
 		// info has the form "id-difficulty". "4-3" gives minigame 4 at difficulty 2 with
 		// infinityMode on. A non-numeric part makes int.Parse throw.
-		string[] auxArray = info.Split("-"[0]);
+		string[] auxArray = info.Split('-');
 		selectedMiniGameId = int.Parse(auxArray[0]);
 		difficulty = int.Parse(auxArray[1]);
 		// Difficulty 3 only selects infinity mode. The stored difficulty is capped at 2.

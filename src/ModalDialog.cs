@@ -170,7 +170,7 @@ public class ModalDialog : MonoBehaviour
     /// </summary>
     public void WinStar(string minigame)
     {
-        string[] values = minigame.Split("-"[0]);
+        string[] values = minigame.Split('-');
         int id_mg = int.Parse(values[0]);
         int diff = int.Parse(values[1]);
         float new_grade = 1.0f;

@@ -157,7 +157,7 @@ public class Server_Communication : MonoBehaviour {
 		}
 		var query = new JSONClass();
 		var friends_list = new JSONArray();
-		var friends_ids = friends_ids_str.Split("$"[0]);
+		var friends_ids = friends_ids_str.Split('$');
 		for (var i = 0; i < friends_ids.Length; i++) {
 			friends_list.Add (new JSONData(friends_ids [i]));
 		}
