@@ -95,7 +95,6 @@ public partial class LevelSelectorController : MonoBehaviour
     }
 
     public virtual void Start() {
-        int num = 0;
         // The last minigame counts as reachable at any energy of 0 or more. Locked (-1) and queued
         // (-10) values keep the regular menu music.
         if (SaveGame_Manager.sg.minigame_energia[this.num_minijuegos - 1, 0] >= 0.0) MasterAudio.PlaySound("MUSIC_MENU_SUPERBOSS", 2f);
@@ -125,7 +124,7 @@ public partial class LevelSelectorController : MonoBehaviour
             if ((GameManager.escenaAnterior != "Stats")) InterstitialManager.showInterstitial(InterstitialManager.KeyPoint.EnterPoint6);
             else InterstitialManager.showInterstitial(InterstitialManager.KeyPoint.EnterPoint10);
         }
-        Tracker.trackEvent("Evento", "Screen", "LevelSelector", num);
+        Tracker.trackEvent("Evento", "Screen", "LevelSelector", 0);
     }
 
     public virtual void ServerCom() {

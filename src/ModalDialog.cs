@@ -131,15 +131,13 @@ public class ModalDialog : MonoBehaviour
     /// </summary>
     public void SetProfile(string profile)
     {
-        int i_aux = 0;
-
         profileButton = (PerfilButton)GameObject.Find("Perfil Button").GetComponent(typeof(PerfilButton));
         GameManager.SetProfile(profile);
         profileButton.SetPerfil(profile);
 
         fbButton.SetActive(profile == "Adult" ? true : false);
 
-        Tracker.trackEvent("Popup", "Button", "Profile_" + profile, i_aux);
+        Tracker.trackEvent("Popup", "Button", "Profile_" + profile, 0);
 
         if ((SaveGame_Manager.sg.num_logins == 1 && !GameServicesBase.isLoggedGames() && GameManager.game_profile == "Adult")
             || (Application.platform == RuntimePlatform.IPhonePlayer && !GameServicesBase.isLoggedGames() && GameManager.game_profile == "Adult"))
@@ -203,13 +201,11 @@ public class ModalDialog : MonoBehaviour
 
     public void NoWinTime()
     {
-        int i_aux = 0;
-
         GameManager.sgm.Retrieve();
         SaveGame_Manager.sg.minigame_fallos[GameManager.selectedMiniGameId, GameManager.difficulty] = 0;
         GameManager.sgm.Store();
 
-        Tracker.trackEvent("Popup", "Button", "ExtraTime_No" + "_" + GameManager.game_profile, i_aux);
+        Tracker.trackEvent("Popup", "Button", "ExtraTime_No" + "_" + GameManager.game_profile, 0);
 
 
         Hide();
@@ -233,7 +229,6 @@ public class ModalDialog : MonoBehaviour
 
     public void WinTime()
     {
-        int i_aux = 0;
         print("WinTime");
 
 
@@ -267,7 +262,7 @@ public class ModalDialog : MonoBehaviour
         print("Time Bonus " + extra_sec_xpoint + " " + SaveGame_Manager.sg.extra_time);
 
         GameObject.Find("Minigame Controller").GetComponent<Minigame_Controller>().Replay_Minijuego();
-        Tracker.trackEvent("Popup", "Button", "ExtraTime_Yes" + "_" + GameManager.game_profile, i_aux);
+        Tracker.trackEvent("Popup", "Button", "ExtraTime_Yes" + "_" + GameManager.game_profile, 0);
 
 
         Hide();
@@ -312,8 +307,6 @@ public class ModalDialog : MonoBehaviour
 
     public void RateUs()
     {
-        int i_aux = 0;
-
         if (Application.platform == RuntimePlatform.Android)
         {
             Application.OpenURL("market://search?q=pname:com.examplestudio.games.brain_aliens_earth_invasion");
@@ -324,7 +317,7 @@ public class ModalDialog : MonoBehaviour
         }
 
 
-        Tracker.trackEvent("Popup", "Button", "RateUs_Yes_" + GameManager.game_profile, i_aux);
+        Tracker.trackEvent("Popup", "Button", "RateUs_Yes_" + GameManager.game_profile, 0);
         // Marks the game as rated so the prompt is not shown again.
         PlayerPrefs.SetInt("Rated_Us", 1);
         Hide();
@@ -369,39 +362,35 @@ public class ModalDialog : MonoBehaviour
 
     public void Do_InApp_Purchase()
     {
-        int i_aux = 0;
         // Product 1 is the no-ads purchase (the full version is product 3); its price is read
         // only for logging.
         InAppBase.InAppProduct product = InAppBase.GetInstance().getProductByID(1);
         print("Do_InApp_Purchase " + product.price);
         InAppBase.GetInstance().RequestPurchase(1);
-        Tracker.trackEvent("Popup", "Button", "Buy_Yes", i_aux);
+        Tracker.trackEvent("Popup", "Button", "Buy_Yes", 0);
         Hide();
     }
 
 
     public void Not_Do_InApp_Purchase()
     {
-        int i_aux = 0;
-        Tracker.trackEvent("Popup", "Button", "Buy_No", i_aux);
+        Tracker.trackEvent("Popup", "Button", "Buy_No", 0);
         Hide();
     }
 
     public void Do_MinigamesInApp_Purchase()
     {
-        int i_aux = 0;
         InAppBase.InAppProduct product = InAppBase.GetInstance().getProductByID(3);
         print("Do_InApp_Purchase " + product.price);
         InAppBase.GetInstance().RequestPurchase(3);
-        Tracker.trackEvent("Popup", "Button", "Buy_Yes", i_aux);
+        Tracker.trackEvent("Popup", "Button", "Buy_Yes", 0);
         Hide();
     }
 
 
     public void Not_Do_MinigamesInApp_Purchase()
     {
-        int i_aux = 0;
-        Tracker.trackEvent("Popup", "Button", "Buy_No", i_aux);
+        Tracker.trackEvent("Popup", "Button", "Buy_No", 0);
         Hide();
     }
 
@@ -417,12 +406,10 @@ public class ModalDialog : MonoBehaviour
     /// </summary>
     public void Fb_Post_Results()
     {
-        int i_aux = 0;
-
         if (fbc == null)
             fbc = GameObject.Find("Social Media Controller").GetComponent<FacebookController>();
 
-        Tracker.trackEvent("Facebook", "Button", "Fb_Post_Yes", i_aux);
+        Tracker.trackEvent("Facebook", "Button", "Fb_Post_Yes", 0);
         fbc.PostToWall();
     }
 
